@@ -1,0 +1,10 @@
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+
+/// <summary>
+/// Empty class with no members.
+/// </summary>
+public class DoSharePrizeInfo
+{
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Restacks active children top-down every frame, each placed directly below the previous one by
+/// its widget height, starting at the first child's position.
+/// </summary>
+public class PrizeInfos : MonoBehaviour {
+    void Start() {
+    }
+    void Update() {
+        float itemW = 0;
+        Vector3 v3 = Vector3.zero;
+        for (int i = 0; i < transform.childCount; i++) {
+            Transform item = transform.GetChild(i);
+            if(item == null)
+                continue;
+
+            if(i == 0) {
+                v3 = item.localPosition;
+            }
+
+            if(item.gameObject.activeSelf) {
+                itemW = item.GetComponent<UIWidget>().localSize.y;
+
+                // Inactive children keep their position and do not consume vertical space.
+                item.localPosition = v3;
+                v3 = new Vector3(item.localPosition.x, item.localPosition.y - itemW, item.localPosition.z);
+            }
+        }
+
+        UIWidget UIW = GetComponent<UIWidget>();
+        // Uses only the last active child's height, so the result depends on which child is active
+        // last.
+        UIW.height = (int)(itemW - UIW.localSize.y);
+    }
+}
