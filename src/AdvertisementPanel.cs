@@ -410,7 +410,7 @@ public class AdvertisementPanel : PanelUI_Base {
         }
         // The email address is taken from a UILabel on the clicked button itself, so that object
         // must carry the label.
-        NativeManager.getInstance.OpenEmail(string.Empty, string.Empty, obj.GetComponent<UILabel>().text);
+        NativeManager.getInstance.OpenEmail(string.Empty, string.Empty, obj.GetComponent<UILabel>().text, new string[] { string.Empty });
     }
     //网址触发
     void OnClickBtnUrl(GameObject obj) {

@@ -1,5 +1,6 @@
 using System.Collections;
 using Game.Common.tools;
+using WWWTool = Game.Common.tools.WWWTool;
 using JsonFx.Json;
 using ZALMERIOEngine.Log;
 using Managers.ModuleData.JsonParserClass;

@@ -7,6 +7,7 @@ using UnityEngine;
 
 using ZALMERIOEngine;
 using ZALMERIOEngine.Log;
+using Log = ZALMERIOEngine.Log;
 using ZALMERIOEngine.Managers;
 
 using PureMVC.Patterns;

@@ -177,7 +177,7 @@ public class GetAwardPanel : PanelUI_Base
         // 显示确认地址面板
         setProxyValue();
 
-        Facade.Instance.SendNotification(AppFacade.SHOW_CONFIRM_AWARD_PANEL);
+        Facade.Instance.SendNotification(MainSceneNotes.SHOW_CONFIRM_AWARD_PANEL);
     }
 
     private void doPrizeFragmentExchangeCallback(object obj)
@@ -187,7 +187,7 @@ public class GetAwardPanel : PanelUI_Base
 
             proxy.awardMsgUp.prizeCode = obj as string;
         }
-        Facade.Instance.SendNotification(AppFacade.SHOW_CONFIRM_AWARD_PANEL);
+        Facade.Instance.SendNotification(MainSceneNotes.SHOW_CONFIRM_AWARD_PANEL);
     }
 
     /// <summary>
@@ -206,7 +206,7 @@ public class GetAwardPanel : PanelUI_Base
 
     private void onClickBtnNotice(GameObject go)
     {
-        Facade.Instance.SendNotification(AppFacade.SHOW_NOTICE_PANEL);
+        Facade.Instance.SendNotification(MainSceneNotes.SHOW_NOTICE_PANEL);
     }
 
     protected override void _OnDestory()

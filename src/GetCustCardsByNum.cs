@@ -1,5 +1,6 @@
 using System.Collections;
 using Game.Common.tools;
+using WWWTool = Game.Common.tools.WWWTool;
 using Managers.ModuleData.JsonParserClass;
 using UnityEngine;
 using JsonFx.Json;

@@ -1,5 +1,6 @@
 using System.Collections;
 using Game.Common.tools;
+using WWWTool = Game.Common.tools.WWWTool;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;

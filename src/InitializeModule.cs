@@ -70,6 +70,7 @@ public class InitializeModule : BaseModule
 
     private void InitAllManager()
     {
+        AccountLoginDataManager.instance.Init();
 
     }
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using ZALMERIOEngine.Log;
 using Managers.ModuleData;
+using JsonParserClass = Managers.ModuleData.JsonParserClass;
 
 public class JsonTest : MonoBehaviour {
 

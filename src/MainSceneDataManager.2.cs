@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ZALMERIOEngine.Log;
 using Managers.ModuleData;
+using JsonParserClass = Managers.ModuleData.JsonParserClass;
 using Game.Common.tools.WWWTool;
 using System;
 using Logger = ZALMERIOEngine.Log.Logger;

@@ -117,7 +117,7 @@ public class MainSceneDataManager
     public string getFormalURL(string urlPath)
     {
         string _url;
-        if (GameConfig.netType == GameConfig.NetType.Test)
+        if (GameConfig.netType == GameConfig.NetType.TEST_NET)
         {
             _url = @"http://" + GameConfig.IP + ":" + 8080;
         }

@@ -144,7 +144,7 @@ public class MapPanel : PanelUI_Base
     }
     private void delayHide()
     {
-        Facade.Instance.SendNotification(AppFacade.HIDE_MAP_INFO_PANEL);
+        Facade.Instance.SendNotification(MainSceneNotes.HIDE_MAP_INFO_PANEL);
     }
 
     private void AttachDragScrollViewTest()
@@ -192,7 +192,7 @@ public class MapPanel : PanelUI_Base
     /// </summary>
     private void onClickBtnBack(GameObject go)
     {
-        Facade.Instance.SendNotification(AppFacade.HIDE_MAP_INFO_PANEL);
+        Facade.Instance.SendNotification(MainSceneNotes.HIDE_MAP_INFO_PANEL);
     }
     #endregion
 

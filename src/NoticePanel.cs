@@ -20,7 +20,7 @@ public class NoticePanel : PanelUI_Base
 
     private void onClickBtnCancel(GameObject go)
     {
-        Facade.Instance.SendNotification(AppFacade.HIDE_NOTICE_PANEL);
+        Facade.Instance.SendNotification(MainSceneNotes.HIDE_NOTICE_PANEL);
     }
 
     public void CloseSelf()

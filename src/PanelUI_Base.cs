@@ -37,7 +37,7 @@ public class PanelUI_Base : MonoBehaviour
 		}
 	}
 	//depth
-	public PanelUIManager.DepthType selfDepthType = PanelUIManager.DepthType.GENERAL;
+	public PanelUIManager.DepthType selfDepthType = PanelUIManager.DepthType.NormalPanel;
 	//特殊
 	public bool isSystemQuit = false;//是否是系统退出
 

@@ -25,7 +25,7 @@ public class PictrueShowPanel : PanelUI_Base
 
     private void onClickBtnBack(GameObject go)
     {
-        Facade.Instance.SendNotification(AppFacade.HIDE_PICTURE_PANEL);
+        Facade.Instance.SendNotification(MainSceneNotes.HIDE_PICTURE_PANEL);
     }
 
 

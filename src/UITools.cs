@@ -1,6 +1,7 @@
 using Common.Base;
 using Managers;
 using Managers.ModuleData;
+using JsonParserClass = Managers.ModuleData.JsonParserClass;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Collections.Generic;
 using Assets.Scripts.UI.ComponentData;
 using Game.Common.tools;
+using WWWTool = Game.Common.tools.WWWTool;
 using Managers.ModuleData.JsonParserClass;
 using UnityEngine;
 

@@ -1,0 +1,164 @@
+using System;
+using System.Buffers.Binary;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using ZALMERIOEngine.Net.Sockets;
+
+namespace ZALMERIOEngine.Managers
+{
+    /// <summary>
+    /// The game socket. Connecting and reading run off the main thread; what they find is queued
+    /// and handled on the main thread, one frame later at the earliest, by a DontDestroyOnLoad pump:
+    /// received packets go to ProtocolManager, and the events "socket_onConnect" and
+    /// "socket_abnormalCrash" (a drop, or a failed connect) go out through EventManager.
+    /// </summary>
+    public class SocketManager
+    {
+        private static SocketManager _instance = new SocketManager();
+        public static SocketManager instance
+        {
+            get { return _instance; }
+        }
+
+        /// <summary>Work queued by the socket threads, tagged with the link it came from.</summary>
+        private readonly Queue<KeyValuePair<int, Action>> queue = new Queue<KeyValuePair<int, Action>>();
+        /// <summary>Raised by Close, so whatever an older link queued (its crash included) is dropped.</summary>
+        private int linkId;
+        private TcpClient client;
+        private string lastIp;
+        private int lastPort;
+        private SocketPump pump;
+
+        public void Init()
+        {
+            if (pump == null)
+            {
+                UnityEngine.GameObject go = new UnityEngine.GameObject("SocketManager");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                pump = go.AddComponent<SocketPump>();
+            }
+        }
+
+        public void Connect(string ip, int port)
+        {
+            Init();
+            Close();
+            lastIp = ip;
+            lastPort = port;
+            int id = linkId;
+            TcpClient c = client = new TcpClient();
+            Task.Run(() => c.Connect(ip, port)).ContinueWith(t =>
+            {
+                if (t.IsFaulted)
+                {
+                    Post(id, Crash);
+                    return;
+                }
+                Post(id, () => EventManager.instance.DispatchEvent(EventManager.instance, "socket_onConnect"));
+                ReadLoop(id, c);
+            }, TaskContinuationOptions.LongRunning);
+        }
+
+        /// <summary>Connects again to the last address.</summary>
+        public void Reconnect()
+        {
+            Connect(lastIp, lastPort);
+        }
+
+        /// <summary>Closes the link without raising "socket_abnormalCrash".</summary>
+        public void Close()
+        {
+            linkId++;
+            if (client != null)
+            {
+                client.Close();
+                client = null;
+            }
+        }
+
+        /// <summary>Writes a packet; without a link it is dropped (the caller's timeout handles that).</summary>
+        public void Send(PackageOut pkg)
+        {
+            TcpClient c = client;
+            if (c == null || !c.Connected)
+            {
+                ZALMERIOEngine.Log.Logger.Log("SocketManager: not connected, command " + pkg.code + " not sent");
+                return;
+            }
+            try
+            {
+                c.GetStream().Write(pkg.ToBytes());
+            }
+            catch (Exception)
+            {
+                Post(linkId, Crash);
+            }
+        }
+
+        private void ReadLoop(int id, TcpClient c)
+        {
+            try
+            {
+                NetworkStream stream = c.GetStream();
+                byte[] head = new byte[4];
+                while (true)
+                {
+                    stream.ReadExactly(head, 0, 4);
+                    int length = BinaryPrimitives.ReadInt32BigEndian(head);
+                    if (length < 8 || length > (1 << 24))
+                        throw new IOException("bad frame length " + length);
+                    byte[] frame = new byte[length];
+                    stream.ReadExactly(frame, 0, length);
+                    byte[] body = new byte[length - 8];
+                    Buffer.BlockCopy(frame, 8, body, 0, body.Length);
+                    PackageIn pkg = new PackageIn(BinaryPrimitives.ReadInt32BigEndian(frame), BinaryPrimitives.ReadInt32BigEndian(new ReadOnlySpan<byte>(frame, 4, 4)), body);
+                    Post(id, () => ProtocolManager.instance.Receive(pkg));
+                }
+            }
+            catch (Exception)
+            {
+                Post(id, Crash);
+            }
+        }
+
+        private void Crash()
+        {
+            Close();
+            EventManager.instance.DispatchEvent(EventManager.instance, "socket_abnormalCrash");
+        }
+
+        private void Post(int id, Action work)
+        {
+            lock (queue)
+                queue.Enqueue(new KeyValuePair<int, Action>(id, work));
+        }
+
+        /// <summary>Runs the queued work on the main thread; work of a closed link is skipped.</summary>
+        internal void Pump()
+        {
+            while (true)
+            {
+                KeyValuePair<int, Action> item;
+                lock (queue)
+                {
+                    if (queue.Count == 0)
+                        return;
+                    item = queue.Dequeue();
+                }
+                if (item.Key == linkId)
+                    item.Value();
+            }
+        }
+    }
+
+    /// <summary>Calls SocketManager.Pump every frame.</summary>
+    internal class SocketPump : UnityEngine.MonoBehaviour
+    {
+        void Update()
+        {
+            SocketManager.instance.Pump();
+        }
+    }
+}
