@@ -18,6 +18,8 @@ namespace GameServer
 
         static RSA rsa;
         static GameData game;
+        /// <summary>The loopback address served (--host), so several servers can run on one machine.</summary>
+        public static string Host = "127.0.0.1";
 
         public static int Main(string[] args)
         {
@@ -27,6 +29,7 @@ namespace GameServer
             {
                 switch (args[i])
                 {
+                    case "--host": Host = args[i + 1]; break;
                     case "--port": port = int.Parse(args[i + 1]); break;
                     case "--socket-port": socketPort = int.Parse(args[i + 1]); break;
                     case "--version": version = args[i + 1]; break;
@@ -42,14 +45,14 @@ namespace GameServer
             }
             rsa = RSA.Create();
             rsa.ImportFromPem(File.ReadAllText(FindFile("server-key.pem")));
-            game = new GameData("http://127.0.0.1:" + port + Root, version, shareLimit);
+            game = new GameData("http://" + Host + ":" + port + Root, version, shareLimit);
 
             SocketServer.Start(socketPort);
 
             HttpListener listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Prefixes.Add("http://" + Host + ":" + port + "/");
             listener.Start();
-            Console.WriteLine("[http] listening on 127.0.0.1:" + port + Root + ", version " + version + ", share limit " + shareLimit);
+            Console.WriteLine("[http] listening on " + Host + ":" + port + Root + ", version " + version + ", share limit " + shareLimit);
             while (true)
             {
                 HttpListenerContext ctx = listener.GetContext();

@@ -160,8 +160,8 @@ public class UIGrid : MonoBehaviour
             if (hideInactive && !t.gameObject.activeSelf) continue;
             float z = t.localPosition.z;
             t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
+                ? new Vector3(cellWidth * x, cellHeight * -y, z)
+                : new Vector3(cellWidth * y, cellHeight * -x, z);
             if (maxPerLine > 0 && ++x >= maxPerLine) { x = 0; ++y; }
             else if (maxPerLine <= 0) ++x;
         }
