@@ -219,34 +219,14 @@ static class Program
         return Convert.ChangeType(arg, t, System.Globalization.CultureInfo.InvariantCulture);
     }
 
-    /// <summary>Attaches a component by type name to the object at path, making the missing part of the path
-    /// (blank children of a scene or prefab object are made as placeholders, as the scene would have them).</summary>
+    /// <summary>Attaches a component by type name to the object at path, found as `click` finds it, else made with the
+    /// missing part of the path as blank placeholders, as the unwritten scene would have them.</summary>
     static void Add(string path, string typeName)
     {
         Type type = typeName == null ? null : AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
             .FirstOrDefault(t => t.Name == typeName.Trim() && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
-        if (type == null) { Say("no component type " + typeName); return; }
-        GameObject go = Find(path);
-        if (go == null && path != null)
-        {
-            string[] parts = path.Trim('/').Split('/');
-            Transform parent = null;
-            int i = 0;
-            for (; i < parts.Length; i++)
-            {
-                GameObject at = Runtime.FindPath(string.Join("/", parts.Take(i + 1)));
-                if (at == null) break;
-                parent = at.transform;
-            }
-            Transform made = parent != null ? parent.Find(string.Join("/", parts.Skip(i))) : null;
-            for (; made == null && i < parts.Length; i++)
-            {
-                var child = new GameObject(parts[i]);
-                if (parent != null) child.transform.SetParent(parent, false);
-                parent = child.transform;
-            }
-            go = made != null ? made.gameObject : parent.gameObject;
-        }
+        if (type == null || path == null) { Say("add needs PATH and a component type" + (typeName == null ? "" : "; no type " + typeName)); return; }
+        GameObject go = Find(path) ?? Runtime.Placeholder(path);
         go.AddComponent(type);
         Say("added " + type.Name + " to " + PathOf(go));
     }

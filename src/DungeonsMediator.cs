@@ -7,6 +7,7 @@ using PureMVC.Patterns;
 using PureMVC.Interfaces;
 
 using ZALMERIOEngine;
+using ZALMERIOEngine.Managers;
 using ZALMERIOEngine.Managers.Helper;
 using NetAS;
 using NetProtocol;
@@ -18,9 +19,10 @@ public class DungeonsMediator : Mediator
 	
 	
 	/// <summary>
-	/// _UI is declared but never assigned here.
+	/// The view at the scene's birthPos.
 	/// </summary>
 	private DungeonsView _UI;
+	private bool everInited;
 	
 
 	#region Initialize & CleanUp
@@ -29,7 +31,7 @@ public class DungeonsMediator : Mediator
 	/// </summary>
 	public DungeonsMediator(object data) : base(NAME)
 	{
-		
+		_UI = (Scene.Instance as DungeonsScene).birthPos.GetComponent<DungeonsView>();
 	}
 
     /// <summary>
@@ -53,16 +55,40 @@ public class DungeonsMediator : Mediator
 		}
     }
 
+    /// <summary>
+    /// Opens the view as PanelUI_Base opens a panel: _Init the first time, _Opened every time.
+    /// </summary>
     private void OnShowPanel()
     {
+        if (!everInited) { everInited = true; _UI.SendMessage("_Init"); }
+        _UI.SendMessage("_Opened");
     }
 
+    /// <summary>
+    /// Connects the socket and asks for the dungeon list once it is up; the panel opens when the
+    /// list (32004, after the 32007 attempts and awards) has arrived.
+    /// </summary>
     public override void OnRegister()
     {
+        EventManager.instance.AddEventListener(EventManager.instance, "socket_onConnect", OnSocketConnect);
+        ProtocolManager.instance.AddProtocolListent(32004, OnDungeonInfos);
+        SocketManager.instance.Connect(GameConfig.socketTest_ip, GameConfig.socketTest_port);
     }
 
     public override void OnRemove()
     {
+        EventManager.instance.RemoveEventListener(EventManager.instance, "socket_onConnect", OnSocketConnect);
+        ProtocolManager.instance.RemoveProtocolListent(32004, OnDungeonInfos);
+    }
+
+    private void OnSocketConnect(params object[] args)
+    {
+        Facade.SendNotification(DungeonsCommand.NAME, null, DungeonsNotes.DUNGEONS_RequestLatestAllInfo);
+    }
+
+    private void OnDungeonInfos(params object[] args)
+    {
+        Facade.SendNotification(DungeonsNotes.DUNGEONS_SHOW_PANEL);
     }
 
 	#endregion

@@ -14,7 +14,7 @@ using Config;
 public class DungeonsModule : BaseModule
 {
 
-    public DungeonsModule() : base(null)
+    public DungeonsModule() : base("Dungeons")
     {
     }
 
@@ -24,6 +24,7 @@ public class DungeonsModule : BaseModule
     /// </summary>
     protected override void _Start()
     {
+        DungeonDataManager.instance.Init();
         facade.RegisterProxy(new DungeonsProxy());
         facade.RegisterMediator(new DungeonsMediator(_data));
         facade.RegisterCommand(DungeonsCommand.NAME,typeof(DungeonsCommand));

@@ -24,7 +24,7 @@ public class Engine : ZALMERIOBaseEngine
 
     public Log.LogLevel LOGLevelSeting;
     public FirstModuleEnum firstModule;
-    public enum FirstModuleEnum { LoginModule, MainSceneModule }
+    public enum FirstModuleEnum { LoginModule, MainSceneModule, DungeonsModule, WakanModule }
     public bool autoScreenSleep = true;             //自动启用屏幕睡眠
 
 

@@ -10,7 +10,7 @@ public class JsonTest : MonoBehaviour {
 
 	// Use this for initialization
 	private void Start () {
-		StartCoroutine(GET("http://config.example:8080/starbaby-superer/controlConfig/getConfigInfo"));
+		StartCoroutine(GET("http://" + GameConfig.IP + ":" + GameConfig.PORT + GameConfig.url_pre + "/controlConfig/getConfigInfo"));
 	}
 	
 	// Update is called once per frame

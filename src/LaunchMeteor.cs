@@ -145,6 +145,7 @@ public class LaunchMeteor : Recycler
     /// </summary>
     void Init()
     {
+        hasExploded = false; everInvisible = false; _touchCount = 0;
         startMoveFlag = true;
         SetSpeedRateRandValue(MainSceneDataManager.instance.meteorSpeedRate);
         scri_MainSceneView = Scene.Instance.uiRoot2D.GetComponent<MainSceneView>();

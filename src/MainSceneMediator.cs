@@ -164,6 +164,7 @@ public class MainSceneMediator : Mediator
                 }
                 if (_UI != null)
                 {
+                    _UI.OutTheTreasureChest();
                     _UI.ReStartMeteor(true);
                     _UI.isInUIShow = false;
                     _UI.btn_awardBox.gameObject.SetActive(true);

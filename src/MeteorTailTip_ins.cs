@@ -7,10 +7,12 @@ public class MeteorTailTip_ins : Recycler
     public UILabel txtNumYear;
 
     /// <summary>
-    /// Set before the tip is enabled, because TurnSmall reads it in Init.
+    /// Setting it writes the label, since a tip reused from the pool runs Init inside Pool.Get,
+    /// before the caller sets the number.
     /// </summary>
     [HideInInspector]
-    public int lightYear;
+    public int lightYear { get { return _lightYear; } set { _lightYear = value; txtNumYear.text = "[FFFF00]" + value.ToString(); } }
+    int _lightYear;
     bool everInit;
     float tweenTime = 0.25f;
     float deadTimeCost = 1f;

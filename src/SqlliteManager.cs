@@ -7,7 +7,7 @@ using Logger = ZALMERIOEngine.Log.Logger;
 
 /// <summary>
 /// Keeps demo.db under persistentDataPath/Asset, copying it from StreamingAssets when missing. It
-/// then reads demo_values rows into the log text.
+/// then recreates, fills and updates demo_values and reads its rows into the log text.
 /// </summary>
 public class SqlliteManager : MonoBehaviour
 {
@@ -97,6 +97,14 @@ public class SqlliteManager : MonoBehaviour
 	//数据读取初始化过程
 	private void DBDataInitProcess(SQLiteDB db, ref string log)
 	{
+		//建表、写入并修改测试数据
+		foreach (string sql in new string[] { queryDelete, queryCreate, queryInsert, queryUpdate })
+		{
+			SQLiteQuery q = new SQLiteQuery(db, sql);
+			if (sql == queryInsert) { q.Bind(testData_name); q.Bind(testData_qq); q.Bind(testData_blog); }
+			q.Step();
+			q.Release();
+		}
 		SQLiteQuery qr = new SQLiteQuery(db, querySelect);
 		
 		string newName = string.Empty;

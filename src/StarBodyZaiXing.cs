@@ -85,7 +85,7 @@ public class StarBodyZaiXing : MonoBehaviour {
                     _mcd.amount = 5;
                 }
                 _mcd.bornPos = bornPos;
-                EventManager.instance.DispatchEvent(EventManager.instance, "MeteorCardIns_Generate", _mcd);
+                // Not sent here: ExplodeByStarBaby set hasExploded, so LaunchMeteor.DestroySelf sends these cards.
                 // Counted on the controller so caught cards are not credited again by the
                 // time-based count.
                 scri_StarBabyControl.createdCardNum++;

@@ -35,6 +35,9 @@ public class WakanDataManager
 
     //瓦坎等级最大值
     private int wakanLV_Max;
+
+    //当前瓦坎等级: the table's first level, one up on each successful upgrade (13050 result 0)
+    public int curWakanLV;
     #endregion
 
     #region 构造函数
@@ -64,6 +67,8 @@ public class WakanDataManager
     {
         _wakanTBL = UnityEngine.Resources.Load(ResConfig.TPL_WAKAN) as WakanTbl;
         InitWakanData();
+        curWakanLV = _wakanList[0].level;
+        GetWakanDataByWakanLV(curWakanLV);
         // Protocol 13050 is the upgrade reply; args[1] holds the PlayerUpWakanResp.
         ProtocolManager.instance.AddProtocolListent(13050, ReciveUpgradeWakanResult);
     }
@@ -76,6 +81,7 @@ public class WakanDataManager
         ZALMERIOEngine.Log.Logger.Log("~~~~~~~~~~~~~~~~~Recive upgrade wakan back result!");
 
         PlayerUpWakanResp resp = args[1] as PlayerUpWakanResp;
+        if (resp.result == 0) GetWakanDataByWakanLV(++curWakanLV);
         EventManager.instance.DispatchEvent(EventManager.instance, "WAKAN_UpgradeLV_Result", resp.result);
     }
 
@@ -210,7 +216,9 @@ public class WakanDataManager
     /// </summary>
     public bool IsAllowPlayerUpgradeWakanLV()
     {
-        bool b = false;
+        // A next level exists and the current wakan level meets its wakan-level condition; the
+        // player's coins and incense are not known here, the server checks them (results 3 and 4).
+        bool b = upLVCond_wakanLV != -1 && curWakanLV >= upLVCond_wakanLV;
 
         return b;
     }

@@ -17,12 +17,14 @@ public class WakanMediator : Mediator
     public static string NAME = "WakansMediator";
 
     private WakanView _UI;
+    private bool everInited;
 
     /// <summary>
     /// The data argument is accepted for the module's call but not stored.
     /// </summary>
     public WakanMediator(object data) : base(NAME)
     {
+        _UI = (Scene.Instance as WakanScene).birthPos.GetComponent<WakanView>();
     }
 
     public override IList<string> ListNotificationInterests()
@@ -51,10 +53,17 @@ public class WakanMediator : Mediator
     /// </summary>
     void OnShowPanel()
     {
+        if (!everInited) { everInited = true; _UI.SendMessage("_Init"); }
+        _UI.SendMessage("_Opened");
     }
 
+    /// <summary>
+    /// The panel shows the table's data at once; the socket carries the upgrade request.
+    /// </summary>
     public override void OnRegister()
     {
+        SocketManager.instance.Connect(GameConfig.socketTest_ip, GameConfig.socketTest_port);
+        OnShowPanel();
     }
 
     public override void OnRemove()

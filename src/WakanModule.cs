@@ -9,13 +9,14 @@ using ZALMERIOEngine.Managers;
 /// </summary>
 public class WakanModule : BaseModule
 {
-	public WakanModule() : base(null){ }
+	public WakanModule() : base("Wakan"){ }
 
 	/// <summary>
 	/// 模块启动的时候必须重载的
 	/// </summary>
 	protected override void _Start()
 	{
+		WakanDataManager.instance.Init();
 		// Register the proxy first, because WakanCommand looks it up by WakanProxy.NAME and calls
 		// it without a null check.
 		facade.RegisterProxy(new WakanProxy());

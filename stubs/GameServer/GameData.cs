@@ -48,6 +48,7 @@ namespace GameServer
 
         readonly string baseUrl, version;
         readonly int shareLimit;
+        readonly int[] meteor;
         readonly DateTime start = DateTime.Now;
         readonly Dictionary<int, string> tags = new Dictionary<int, string> { { 1, "生活好物" }, { 2, "数码电子" }, { 3, "美食饮品" } };
         readonly List<Company> companies = new List<Company>();
@@ -67,11 +68,12 @@ namespace GameServer
             "/controlConfig/app/getConfigInfo", "/customerCard/app/getCustCardsByNum", "/customerCard/app/doOpenCardById",
             "/prizeExchange/app/getRecentPrizeList", "/prizeExchange/app/doUpdatePrizeInfo", "/customerCard/app/doSharePrizeInfo" };
 
-        public GameData(string baseUrl, string version, int shareLimit)
+        public GameData(string baseUrl, string version, int shareLimit, int[] meteor)
         {
             this.baseUrl = baseUrl;
             this.version = version;
             this.shareLimit = shareLimit;
+            this.meteor = meteor;
             companies.Add(new Company { id = 1, name = "星宝文化传媒有限公司", account = "starbaby", chief = "张明", zone = "020", phone = "88886666", ext = "801",
                 address = "广州市天河区星河路1号", website = "http://127.0.0.1/starbaby", email = "service@starbaby.example", wechat = "xingbao_gz", qq = "800012345",
                 weibo = "http://127.0.0.1/weibo/starbaby", shops = new[] { "广州市天河区星河路1号星宝体验店" }, express = new[] { "广州市天河区星河路1号收发室" }, mails = new[] { "gift@starbaby.example" } });
@@ -109,7 +111,8 @@ namespace GameServer
                 case "/customerCard/app/getRecentCardsList":
                     return Ok(CardsOf(PlayerOf(d, "appId")).Where(c => c.prize == null).Select(c => c.id).ToArray());
                 case "/controlConfig/app/getConfigInfo":
-                    return Ok(new { starFlySpeed = 50, starFrequency = 50, getStarTime = 6 });
+                    // Settings never set in the console: no data.
+                    return Ok(meteor == null ? null : new { starFlySpeed = meteor[0], starFrequency = meteor[1], getStarTime = meteor[2] });
                 case "/customerCard/app/getCustCardsByNum":
                 {
                     Player player = PlayerOf(d, "appId");

@@ -24,7 +24,7 @@ namespace GameServer
         public static int Main(string[] args)
         {
             int port = 8080, socketPort = 10000, shareLimit = 3;
-            string version = null;
+            string version = null, meteor = "50,50,6";
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -34,6 +34,7 @@ namespace GameServer
                     case "--socket-port": socketPort = int.Parse(args[i + 1]); break;
                     case "--version": version = args[i + 1]; break;
                     case "--share-limit": shareLimit = int.Parse(args[i + 1]); break;
+                    case "--meteor": meteor = args[i + 1]; break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
             }
@@ -45,14 +46,16 @@ namespace GameServer
             }
             rsa = RSA.Create();
             rsa.ImportFromPem(File.ReadAllText(FindFile("server-key.pem")));
-            game = new GameData("http://" + Host + ":" + port + Root, version, shareLimit);
+            // Meteor settings as the console sets them: "starFlySpeed,starFrequency,getStarTime", or "none" (never set).
+            int[] meteorSettings = meteor == "none" ? null : Array.ConvertAll(meteor.Split(','), int.Parse);
+            game = new GameData("http://" + Host + ":" + port + Root, version, shareLimit, meteorSettings);
 
             SocketServer.Start(socketPort);
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://" + Host + ":" + port + "/");
             listener.Start();
-            Console.WriteLine("[http] listening on " + Host + ":" + port + Root + ", version " + version + ", share limit " + shareLimit);
+            Console.WriteLine("[http] listening on " + Host + ":" + port + Root + ", version " + version + ", share limit " + shareLimit + ", meteor " + meteor);
             while (true)
             {
                 HttpListenerContext ctx = listener.GetContext();

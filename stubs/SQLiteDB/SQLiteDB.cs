@@ -1,6 +1,7 @@
-// Stand-in for the SQLiteDB Unity plug-in (outside code, not available here): only the members the game calls, handing on to Microsoft.Data.Sqlite.
+// Stand-in for the SQLiteDB Unity plug-in (outside code, not available here): only the members the game calls, handing on to Microsoft.Data.Sqlite and its raw SQLite API.
 using System;
 using Microsoft.Data.Sqlite;
+using SQLitePCL;
 
 public class SQLiteDB
 {
@@ -21,16 +22,25 @@ public class SQLiteDB
     }
 }
 
+/// <summary>
+/// One prepared statement on the raw SQLite handle, as the plug-in does: Bind fills the ? marks in order.
+/// </summary>
 public class SQLiteQuery
 {
-    private SqliteCommand command;
-    private SqliteDataReader reader;
+    private sqlite3 handle;
+    private sqlite3_stmt stmt;
+    private int bound;
 
     public SQLiteQuery(SQLiteDB db, string query)
     {
         if (db.connection == null) throw new Exception("Database is not opened!");
-        command = db.connection.CreateCommand();
-        command.CommandText = query;
+        handle = db.connection.Handle;
+        if (raw.sqlite3_prepare_v2(handle, query, out stmt) != raw.SQLITE_OK) throw new Exception(raw.sqlite3_errmsg(handle).utf8_to_string());
+    }
+
+    public void Bind(string value)
+    {
+        raw.sqlite3_bind_text(stmt, ++bound, value);
     }
 
     /// <summary>
@@ -38,26 +48,32 @@ public class SQLiteQuery
     /// </summary>
     public bool Step()
     {
-        if (reader == null) reader = command.ExecuteReader();
-        return reader.Read();
+        int rc = raw.sqlite3_step(stmt);
+        if (rc == raw.SQLITE_ROW) return true;
+        if (rc == raw.SQLITE_DONE) return false;
+        throw new Exception(raw.sqlite3_errmsg(handle).utf8_to_string());
     }
 
     public string GetString(string field)
     {
-        int i = reader.GetOrdinal(field);
-        return reader.IsDBNull(i) ? null : reader.GetString(i);
+        int i = Column(field);
+        return raw.sqlite3_column_type(stmt, i) == raw.SQLITE_NULL ? null : raw.sqlite3_column_text(stmt, i).utf8_to_string();
     }
 
     public int GetInteger(string field)
     {
-        int i = reader.GetOrdinal(field);
-        return reader.IsDBNull(i) ? 0 : reader.GetInt32(i);
+        return raw.sqlite3_column_int(stmt, Column(field));
+    }
+
+    private int Column(string field)
+    {
+        for (int i = 0; i < raw.sqlite3_column_count(stmt); i++)
+            if (raw.sqlite3_column_name(stmt, i).utf8_to_string() == field) return i;
+        throw new Exception("No such field: " + field);
     }
 
     public void Release()
     {
-        if (reader != null) reader.Dispose();
-        command.Dispose();
-        reader = null;
+        stmt.Dispose();
     }
 }

@@ -38,7 +38,7 @@ namespace UnityEngine
 
         /// <summary>At the end of this frame: destroys every object not kept with DontDestroyOnLoad, then makes the
         /// scene's placeholder object named after the level, carrying the game's component named level + "Scene"
-        /// (its Awake runs then, its Start in the next frame).</summary>
+        /// (its Awake runs then, its Start in the next frame), and what Placeholders.txt gives the scene.</summary>
         public static void LoadLevel(string name) { Runtime.pendingLevel = name; }
 
         internal static void LoadNow(string name)
@@ -50,6 +50,7 @@ namespace UnityEngine
                 .FirstOrDefault(t => t.Name == name + "Scene" && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
             if (type != null) go.AddComponent(type);
             else Debug.LogWarning("LoadLevel " + name + ": no component type " + name + "Scene");
+            Runtime.Furnish(go, "scene", name);
         }
 
         public static void Quit() { Runtime.QuitRequested = true; }

@@ -117,9 +117,16 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
-            if (IsPlaceholder && !destroyed && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
-                return AddComponent(type);
-            return null;
+            return Placeheld(type);
+        }
+
+        /// <summary>On a placeholder, a component of that type added on first ask (an abstract type by the table's
+        /// "concrete" stand-in, Collider -> BoxCollider); null elsewhere.</summary>
+        Component Placeheld(Type type)
+        {
+            if (!IsPlaceholder || destroyed || !typeof(Component).IsAssignableFrom(type)) return null;
+            var t = Runtime.Concrete(type);
+            return t == null ? null : AddComponent(t);
         }
 
         /// <summary>The component whose type has that name (never added on a placeholder).</summary>
@@ -128,6 +135,7 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        /// <summary>The first T in this hierarchy; on a placeholder that has none, a T added on the object itself.</summary>
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             foreach (var g in Hierarchy())
@@ -135,7 +143,7 @@ namespace UnityEngine
                 if (!includeInactive && !g.activeInHierarchy) continue;
                 foreach (var c in g.components) if (c is T t) return t;
             }
-            return default(T);
+            return (includeInactive || activeInHierarchy) && Placeheld(typeof(T)) is T added ? added : default(T);
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)

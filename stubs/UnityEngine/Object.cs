@@ -111,9 +111,20 @@ namespace UnityEngine
             }
         }
 
+        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+        static object MemberwiseCloneOf(object v) { return memberwiseClone.Invoke(v, null); }
+
         static object CopyValue(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : v;
+            if (v != null && v.GetType().IsClass && v.GetType().Assembly == typeof(Object).Assembly && !(v is Delegate))
+            {
+                // A serialized class of the stand-ins (an EventDelegate): copied, its object references mapped.
+                var copy = MemberwiseCloneOf(v);
+                foreach (var f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (f.GetValue(v) is Object r && map.TryGetValue(r, out var mr)) f.SetValue(copy, mr);
+                return copy;
+            }
             if (v is Array a)
             {
                 var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

@@ -22,11 +22,19 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         /// <summary>The shipped file ShippedDataFolder/Resources/path.* (or path as is): a table (JSON) when its name is a
-        /// ScriptableObject type's full name, else a TextAsset. Without one, a blank placeholder prefab named after the path.</summary>
+        /// ScriptableObject type's full name, else a TextAsset. Without one, a blank placeholder prefab named after the path,
+        /// carrying what Placeholders.txt gives that path.</summary>
         public static Object Load(string path)
         {
             if (loaded.TryGetValue(path, out var o) && o != null) return o;
-            return loaded[path] = LoadFile(path) ?? new GameObject(path.Split('/').Last(), true) { IsPlaceholder = true };
+            var found = LoadFile(path);
+            if (found == null)
+            {
+                var prefab = new GameObject(path.Split('/').Last(), true) { IsPlaceholder = true };
+                Runtime.Furnish(prefab, "prefab", path);
+                found = prefab;
+            }
+            return loaded[path] = found;
         }
 
         static Object LoadFile(string path)

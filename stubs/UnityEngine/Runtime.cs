@@ -196,26 +196,32 @@ namespace UnityEngine.StandIn
         /// <summary>Whether Unity would serialize the field: public or [SerializeField], not static, readonly or [NonSerialized].</summary>
         internal static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized
+            return !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)
                 && (f.IsPublic || Has(f, "SerializeField"));
         }
         static bool Has(FieldInfo f, string attribute) { return f.CustomAttributes.Any(a => a.AttributeType.Name == attribute + "Attribute" || a.AttributeType.Name == attribute); }
 
         /// <summary>Fills the unset serialized (and not hidden) GameObject/Transform/component fields of a game component on a
-        /// placeholder with blank children named after the fields, as the unwritten scene or prefab would have.</summary>
+        /// placeholder with blank children named after the fields, as the unwritten scene or prefab would have, or with what
+        /// the table (Placeholders.txt) gives them.</summary>
         internal static void FillFields(Component c)
         {
-            var go = c.gameObject;
-            if (go.fillDepth >= 12) return;
+            if (c.gameObject.fillDepth >= 12) return;
             for (var t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    var ft = f.FieldType;
-                    if (!IsSerialized(f) || Has(f, "HideInInspector") || ft.IsAbstract || (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))) continue;
-                    if ((Object)f.GetValue(c) != null) continue;
-                    var child = BlankChild(go.transform, f.Name);
-                    f.SetValue(c, ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.transform : (object)child.GetComponent(ft));
-                }
+                    FillField(c, f);
+        }
+
+        static void FillField(Component c, FieldInfo f)
+        {
+            var ft = f.FieldType;
+            if (!IsSerialized(f) || Has(f, "HideInInspector") || TableSetting(c, f)) return;
+            var cur = f.GetValue(c);
+            if (ft.IsArray ? cur is Array a && a.Length > 0 : cur is Object o && o != null) return;
+            var value = TableValue(c, f);
+            if (value == null && (ft.IsArray || ft.IsAbstract || (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)))) return;
+            f.SetValue(c, value ?? Pick(BlankChild(c.transform, f.Name), ft));
+            WireClick(c, f);
         }
 
         /// <summary>The child of that name, made as a blank placeholder when there is none.</summary>

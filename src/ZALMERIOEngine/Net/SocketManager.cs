@@ -30,6 +30,24 @@ namespace ZALMERIOEngine.Managers
         private string lastIp;
         private int lastPort;
         private SocketPump pump;
+        /// <summary>Codes sent and not yet answered on this link (-1: the connect), with the real time each began.</summary>
+        private readonly List<KeyValuePair<int, DateTime>> awaiting = new List<KeyValuePair<int, DateTime>>();
+
+        /// <summary>
+        /// True while a connect is in flight or a sent packet awaits its reply (a reply carries the
+        /// code it answers; one unanswered for 5 s real time no longer counts).
+        /// </summary>
+        public bool busy
+        {
+            get
+            {
+                lock (awaiting)
+                {
+                    awaiting.RemoveAll(a => (DateTime.UtcNow - a.Value).TotalSeconds > 5);
+                    return awaiting.Count > 0;
+                }
+            }
+        }
 
         public void Init()
         {
@@ -49,14 +67,21 @@ namespace ZALMERIOEngine.Managers
             lastPort = port;
             int id = linkId;
             TcpClient c = client = new TcpClient();
+            Await(id, -1, true);
             Task.Run(() => c.Connect(ip, port)).ContinueWith(t =>
             {
                 if (t.IsFaulted)
                 {
-                    Post(id, Crash);
+                    Post(id, () => { ZALMERIOEngine.Log.Logger.Log("SocketManager: connect to " + ip + ":" + port + " failed"); Crash(); });
+                    Await(id, -1, false);
                     return;
                 }
-                Post(id, () => EventManager.instance.DispatchEvent(EventManager.instance, "socket_onConnect"));
+                Post(id, () =>
+                {
+                    ZALMERIOEngine.Log.Logger.Log("SocketManager: connected to " + ip + ":" + port);
+                    EventManager.instance.DispatchEvent(EventManager.instance, "socket_onConnect");
+                });
+                Await(id, -1, false);
                 ReadLoop(id, c);
             }, TaskContinuationOptions.LongRunning);
         }
@@ -70,7 +95,11 @@ namespace ZALMERIOEngine.Managers
         /// <summary>Closes the link without raising "socket_abnormalCrash".</summary>
         public void Close()
         {
-            linkId++;
+            lock (awaiting)
+            {
+                linkId++;
+                awaiting.Clear();
+            }
             if (client != null)
             {
                 client.Close();
@@ -89,6 +118,7 @@ namespace ZALMERIOEngine.Managers
             }
             try
             {
+                Await(linkId, pkg.code, true);
                 c.GetStream().Write(pkg.ToBytes());
             }
             catch (Exception)
@@ -115,18 +145,40 @@ namespace ZALMERIOEngine.Managers
                     Buffer.BlockCopy(frame, 8, body, 0, body.Length);
                     PackageIn pkg = new PackageIn(BinaryPrimitives.ReadInt32BigEndian(frame), BinaryPrimitives.ReadInt32BigEndian(new ReadOnlySpan<byte>(frame, 4, 4)), body);
                     Post(id, () => ProtocolManager.instance.Receive(pkg));
+                    Await(id, pkg.code, false);
                 }
             }
             catch (Exception)
             {
                 Post(id, Crash);
+                Await(id, 0, false);
             }
         }
 
         private void Crash()
         {
+            ZALMERIOEngine.Log.Logger.Log("SocketManager: link lost");
             Close();
             EventManager.instance.DispatchEvent(EventManager.instance, "socket_abnormalCrash");
+        }
+
+        /// <summary>
+        /// For the link id only: adds code to what is awaited, or takes the first entry of code off
+        /// (code 0: every entry; the link is gone).
+        /// </summary>
+        private void Await(int id, int code, bool add)
+        {
+            lock (awaiting)
+            {
+                if (id != linkId)
+                    return;
+                if (add)
+                    awaiting.Add(new KeyValuePair<int, DateTime>(code, DateTime.UtcNow));
+                else if (code == 0)
+                    awaiting.Clear();
+                else if (awaiting.FindIndex(a => a.Key == code) is int i && i >= 0)
+                    awaiting.RemoveAt(i);
+            }
         }
 
         private void Post(int id, Action work)

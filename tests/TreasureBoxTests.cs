@@ -1,0 +1,131 @@
+// Issue 7: the treasure box (cards, prizes and their panels), played through the start program against the stand-in server.
+// Caught cards are seeded the way the game reads them at start (PlayerPrefs pf_gainedCardAmount). A card is clicked again
+// only in a restarted player: the game throttles card clicks to one a real second (GlobalUtil.isNormalClick).
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+[Collection("server")]
+public class TreasureBoxTests
+{
+    const string Open = "wait 0.2; call MainSceneView.Respond_btnAwardBox; wait 2; ";
+
+    /// <summary>A fresh data folder holding cards caught but not yet posted.</summary>
+    static string Caught(int cards)
+    {
+        string data = Harness.NewDataFolder();
+        Directory.CreateDirectory(Path.Combine(data, "persistent"));
+        File.WriteAllText(Path.Combine(data, "persistent", "PlayerPrefs.json"), "{\"pf_gainedCardAmount\":\"i:" + cards + "\"}");
+        return data;
+    }
+
+    /// <summary>One caught card opened with the map's tag (1: the film ticket prize, 3: the juice ad); returns the data folder.</summary>
+    static string OpenedCard(int tag)
+    {
+        string data = Caught(1);
+        Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; click n" + tag + "; wait 1; " + Open + "click GameObject/itemName; wait 2", data: data);
+        return data;
+    }
+
+    static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
+
+    [Fact]
+    public void AwardBoxPostsCaughtCardsAndListsThemFaceDown()
+    {
+        string output = Harness.Play(Open + "show; call DragRecognizer.get_enabled", data: Caught(2));
+        Assert.Contains("\"num\":2}", output);
+        Assert.Contains("TreasureBoxPanel [TreasureBoxPanelNew", output);
+        Assert.Equal(2, Count(output, "itemName [GetRecentlyItem"));
+        Assert.Equal(3, Count(output, "cardFront [UITexture]"));  // two cells and the item template
+        Assert.Contains("objGetRecently [UILabel] text=\"2\"", output);
+        Assert.Contains("get_enabled returned False", output);
+    }
+
+    [Fact]
+    public void ClickingAFaceDownCardFlipsItAndLowersTheBadge()
+    {
+        string output = Harness.Play(Open + "click GameObject/itemName; wait 2; show", data: Caught(2));
+        Assert.Contains("doOpenCardById request ok", output);
+        Assert.Contains("objGetRecently [UILabel] text=\"1\"", output);
+        Assert.Matches("itemName \\[GetRecentlyItem UIEventListener\\]\\s+cardBack \\[UITexture\\] texture=\\s+txtDesc \\[UILabel\\] text=\"[^\"]+\"", output);
+    }
+
+    [Fact]
+    public void OpenedPrizeCardShowsPictureCardThenPrizeViewAndItsPictures()
+    {
+        string data = OpenedCard(1);
+        string output = Harness.Play(Open + "click GameObject/itemName; wait 3; show; click btnNext; wait 2; click openImgBtn; wait 2; show", data: data);
+        Assert.Contains("goodsName [UILabel] text=\"电影票\"", output);
+        Assert.Contains("typeTag [UISprite] sprite=prize_tag", output);
+        Assert.Matches("descriptionInfo \\[UILabel\\] text=\"\\d{4}年\\d\\d月\\d\\d日前有效\"", output);
+        Assert.Contains("prizeNameLabel [UILabel] text=\"电影票\"", output);
+        Assert.Contains("prizeDescLabel [UILabel] text=\"一张卡即可兑换电影票一张。\"", output);
+        Assert.Contains("prizeProvidCompanyNameLabel [UILabel] text=\"星宝文化传媒有限公司\"", output);
+        Assert.Matches("surplusTimeLabel \\[UILabel\\] text=\"\\d+天\\d+时\\d+分\\d+秒\"", output);
+        // The pictures: one cell each, loaded over HTTP and cached under temporaryCachePath.
+        Assert.Equal(2, Count(output, "PictureItem(Clone)"));
+        Assert.True(File.Exists(Path.Combine(data, "cache", "Asset", "Image", "prize3-1.png")));
+        Assert.True(File.Exists(Path.Combine(data, "cache", "Asset", "Image", "prize3-2.png")));
+    }
+
+    [Fact]
+    public void OpenedAdCardShowsAdDetailsReportsAndOpensContactLinks()
+    {
+        string output = Harness.Play(Open + "click GameObject/itemName; wait 3; click btnNext; wait 2; click btnReport; wait 1; "
+            + "click btnWebAddress; click btnEmail; show", data: OpenedCard(3));
+        Assert.Contains("typeTag [UISprite] sprite=ad_tag", output);
+        Assert.Contains("txtGoodsName [UILabel] text=\"星宝果汁 新品上市\"", output);
+        Assert.Contains("txtGoodsDetails [UILabel] text=\"清爽果汁，买一送一。\"", output);
+        Assert.Contains("btnPhoneNo [UIButton UILabel UIEventListener] button text=\"020-88886666-801\"", output);
+        Assert.Contains("POST_doReportPrize OK", output);
+        Assert.Contains("btnReport [UIButton UIEventListener UISprite] button sprite=report_down_btn", output);
+        Assert.Contains("[Android] com.unity3d.player.UnityPlayer.currentActivity.openURL(http://127.0.0.1/starbaby)", output);
+        Assert.Contains("openEmail(, , service@starbaby.example", output);
+    }
+
+    [Fact]
+    public void ClaimedPrizeIsListedUnderMyPrizesAndShowsItsCodeRecordsAndExchangeWays()
+    {
+        string data = OpenedCard(1);
+        string claim = Harness.Play(Open + "click GameObject/itemName; wait 3; click btnNext; wait 2; click receiveAwardBtn; wait 1; "
+            + "input inputName 张三; input inputPhone 13800138000; input inputAddress 广州市天河区星河路2号; input inputEmail zs@example.com; "
+            + "click AwardPanel/btnConfirm; wait 1; click ConfirmAwardPanel/btnConfirm; wait 3", data: data);
+        Assert.Contains("领取成功", claim);
+        string output = Harness.Play(Open + "click btnMyAward; wait 2; show; click myPrizePanel/GameObject/itemName; wait 3; click btnNext; wait 2; "
+            + "click realTimeBtn; click exchangeModeBtn; show", data: data);
+        Assert.Contains("getRecentPrizeList request ok", output);
+        Assert.Matches("itemName \\[MyAwardItem UIEventListener\\]\\s+imgAward \\[UITexture\\] texture=\\s+imgflare \\[UISprite\\] sprite=none\\s+txtDesc \\[UILabel\\] text=\"电影票\"", output);
+        Assert.Contains("getEcWay", output);
+        Assert.Matches("prizeCodeLabel \\[UILabel\\] text=\"[0-9a-f]{32}\"", output);
+        Assert.Contains("nameLabel [UILabel] text=\"张三\"", output);
+        Assert.Matches("dateTimeLabel \\[UILabel\\] text=\"\\d{4}-\\d\\d-\\d\\d \\d\\d:\\d\\d:\\d\\d\"", output);
+        Assert.Contains("ContentLabel [UILabel] text=\"gift@starbaby.example\"", output);
+    }
+
+    [Fact]
+    public void MapListsTagsAndTheChosenTagGoesOutWithTheNextCard()
+    {
+        string output = Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; show; click n3; wait 1; call DragRecognizer.get_enabled; "
+            + "call MainSceneView.Respond_btnAwardBox; wait 2; click GameObject/itemName; wait 2; show", data: Caught(1));
+        Assert.Contains("Label [UILabel ItemsUpdateLayout] text=\"生活好物\"", output);
+        Assert.Contains("text=\"数码电子\"", output);
+        Assert.Contains("text=\"美食饮品\"", output);
+        Assert.Contains("\"tagId\":3}", output);
+        Assert.Contains("txtDesc [UILabel] text=\"星宝果汁 新品上市\"", output);
+        // Closing the map undoes what opening it did: camera drag is back on.
+        Assert.Contains("get_enabled returned True", output);
+    }
+
+    [Fact]
+    public void LeavingTheBoxRestoresTheSceneAndTheBoxOpensAgain()
+    {
+        string output = Harness.Play(Open + "click btnExit; wait 1; call DragRecognizer.get_enabled; show; call MainSceneView.Respond_btnAwardBox; wait 2; show",
+            data: Caught(1));
+        int exit = output.IndexOf("[CMD] click btnExit"), reopen = output.IndexOf("[CMD] call MainSceneView.Respond_btnAwardBox", exit);
+        Assert.Contains("get_enabled returned True", output);
+        Assert.DoesNotContain("TreasureBoxPanel [", output.Substring(exit, reopen - exit));
+        Assert.Equal(1, Count(output.Substring(reopen), "itemName [GetRecentlyItem"));
+        Assert.Contains("objGetRecently [UILabel] text=\"1\"", output.Substring(reopen));
+    }
+}
