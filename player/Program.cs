@@ -33,6 +33,7 @@ static class Program
         GameConfig.netType = GameConfig.NetType.TEST_NET;
         GameConfig.IP = host;
         GameConfig.socketTest_ip = host;
+        Runtime.Busy.Add(() => ZALMERIOEngine.Managers.SocketManager.instance.busy); // frames wait (real time) for a connect or a reply
         string keyFile = Opt("key", Path.Combine(root, "stubs", "GameServer", "server-public.txt"));
         if (File.Exists(keyFile)) StarSecurity.CryptionUtils.InitPublicKey(File.ReadAllText(keyFile).Trim());
         else Console.WriteLine("[PLAYER] no key file " + keyFile + ": the game's own public key is used");

@@ -21,9 +21,9 @@ public class DungeonMainLevel : MonoBehaviour
     public void SelfStart()
     {
         scir_DungeonsView = transform.parent.parent.GetComponent<DungeonsView>();
-        // Chapters are counted from 1 for the data manager, hence curChapterNum + 1; this needs
-        // DungeonsView two levels up the hierarchy.
-        curChapterFirstLVDungeonID = DungeonDataManager.instance.GetCurChapterFirstDungeonID(scir_DungeonsView.curChapterNum + 1);
+        // Chapters are counted from 1 for the data manager, hence this panel's index + 1; this
+        // needs DungeonsView two levels up the hierarchy.
+        curChapterFirstLVDungeonID = DungeonDataManager.instance.GetCurChapterFirstDungeonID(System.Array.IndexOf(scir_DungeonsView.chapterSandPannels, this) + 1);
 
         InitCurLVPanel();
     }

@@ -93,7 +93,7 @@ public partial class NetRequestTimeOutManager
         }
         // The timeout is stopped before any failure panel appears, so a late timeout cannot raise
         // a second prompt for the same request.
-        tc_Timeout_NetRequest.Stop();
+        if (tc_Timeout_NetRequest != null) tc_Timeout_NetRequest.Stop();
 
         if (!_success)
         {

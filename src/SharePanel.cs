@@ -82,7 +82,7 @@ public class SharePanel : PanelUI_Base {
     //分享
     public void ShareStart(PlatformType  _platformType)
     {
-        Facade.Instance.SendNotification("SHOW_SHARE_FAILURE_PANEL");
+        // The failure popup is shown by shareCallback when a share fails, not on every tap.
         // While false, further taps are ignored until the share callback or the missing-data path
         // resets it.
         if (ShareWhetherOrNot)                                               // 防止分享嚣张狂点问题

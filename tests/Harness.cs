@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -74,12 +75,9 @@ public static class Harness
         return p;
     }
 
-    static string FindRoot()
+    // The repository holding this file: the player finds the server's key and the shipped data there.
+    static string FindRoot([CallerFilePath] string here = "")
     {
-        for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-            if (Directory.Exists(Path.Combine(d.FullName, "src")) && Directory.Exists(Path.Combine(d.FullName, "stubs"))) return d.FullName;
-        for (var d = new DirectoryInfo(Directory.GetCurrentDirectory()); d != null; d = d.Parent)
-            if (Directory.Exists(Path.Combine(d.FullName, "src")) && Directory.Exists(Path.Combine(d.FullName, "stubs"))) return d.FullName;
-        return Directory.GetCurrentDirectory();
+        return Path.GetDirectoryName(Path.GetDirectoryName(here));
     }
 }

@@ -77,7 +77,7 @@ public class RequestTests
             // One frame a command: the overlay stands while getDeviceId is out, then the tip takes its place.
             for (int i = 0; i < 6; i++) player.StandardInput.WriteLine("show");
             string seen = WaitFor(output, "LB_tipNetExceType [UILabel] text=\"网络连接异常,请稍后再试!\"");
-            int overlay = seen.IndexOf("Panel_NetWaiting [NetWaitingUI]");
+            int overlay = seen.IndexOf("Panel_NetWaiting [NetWaitingUI");
             Assert.True(overlay >= 0 && overlay < seen.IndexOf("PopPanel_NetTip_Exce"), seen);
             Assert.Contains("Get_doDeviceId Fail->Connection refused", seen);
             using (var back = new Server("--host 127.0.0.105 --socket-port 10105"))

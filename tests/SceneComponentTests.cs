@@ -11,11 +11,11 @@ public class SceneComponentTests
     public void OutLogWritesOnlyTheTaggedLinesAndOnlyAtLogLevelNormal()
     {
         string data = Harness.NewDataFolder();
-        // `call OutLog.Log` with no argument throws: an untagged error line while OutLog listens.
-        string output = Harness.Play("add Logs OutLog; call OutLog.Log; wait 31", "--module MainSceneModule --log Normal", data);
+        // BounsValue logs tagged lines on Start; `call OutLog.Log` with no argument throws: an untagged error line.
+        string output = Harness.Play("add Logs OutLog; add Hit BounsValue; call OutLog.Log; wait 31", "--module MainSceneModule --log Normal", data);
         Assert.Contains("[ERROR] NullReferenceException", output);
         string[] lines = Directory.GetFiles(Path.Combine(data, "cache", "Log")).SelectMany(File.ReadAllLines).ToArray();
-        Assert.Contains(lines, l => l.Contains("getConfigInfo"));
+        Assert.Contains("[StarBaby] hit size:(1.0, 1.0, 1.0)", lines);
         Assert.All(lines, l => Assert.Contains("StarBaby", l));
 
         string other = Harness.NewDataFolder();

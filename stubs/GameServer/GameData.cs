@@ -63,7 +63,7 @@ namespace GameServer
             "/customerDevice/app/getDeviceId", "/customerCard/app/getRecentCardsList", "/customerCard/app/getHasOpenedCards",
             "/prize/app/getPrizeInfoById", "/customerCard/app/getPrizeFragmentCountByCondtion", "/prizeExchange/app/getEcRecord",
             "/entAccount/app/getAccInfoById", "/prizeExchange/app/getEcWay", "/report/app/reportPrize", "/app/getPrizeTag",
-            "/accountlog/app/doLogoutRecord", "/accountlog/app/doLoginRecord" };
+            "/accountlog/app/doLogoutRecord", "/accountlog/app/doLoginRecord", "/controlConfig/getConfigInfo" };
         static readonly HashSet<string> encrypted = new HashSet<string> {
             "/controlConfig/app/getConfigInfo", "/customerCard/app/getCustCardsByNum", "/customerCard/app/doOpenCardById",
             "/prizeExchange/app/getRecentPrizeList", "/prizeExchange/app/doUpdatePrizeInfo", "/customerCard/app/doSharePrizeInfo" };
@@ -111,6 +111,7 @@ namespace GameServer
                 case "/customerCard/app/getRecentCardsList":
                     return Ok(CardsOf(PlayerOf(d, "appId")).Where(c => c.prize == null).Select(c => c.id).ToArray());
                 case "/controlConfig/app/getConfigInfo":
+                case "/controlConfig/getConfigInfo": // the debug script JsonTest asks here, unencrypted
                     // Settings never set in the console: no data.
                     return Ok(meteor == null ? null : new { starFlySpeed = meteor[0], starFrequency = meteor[1], getStarTime = meteor[2] });
                 case "/customerCard/app/getCustCardsByNum":

@@ -2,8 +2,8 @@
 // (or the loopback address given with --host).
 // Wire format (as in src/ZALMERIOEngine/Net/PackageConverter.cs, big-endian): int32 length of what follows,
 // int32 code, int32 errCode, body = public fields in declaration order (int int32, string int32 byte count
-// (-1 = null) + UTF-8, ...). Answers 9999 (hello) and 10006 (heartbeat), pushes 9998 (server time) every
-// 10 s. Typing "drop" on the server's console (or calling Drop) cuts every open link.
+// (-1 = null) + UTF-8, ...). Answers 9999 (hello) and 10006 (heartbeat), pushes 9998 (server time) before
+// each hello reply and every 10 s. Typing "drop" on the server's console (or calling Drop) cuts every open link.
 // Dungeon (32001-32009) and wakan (13050) commands: each link plays its own small state (DungeonPlay below).
 using System;
 using System.Buffers.Binary;
@@ -39,6 +39,7 @@ namespace GameServer
 
         static void Serve(TcpClient c)
         {
+            c.NoDelay = true; // each reply or push goes out at once, not held for the client's acknowledgement
             NetworkStream s = c.GetStream();
             DungeonPlay play = new DungeonPlay();
             lock (links) links.Add(s);
@@ -57,6 +58,7 @@ namespace GameServer
                     {
                         case 9999: // hello: TestReq{string my_name} in, TestReq out
                             Console.WriteLine("[socket] 9999 hello: " + ReadStr(body));
+                            Send(s, 9998, Str("server time " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
                             Send(s, 9999, Str("hello from the stand-in server, you said: " + ReadStr(body)));
                             break;
                         case 10006: // heartbeat: the client sends a TestReq, the reply is HeartBeatResp{int timestamp}

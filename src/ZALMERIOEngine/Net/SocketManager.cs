@@ -32,10 +32,13 @@ namespace ZALMERIOEngine.Managers
         private SocketPump pump;
         /// <summary>Codes sent and not yet answered on this link (-1: the connect), with the real time each began.</summary>
         private readonly List<KeyValuePair<int, DateTime>> awaiting = new List<KeyValuePair<int, DateTime>>();
+        /// <summary>Set when something awaited got no answer in 2 s real time; cleared by the next packet received.</summary>
+        private bool silent;
 
         /// <summary>
         /// True while a connect is in flight or a sent packet awaits its reply (a reply carries the
-        /// code it answers; one unanswered for 5 s real time no longer counts).
+        /// code it answers). After one goes unanswered for 2 s real time, sends are not awaited
+        /// until the server answers again.
         /// </summary>
         public bool busy
         {
@@ -43,7 +46,7 @@ namespace ZALMERIOEngine.Managers
             {
                 lock (awaiting)
                 {
-                    awaiting.RemoveAll(a => (DateTime.UtcNow - a.Value).TotalSeconds > 5);
+                    silent |= awaiting.RemoveAll(a => (DateTime.UtcNow - a.Value).TotalSeconds > 2) > 0;
                     return awaiting.Count > 0;
                 }
             }
@@ -66,7 +69,7 @@ namespace ZALMERIOEngine.Managers
             lastIp = ip;
             lastPort = port;
             int id = linkId;
-            TcpClient c = client = new TcpClient();
+            TcpClient c = client = new TcpClient { NoDelay = true };
             Await(id, -1, true);
             Task.Run(() => c.Connect(ip, port)).ContinueWith(t =>
             {
@@ -99,6 +102,7 @@ namespace ZALMERIOEngine.Managers
             {
                 linkId++;
                 awaiting.Clear();
+                silent = false;
             }
             if (client != null)
             {
@@ -173,10 +177,17 @@ namespace ZALMERIOEngine.Managers
                 if (id != linkId)
                     return;
                 if (add)
-                    awaiting.Add(new KeyValuePair<int, DateTime>(code, DateTime.UtcNow));
-                else if (code == 0)
+                {
+                    if (!silent || code < 0)
+                        awaiting.Add(new KeyValuePair<int, DateTime>(code, DateTime.UtcNow));
+                    return;
+                }
+                if (code >= 0)
+                    silent = false;
+                int i = code == 0 ? -1 : awaiting.FindIndex(a => a.Key == code);
+                if (code == 0)
                     awaiting.Clear();
-                else if (awaiting.FindIndex(a => a.Key == code) is int i && i >= 0)
+                else if (i >= 0)
                     awaiting.RemoveAt(i);
             }
         }
