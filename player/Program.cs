@@ -27,6 +27,9 @@ static class Program
 
         Runtime.DataFolder = Path.GetFullPath(Opt("data", "data"));
         Runtime.ShippedDataFolder = Path.GetFullPath(Opt("shipped", Path.Combine(root, "src")));
+        string[] screen = Opt("screen", "720x1280").Split('x'); // the device's screen in pixels
+        Screen.width = int.Parse(screen[0]);
+        Screen.height = int.Parse(screen[1]);
 
         // The server settings point at this machine before anything reads them.
         string host = Opt("server", "127.0.0.1");
@@ -138,8 +141,14 @@ static class Program
             case "add":
                 Add(a1, rest);
                 break;
+            case "drag":
+                Vector2[] ends = (a1 + " " + rest).Split(' ').Select(p => p.Split(',')).Where(p => p.Length == 2)
+                    .Select(p => new Vector2(float.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture))).ToArray();
+                if (ends.Length == 2) Runtime.Drag(ends[0], ends[1]);
+                else Say("drag needs two screen points X,Y X,Y");
+                break;
             default:
-                Say("unknown command " + cmd + " (show click call input select tap key pause resume wait add quit)");
+                Say("unknown command " + cmd + " (show click call input select tap key drag pause resume wait add quit)");
                 break;
         }
     }
@@ -181,10 +190,21 @@ static class Program
             else if (c is UIPopupList p) parts.Add("popup=\"" + Esc(p.value) + "\"");
             else if (c is UIButton b) parts.Add(b.isEnabled ? "button" : "button(disabled)");
             else if (c is UIImageButton ib) parts.Add(ib.isEnabled ? "button" : "button(disabled)");
+            else if (c is SpriteRenderer sr) parts.Add("sprite=" + (sr.sprite != null ? sr.sprite.name : "none"));
+            else if (c is Camera cam && (cam.orthographicSize != 5f || cam.rect != new Rect(0f, 0f, 1f, 1f)))
+                parts.Add("size=" + N(cam.orthographicSize) + " rect=(" + N(cam.rect.x) + "," + N(cam.rect.y) + "," + N(cam.rect.width) + "," + N(cam.rect.height) + ")");
         }
+        // The object's own scale and rotation where they are not the default.
+        if (g.transform.localScale != Vector3.one) parts.Add("scale=" + V(g.transform.localScale));
+        Vector3 e = g.transform.localEulerAngles;
+        e = new Vector3((float)Math.Round(e.x, 3) % 360f, (float)Math.Round(e.y, 3) % 360f, (float)Math.Round(e.z, 3) % 360f);
+        if (e != Vector3.zero) parts.Add("rotation=" + V(e));
         Console.WriteLine(string.Join(" ", parts));
         for (int i = 0; i < g.transform.childCount; i++) Show(g.transform.GetChild(i).gameObject, depth + 1);
     }
+
+    static string N(float f) { return f.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture); }
+    static string V(Vector3 v) { return "(" + N(v.x) + "," + N(v.y) + "," + N(v.z) + ")"; }
 
     static string Esc(string s) { return (s ?? "").Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\"", "\\\""); }
 

@@ -43,7 +43,6 @@ public class ClaimShareTests
             + "input inputPhone 13812345678; click AwardPanel/btnConfirm; wait 1; show; "
             + "click ConfirmAwardPanel/btnConfirm; wait 1; show; wait 3; show", data: data);
 
-        System.IO.File.WriteAllText("/tmp/j8-test-out.txt", output);
         string checkedForm = Screen(output, 0), confirm = Screen(output, 1), success = Screen(output, 2), after = Screen(output, 3);
         Assert.Contains("labelPhoneTips", checkedForm);
         Assert.DoesNotContain("ConfirmAwardPanel", checkedForm);

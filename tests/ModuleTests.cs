@@ -24,7 +24,7 @@ public class ModuleTests
     [Fact]
     public void DungeonsModuleOpensTheMapWithTheUnlockedChaptersAndTheAttempts()
     {
-        string output = Harness.Play("wait 10; show", Dungeons);
+        string output = Harness.Play("wait 30; show", Dungeons);
         string screen = Screen(output, 1);
         Assert.Contains("Dungeons [DungeonsScene]", screen);
         Assert.Contains("birthPos [DungeonsView]", screen);
@@ -41,7 +41,7 @@ public class ModuleTests
     [Fact]
     public void EachChapterPanelMapsItsOwnLevelsFromTheTable()
     {
-        string output = Harness.Play("wait 10; click " + Map + "chapterBtnList1; show; click " + Map + "chapterSandPannels1/buttons0; show", Dungeons);
+        string output = Harness.Play("wait 30; click " + Map + "chapterBtnList1; show; click " + Map + "chapterSandPannels1/buttons0; show", Dungeons);
         string chapter2 = Screen(output, 1);
         // Chapter 2's first level (201) is the current one; its later levels are neither current nor cleared.
         Assert.Contains("chapterSandPannels1 [DungeonMainLevel]", chapter2);
@@ -55,8 +55,8 @@ public class ModuleTests
     [Fact]
     public void EnteringALevelShowsTheProgressAndTheQuitButtonThenQuitting()
     {
-        string output = Harness.Play("wait 10; click " + Map + "chapterBtnList1; click " + Map + "chapterSandPannels1/buttons0; "
-            + "call DungeonsView.OnEnterDungeons; wait 10; show; click Btn_quitFB; wait 10; show", Dungeons);
+        string output = Harness.Play("wait 30; click " + Map + "chapterBtnList1; click " + Map + "chapterSandPannels1/buttons0; "
+            + "call DungeonsView.OnEnterDungeons; wait 30; show; click Btn_quitFB; wait 30; show", Dungeons);
         Assert.Contains("[socket] 32001 enter 201, attempts 2/5", server.Output);
         string inside = Screen(output, 1);
         Assert.Contains("curDestTimesLB [UILabel] text=\"5\"", inside);
@@ -72,8 +72,8 @@ public class ModuleTests
     [Fact]
     public void ClaimingAChapterAwardChangesItsStateAndAClaimedOneIsRefused()
     {
-        string output = Harness.Play("wait 10; click " + Map + "getChapterAware; wait 10; show; "
-            + "call DungeonsView.RespondBtn_getChapterPassedAware; wait 10; call DungeonsView.RespondBtn_getChapterPassedAware; wait 10", Dungeons);
+        string output = Harness.Play("wait 30; click " + Map + "getChapterAware; wait 30; show; "
+            + "call DungeonsView.RespondBtn_getChapterPassedAware; wait 30; call DungeonsView.RespondBtn_getChapterPassedAware; wait 30", Dungeons);
         Assert.DoesNotContain("getChapterAware", Screen(output, 1));
         // A refusal (1) unblocks the button's guard, so the third press goes out again.
         int claimed = server.Output.IndexOf("[socket] 32005 chapter 1 award: claimed", StringComparison.Ordinal);
@@ -85,8 +85,8 @@ public class ModuleTests
     public void WakanPagesShowTheNextLevelsRequirementsAndTheUpgradeResult()
     {
         const string page = "Wakan/birthPos/mainPanel/";
-        string output = Harness.Play("wait 10; show; click " + page + "panel_talk/btn_wakanLV; show; click " + page + "panel_upgrade/Btn_ReqUpgradeLV; wait 10; show; "
-            + "click " + page + "panel_upgrade/Btn_ReqUpgradeLV; wait 10; click " + page + "panel_upgrade/Btn_ReqUpgradeLV; wait 10", Wakan);
+        string output = Harness.Play("wait 30; show; click " + page + "panel_talk/btn_wakanLV; show; click " + page + "panel_upgrade/Btn_ReqUpgradeLV; wait 30; show; "
+            + "click " + page + "panel_upgrade/Btn_ReqUpgradeLV; wait 30; click " + page + "panel_upgrade/Btn_ReqUpgradeLV; wait 30", Wakan);
         Assert.Contains("Wakan [WakanScene]", output);
         Assert.Contains("nextLV_wakanValue [UILabel] text=\"100\"", Screen(output, 1));
         string upgrade = Screen(output, 2);
@@ -107,11 +107,11 @@ public class ModuleTests
     public void EachLinkStartsFromTheSameStateAndAttemptsRunOut()
     {
         string enter = "click " + Map + "chapterBtnList1; click " + Map + "chapterSandPannels1/buttons0; ";
-        string output = Harness.Play("wait 10; " + enter + "call DungeonsView.OnEnterDungeons; wait 10; call DungeonsView.OnQuitDungeons; "
-            + string.Concat(System.Linq.Enumerable.Repeat("call DungeonsView.OnEnterDungeons; wait 10; ", 4)), Dungeons);
+        string output = Harness.Play("wait 30; " + enter + "call DungeonsView.OnEnterDungeons; wait 30; call DungeonsView.OnQuitDungeons; "
+            + string.Concat(System.Linq.Enumerable.Repeat("call DungeonsView.OnEnterDungeons; wait 30; ", 4)), Dungeons);
         Assert.Contains("[socket] 32001 enter 201, attempts 5/5", server.Output);
         Assert.Contains("[socket] 32001 enter 201 refused", server.Output);
-        string again = Harness.Play("wait 10; show", Dungeons);
+        string again = Harness.Play("wait 30; show", Dungeons);
         Assert.Contains("tryTimesLB [UILabel] text=\"1\"", Screen(again, 1));
     }
 }

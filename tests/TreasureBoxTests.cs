@@ -100,7 +100,7 @@ public class TreasureBoxTests
         Assert.Matches("prizeCodeLabel \\[UILabel\\] text=\"[0-9a-f]{32}\"", output);
         Assert.Contains("nameLabel [UILabel] text=\"张三\"", output);
         Assert.Matches("dateTimeLabel \\[UILabel\\] text=\"\\d{4}-\\d\\d-\\d\\d \\d\\d:\\d\\d:\\d\\d\"", output);
-        File.WriteAllText("/tmp/j7/dbg.txt", output); Assert.Contains("ContentLabel [UILabel] text=\"gift@starbaby.example\"", output);
+        Assert.Contains("ContentLabel [UILabel] text=\"gift@starbaby.example\"", output);
     }
 
     [Fact]

@@ -1,0 +1,157 @@
+// The app's life (issue 9): Engine's back key and quit dialog, background and foreground with the logout and
+// login records, quitting, the update prompt from getDeviceId, and the heartbeat watchdog.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+[Collection("server")]
+public class AppLifeTests
+{
+    readonly Server server;
+
+    public AppLifeTests(Server server)
+    {
+        this.server = server;
+    }
+
+    static int AppId(string output)
+    {
+        Match m = Regex.Match(output, @"device id------->(\d+)");
+        Assert.True(m.Success, output);
+        return int.Parse(m.Groups[1].Value);
+    }
+
+    /// <summary>The shared server's lines for one endpoint and one player, in order.</summary>
+    string[] Lines(string endpoint, int appId)
+    {
+        return server.Output.Split('\n').Where(l => l.StartsWith("[http] " + endpoint + " ") && l.Contains("\"loginCustomerId\":" + appId + ",")).ToArray();
+    }
+
+    static string After(string output, string command)
+    {
+        return output.Substring(output.IndexOf("[CMD] " + command + "\n"));
+    }
+
+    [Fact]
+    public void BackKeyAsksThenConfirmingSendsTheLogoutRecordAndQuits()
+    {
+        string output = Harness.Play("wait 3; tap imgNoBgFlare; wait 1; key escape; wait 1; show; click PopPanel_QuitGame/UB_sure; wait 2; show");
+        int appId = AppId(output);
+        Assert.Contains("PopPanel_QuitGame [TipBoard_quitGame", output);
+        Assert.Contains("{\"loginCustomerId\":" + appId + ",\"clickScreanTimes\":1,\"clickStarTimes\":0}", Lines("doLogoutRecord", appId).Single());
+        // The player quit 0.5 s after the click: the last show never ran.
+        Assert.Single(Regex.Matches(output, Regex.Escape("[CMD] show")));
+    }
+
+    [Fact]
+    public void CancelClosesTheDialogAndARepeatedBackKeyDoesNotStackDialogs()
+    {
+        string output = Harness.Play("wait 3; key escape; wait 1; key escape; wait 1; show; call TipBoard_quitGame.Respond_btn_cancle; wait 2; show");
+        int appId = AppId(output);
+        string first = After(output, "show");
+        Assert.Single(Regex.Matches(first.Substring(0, first.IndexOf("[CMD] call")), "PopPanel_QuitGame"));
+        Assert.DoesNotContain("PopPanel_QuitGame", After(output, "wait 2"));
+        Assert.Empty(Lines("doLogoutRecord", appId));
+        Assert.Contains("[CMD] wait 2\n", output);
+    }
+
+    [Fact]
+    public void BackgroundThenForegroundSendsTheLogoutThenTheLoginRecord()
+    {
+        string output = Harness.Play("wait 3; tap imgNoBgFlare; wait 1; pause; wait 2; resume; wait 2");
+        int appId = AppId(output);
+        Assert.Contains("\"clickScreanTimes\":1,\"clickStarTimes\":0}", Lines("doLogoutRecord", appId).Single());
+        Assert.Single(Lines("doLoginRecord", appId));
+        int logout = server.Output.IndexOf(Lines("doLogoutRecord", appId)[0]);
+        Assert.True(logout < server.Output.IndexOf(Lines("doLoginRecord", appId)[0]));
+        // Unity calls OnApplicationFocus(false) before OnApplicationPause(true): the parameterless handlers take
+        // their direction from call order, so the records go out when the app comes back.
+        Assert.DoesNotContain("POST_doLogoutRecord", output.Substring(0, output.IndexOf("[CMD] resume")));
+        Assert.Contains("POST_doLoginRecord OK", After(output, "resume"));
+    }
+
+    [Fact]
+    public void QuitSavesTheMeteorGameState()
+    {
+        string data = Harness.NewDataFolder();
+        Harness.Play("wait 3; quit", "--module MainSceneModule", data);
+        string prefs = File.ReadAllText(Path.Combine(data, "persistent", "PlayerPrefs.json"));
+        Assert.Matches("\"autoFetchTime\": \"s:\\d{14}\"", prefs);
+        Assert.Contains("\"fetchedStarsNum\": \"i:0\"", prefs);
+        Assert.Contains("\"createdCardNum\": \"i:0\"", prefs);
+    }
+
+    [Fact]
+    public void AnOptionalUpdateOpensTheUrlOrCarriesOn()
+    {
+        using (var newer = new Server("--host 127.0.16.1 --version 1.1.0"))
+        {
+            string output = Harness.Play("wait 3; show; click UpdateVersionPanel/choiceConfirmBtn; click UpdateVersionPanel/choiceCancelBtn; wait 3; show",
+                "--module MainSceneModule --server 127.0.16.1");
+            string panel = After(output, "show");
+            Assert.Contains("choiceConfirmBtn", panel);
+            Assert.Contains("choiceCancelBtn", panel);
+            Assert.DoesNotContain("confirmBtn [", panel.Replace("choiceConfirmBtn [", ""));
+            Assert.Contains("OpenURL http://127.0.16.1:8080/starbaby-superer/download/starbaby-1.1.0.apk", output);
+            Assert.DoesNotContain("getRecentCardsList", output.Substring(0, output.IndexOf("[CMD] click UpdateVersionPanel/choiceCancelBtn")));
+            string after = After(output, "click UpdateVersionPanel/choiceCancelBtn");
+            Assert.Contains("GET_getRecentCardsList request ok", after);
+            Assert.DoesNotContain("UpdateVersionPanel [", after);
+        }
+    }
+
+    [Fact]
+    public void AForcedUpdateOffersOnlyTheDownloadAndNothingGoesOn()
+    {
+        using (var major = new Server("--host 127.0.16.2 --version 2.0.0"))
+        {
+            string output = Harness.Play("wait 3; show; click UpdateVersionPanel/choiceCancelBtn; click UpdateVersionPanel/confirmBtn; pause; resume; wait 3",
+                "--module MainSceneModule --server 127.0.16.2");
+            Assert.Contains("confirmBtn [", After(output, "show"));
+            Assert.Contains("UpdateVersionPanel/choiceCancelBtn is not active", output);
+            Assert.Contains("OpenURL http://127.0.16.2:8080/starbaby-superer/download/starbaby-2.0.0.apk", output);
+            // Not logged in behind the prompt: no cards, no meteor settings, no logout record on the way out.
+            Assert.DoesNotContain("getRecentCardsList", major.Output);
+            Assert.DoesNotContain("doLogoutRecord", major.Output);
+        }
+    }
+
+    [Fact]
+    public void SilentHeartbeatsRaiseTheNetworkTipAndItsButtonReconnects()
+    {
+        var log = new StringBuilder();
+        Process hung = LivePlayer.StartServer("127.0.16.4", log);
+        try
+        {
+            using (var player = new LivePlayer("--module LoginModule --server 127.0.16.4"))
+            {
+                player.Do("input AccountName tester; select ServerName local; select PortName 10000; call LoginView.OnClickLogin; wait 20");
+                // The server stops answering but keeps the link: only the watchdog can notice.
+                LivePlayer.Signal(hung, "STOP");
+                string output = player.Do("wait 45; show");
+                Assert.DoesNotContain("网络发生异常断开", output);
+                // Checks every 15 s: the first after the stop still sees a reply, the next three count misses,
+                // the fourth silent one (about 70 s after the stop) raises the tip.
+                output = player.Do("wait 30; show");
+                Assert.Contains("heart beat info Disappeared!", output);
+                Assert.Contains("LB_tipInfo [UILabel] text=\"网络发生异常断开，请再次尝试连接..\"", output);
+                Assert.DoesNotContain("SocketManager: link lost", output);
+                LivePlayer.Signal(hung, "CONT");
+                output = player.Do("click PopPanel_SureTip/UB_sure; wait 2; show");
+                Assert.Contains("断开socket连接，并试图去重新连接socket!", output);
+                Assert.Equal(2, Regex.Matches(output, "SocketManager: connected to 127.0.16.4:10000").Count);
+                Assert.Equal(2, Regex.Matches(output, "reciveInfo cmd->helloFromU3D").Count);
+                Assert.DoesNotContain("PopPanel_", After(output, "wait 2"));
+            }
+        }
+        finally
+        {
+            LivePlayer.Signal(hung, "CONT");
+            hung.Kill(true);
+        }
+    }
+}
