@@ -155,14 +155,18 @@ static class Program
 
     static void Say(string s) { Console.WriteLine("[PLAYER] " + s); }
 
-    /// <summary>The object at a path from a root, else one of that name (or path ending) anywhere, active ones first.</summary>
+    /// <summary>The object at a path from a root, else one of that name (or path ending) anywhere, active ones first;
+    /// PATH#N: the Nth of those in the order `show` prints them (the second card of a grid: GameObject/itemName#2).</summary>
     static GameObject Find(string path)
     {
         if (string.IsNullOrEmpty(path)) return null;
-        GameObject go = Runtime.FindPath(path.Trim('/'));
+        int hash = path.LastIndexOf('#'), nth;
+        if (hash <= 0 || !int.TryParse(path.Substring(hash + 1), out nth) || nth < 1) nth = 1;
+        else path = path.Substring(0, hash);
+        GameObject go = nth == 1 ? Runtime.FindPath(path.Trim('/')) : null;
         if (go != null) return go;
         return Runtime.AllObjects().Where(g => g.name == path || PathOf(g).EndsWith("/" + path.Trim('/')))
-            .OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
+            .OrderBy(g => g.activeInHierarchy ? 0 : 1).Skip(nth - 1).FirstOrDefault();
     }
 
     static GameObject Target(string path, bool active)

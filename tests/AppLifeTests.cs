@@ -68,10 +68,9 @@ public class AppLifeTests
         Assert.Single(Lines("doLoginRecord", appId));
         int logout = server.Output.IndexOf(Lines("doLogoutRecord", appId)[0]);
         Assert.True(logout < server.Output.IndexOf(Lines("doLoginRecord", appId)[0]));
-        // Unity calls OnApplicationFocus(false) before OnApplicationPause(true): the parameterless handlers take
-        // their direction from call order, so the records go out when the app comes back.
-        Assert.DoesNotContain("POST_doLogoutRecord", output.Substring(0, output.IndexOf("[CMD] resume")));
-        Assert.Contains("POST_doLoginRecord OK", After(output, "resume"));
+        // The parameterless handlers take their direction from call order: the pause comes first going out.
+        Assert.Contains("POST_doLogoutRecord", output.Substring(0, output.IndexOf("[CMD] resume")));
+        Assert.DoesNotContain("POST_doLogoutRecord", After(output, "resume"));
     }
 
     [Fact]

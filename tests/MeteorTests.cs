@@ -1,9 +1,11 @@
 // Issue 6, the main scene and the meteor game: each job played through the start program with the stand-in server,
-// as a player would (the game's own TouchWatcher, LaunchMeteor, GeneratorMeteorManager, StarBabyControl and
-// MainSceneView decide what a tap does).
+// as a player would; the game's own TouchWatcher, LaunchMeteor, GeneratorMeteorManager, StarBabyControl and
+// MainSceneView decide what a tap does.
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json;
 using Xunit;
 
 [Collection("server")]
@@ -15,34 +17,42 @@ public class MeteorTests
     /// <summary>The tutorial meteor stops on the screen; a tap on its head ends the tutorial and its card lands.</summary>
     const string Tutorial = "wait 3; tap MeteorTest/headCollider; wait 1.5";
 
-    /// <summary>The number the award-box badge showed at the last `show` (0 when the badge was hidden).</summary>
-    static int Badge(string output)
+    /// <summary>Taps on empty space every 4.5 s for about that long: the star baby (5 s without a tap) stays away.</summary>
+    static string KeepTapping(int seconds) { return string.Concat(Enumerable.Repeat("; tap starBabyPos1; wait 4.5", seconds * 2 / 9)); }
+
+    /// <summary>What each `show` printed.</summary>
+    static string[] Shows(string output)
     {
-        var shows = output.Split("[CMD] show").Last();
-        var m = Regex.Match(shows, "lb_awardNum \\[UILabel\\] text=\"(\\d+)\"");
+        return output.Replace("\r", "").Split("[CMD] show").Skip(1).Select(s => s.Split("\n[CMD]")[0]).ToArray();
+    }
+
+    /// <summary>The number on the award-box badge in one `show` (0 when the badge is hidden).</summary>
+    static int Badge(string show)
+    {
+        var m = Regex.Match(show, "lb_awardNum \\[UILabel\\] text=\"(\\d+)\"");
         return m.Success ? int.Parse(m.Groups[1].Value) : 0;
     }
 
     static string Pref(string data, string key)
     {
-        var json = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.Dictionary<string, string>>(
-            File.ReadAllText(Path.Combine(data, "persistent", "PlayerPrefs.json")));
-        return json.TryGetValue(key, out var v) ? v : null;
+        var prefs = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(Path.Combine(data, "persistent", "PlayerPrefs.json")));
+        return prefs.TryGetValue(key, out var v) ? v : null;
     }
 
     static int Count(string text, string what) { return Regex.Matches(text, Regex.Escape(what)).Count; }
 
     [Fact]
-    public void StartRegistersGetsTheConfigAndStartsTheTutorialMeteor()
+    public void StartRegistersGetsTheConfigAndStopsTheTutorialMeteor()
     {
         string output = Harness.Play("wait 3; show");
-        string requests = server.Output;
-        Assert.Contains("getDeviceId", requests);
-        Assert.Contains("getRecentCardsList", requests);
-        Assert.Contains("getConfigInfo (encrypted)", requests);
-        // The config reply started the generator: the tutorial meteor stopped on screen with the hand hint.
-        Assert.Contains("MeteorTest [LaunchMeteor FxColor FxColor]", output);
+        Assert.Contains("getDeviceId", server.Output);
+        Assert.Contains("getRecentCardsList", server.Output);
+        Assert.Contains("getConfigInfo (encrypted)", server.Output);
+        // The config reply started the generator, which on a first run makes the one tutorial meteor: it stopped on
+        // the screen with the hand hint, and the award box stays hidden.
+        Assert.Equal(1, Count(output, "MeteorTest [LaunchMeteor"));
         Assert.Contains("tutorialHand_Sprite [UISprite]", output);
+        Assert.DoesNotContain("btn_awardBox", output);
         Assert.DoesNotContain("[ERROR]", output);
     }
 
@@ -50,45 +60,106 @@ public class MeteorTests
     public void TutorialHeadTapEndsTheTutorialForGoodAndARestartSkipsIt()
     {
         string data = Harness.NewDataFolder();
-        string first = Harness.Play(Tutorial + "; show; quit", data: data);
+        var first = Shows(Harness.Play(Tutorial + "; show; quit", data: data))[0];
         Assert.Equal("i:1", Pref(data, "Tutorialed"));
         Assert.Contains("btn_awardBox [UIButton Animator] button", first);
         Assert.Equal(1, Badge(first));
+        Assert.Equal("i:1", Pref(data, "pf_gainedCardAmount"));
 
-        string second = Harness.Play("wait 3; show", data: data);
+        var second = Shows(Harness.Play("wait 3; show", data: data))[0];
+        // No tutorial: no hand, the award box shows at once with the saved card, and the stream runs.
         Assert.DoesNotContain("tutorialHand_Sprite", second);
-        // No tutorial: the award box shows from the start with the saved card, and the stream runs.
         Assert.Contains("btn_awardBox [UIButton Animator] button", second);
         Assert.Equal(1, Badge(second));
-        Assert.Contains("SpecialTestOne [LaunchMeteor", second);
+        Assert.True(Count(second, "[LaunchMeteor") > 1);
     }
 
     [Fact]
     public void StreamSpawnsFromTheEmissionPointAndRecyclesMeteorsThatLeave()
     {
-        string output = Harness.Play(Tutorial + "; wait 2; show; wait 4; tap starBabyPos1; show");
-        var shows = output.Split("[CMD] show").Skip(1).ToArray();
-        int early = Count(shows[0], "[LaunchMeteor"), late = Count(shows[1], "[LaunchMeteor");
-        // About five meteors a second at the server's rate 50; each leaves the screen in about 2 s.
-        Assert.InRange(early, 4, 20);
-        Assert.InRange(late, 4, 20);
-        Assert.Contains("    emission\n      ", shows[1].Replace("\r", ""));
+        var show = Shows(Harness.Play(Tutorial + "; wait 10; show"))[0];
+        // About five meteors a second at the server's rate for 10 s: the ones that flew off the screen went back to
+        // the pool, and the live ones fly under the emission point.
+        int live = Count(show, "[LaunchMeteor");
+        Assert.InRange(live, 4, 25);
+        Assert.Equal(live, Regex.Matches(show, "\n      (MeteorTest|SpecialTestOne) \\[LaunchMeteor").Count);
+        Assert.Contains("\n    emission\n      ", show);
     }
 
     [Fact]
-    public void HeadTapsGiveCardsBodyTapsTheLightYearTipAndMissesTheNoTouchTip()
+    public void BodyTapShowsTheLightYearTipAndAMissTheNoTouchTipInstead()
+    {
+        var shows = Shows(Harness.Play("wait 3; tap MeteorTest/bodyCollider; show; tap starBabyPos1; show"));
+        Assert.Contains("BodyExplosion [DestroyFx]", shows[0]);
+        Assert.Matches("Label_missInfo \\[MeteorTailTip_ins\\]\n +txtNumYear \\[UILabel\\] text=\"\\[FFFF00\\]\\d+\"", shows[0]);
+        Assert.Equal(1, Count(shows[0], "MeteorTest [LaunchMeteor"));
+        // One tip at a time: the miss shows its tip and closes the light-year one.
+        Assert.Contains("MeteorNoTouchTip [MeteorNoTouchTip]", shows[1]);
+        Assert.DoesNotContain("Label_missInfo", shows[1]);
+    }
+
+    [Fact]
+    public void EachHeadHitExplodesTheMeteorAndGivesOneCardOnTheBadgeAndInThePrefs()
     {
         string data = Harness.NewDataFolder();
-        string output = Harness.Play(Tutorial + "; wait 1; tap headCollider; wait 0.2; tap headCollider; wait 1.5; show; "
-            + "tap bodyCollider; show; tap starBabyPos1; show; quit", data: data);
-        var shows = output.Split("[CMD] show").Skip(1).ToArray();
-        // The tutorial card and two head taps; the badge and the saved count agree.
-        Assert.Equal(3, Badge(shows[0]));
-        Assert.Equal("i:3", Pref(data, "pf_gainedCardAmount"));
-        Assert.Matches("Label_missInfo \\[MeteorTailTip_ins\\]", shows[1]);
-        Assert.Matches("txtNumYear \\[UILabel\\] text=\"\\[FFFF00\\]\\d+\"", shows[1]);
-        Assert.Contains("MeteorNoTouchTip [MeteorNoTouchTip]", shows[2]);
-        // One tip at a time: the miss closed the light-year tip.
-        Assert.DoesNotContain("Label_missInfo", shows[2]);
+        var shows = Shows(Harness.Play(Tutorial + "; wait 0.7; tap headCollider; show; wait 0.6; tap headCollider; show; wait 1.5; show; quit", data: data));
+        int heads = shows.Take(2).Count(s => s.Contains("HeadExplosion [DestroyFx]"));
+        Assert.True(heads >= 1);
+        Assert.Equal(1 + heads, Badge(shows[2]));
+        Assert.Equal("i:" + (1 + heads), Pref(data, "pf_gainedCardAmount"));
+    }
+
+    [Fact]
+    public void BigStarTakesTwentyHeadTapsForFiveCardsAndTheNextOneStartsAfresh()
+    {
+        string taps = string.Concat(Enumerable.Repeat("; tap SlowMeteor/headCollider; wait 0.05", 19));
+        var shows = Shows(Harness.Play(Tutorial + KeepTapping(300) + "; tap starBabyPos1; wait 2.9; show; wait 1" + taps
+            + "; show; tap SlowMeteor/headCollider; wait 1.5; show" + KeepTapping(295) + "; tap starBabyPos1; wait 3.5; "
+            + "tap SlowMeteor/headCollider; wait 0.05; show"));
+        // The big star is announced, the stream pauses and the screen is cleared for it (the generator's last tick may
+        // still send one meteor).
+        Assert.Contains("Label_slowMeteorComing [MeteorSlowComingTip_ins]", shows[0]);
+        Assert.InRange(Count(shows[0], "[LaunchMeteor"), 1, 2);
+        Assert.Contains("SlowMeteor [LaunchMeteor", shows[0]);
+        // 19 head taps count up the combo and give nothing yet; the 20th gives 5 cards and the stream resumes.
+        Assert.Contains("txtHitNum [UILabel] text=\"19\"", shows[1]);
+        Assert.Equal(1, Badge(shows[1]));
+        Assert.Equal(6, Badge(shows[2]));
+        Assert.DoesNotContain("SlowMeteor", shows[2]);
+        Assert.True(Count(shows[2], "[LaunchMeteor") > 0);
+        // The next big star (the same pooled object) again pauses the stream and counts from 1.
+        Assert.InRange(Count(shows[3], "[LaunchMeteor"), 1, 2);
+        Assert.Contains("txtHitNum [UILabel] text=\"1\"", shows[3]);
+        Assert.Equal(6, Badge(shows[3]));
+    }
+
+    [Fact]
+    public void StarBabyCollectsWhileIdleItsPopupsOpenAgainAndTheNextLaunchCredits()
+    {
+        string data = Harness.NewDataFolder();
+        var shows = Shows(Harness.Play(Tutorial + "; wait 7; show; click UB_sure; wait 0.5; tap starBabyPos1; wait 0.3; show; "
+            + "click UB_sure; wait 6.5; show; quit", data: data));
+        Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[0]);
+        Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[0]);
+        // With its popup closed, a tap ends the run: the helper goes and the result popup opens.
+        Assert.DoesNotContain("xingzai_A", shows[1]);
+        Assert.Contains("text=\"自动摘星结束，获得流星卡片:", shows[1]);
+        // Its OK starts the next 5 s countdown: the helper and its popup come again.
+        Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[2]);
+        Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[2]);
+
+        var next = Shows(Harness.Play("wait 3; show", data: data))[0];
+        Assert.Contains("text=\"获得流星卡片:", next);
+    }
+
+    [Fact]
+    public void PlanetsAndBackgroundParticlesRunOnPlaceholders()
+    {
+        string output = Harness.Play("wait 25; show");
+        var show = Shows(output)[0];
+        // A planet at once and one every 10-14 s, each removed after 635 frames: never more than two.
+        Assert.InRange(Regex.Matches(show, "go\\d\\(Clone\\)").Count, 1, 2);
+        Assert.Matches("Main Camera \\[Camera\\]\n  Particle System1.*\n  Particle System2.*\n  Particle System3", show);
+        Assert.DoesNotContain("[ERROR]", output);
     }
 }

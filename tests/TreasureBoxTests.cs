@@ -1,6 +1,7 @@
 // Issue 7: the treasure box (cards, prizes and their panels), played through the start program against the stand-in server.
 // Caught cards are seeded the way the game reads them at start (PlayerPrefs pf_gainedCardAmount). A card is clicked again
-// only in a restarted player: the game throttles card clicks to one a real second (GlobalUtil.isNormalClick).
+// only in a restarted player: the game throttles card clicks to one a real second (GlobalUtil.isNormalClick). `NAME#2` is the
+// player's way to the second of several objects so named (the second card of the grid).
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -20,10 +21,11 @@ public class TreasureBoxTests
         return data;
     }
 
-    /// <summary>One caught card opened with the map's tag (1: the film ticket prize, 3: the juice ad); returns the data folder.</summary>
+    /// <summary>Two caught cards, the first opened with the map's tag (1: the film ticket prize, 3: the juice ad); returns the
+    /// data folder. The box lists face-down cards first, so the opened one is then the second cell.</summary>
     static string OpenedCard(int tag)
     {
-        string data = Caught(1);
+        string data = Caught(2);
         Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; click n" + tag + "; wait 1; " + Open + "click GameObject/itemName; wait 2", data: data);
         return data;
     }
@@ -37,7 +39,8 @@ public class TreasureBoxTests
         Assert.Contains("\"num\":2}", output);
         Assert.Contains("TreasureBoxPanel [TreasureBoxPanelNew", output);
         Assert.Equal(2, Count(output, "itemName [GetRecentlyItem"));
-        Assert.Equal(3, Count(output, "cardFront [UITexture]"));  // two cells and the item template
+        Assert.Equal(2, Count(output, "cardFront [UITexture]"));
+        Assert.DoesNotContain("cardBack", output);
         Assert.Contains("objGetRecently [UILabel] text=\"2\"", output);
         Assert.Contains("get_enabled returned False", output);
     }
@@ -45,17 +48,19 @@ public class TreasureBoxTests
     [Fact]
     public void ClickingAFaceDownCardFlipsItAndLowersTheBadge()
     {
-        string output = Harness.Play(Open + "click GameObject/itemName; wait 2; show", data: Caught(2));
+        string output = Harness.Play(Open + "click GameObject/itemName#2; wait 2; show", data: Caught(2));
         Assert.Contains("doOpenCardById request ok", output);
         Assert.Contains("objGetRecently [UILabel] text=\"1\"", output);
-        Assert.Matches("itemName \\[GetRecentlyItem UIEventListener\\]\\s+cardBack \\[UITexture\\] texture=\\s+txtDesc \\[UILabel\\] text=\"[^\"]+\"", output);
+        // The second card turned over; the first stays face down.
+        Assert.Matches("itemName \\[GetRecentlyItem UIEventListener\\]\\s+cardFront \\[UITexture\\] texture=none\\s+txtDesc \\[UILabel\\] text=\"\"\\s+"
+            + "txtPercent \\[UILabel\\] text=\"\"\\s+GameObject\\s+itemName \\[GetRecentlyItem UIEventListener\\]\\s+cardBack \\[UITexture\\] texture=\\s+txtDesc \\[UILabel\\] text=\"[^\"]+\"", output);
     }
 
     [Fact]
     public void OpenedPrizeCardShowsPictureCardThenPrizeViewAndItsPictures()
     {
         string data = OpenedCard(1);
-        string output = Harness.Play(Open + "click GameObject/itemName; wait 3; show; click btnNext; wait 2; click openImgBtn; wait 2; show", data: data);
+        string output = Harness.Play(Open + "click GameObject/itemName#2; wait 3; show; click btnNext; wait 2; click openImgBtn; wait 2; show", data: data);
         Assert.Contains("goodsName [UILabel] text=\"电影票\"", output);
         Assert.Contains("typeTag [UISprite] sprite=prize_tag", output);
         Assert.Matches("descriptionInfo \\[UILabel\\] text=\"\\d{4}年\\d\\d月\\d\\d日前有效\"", output);
@@ -72,7 +77,7 @@ public class TreasureBoxTests
     [Fact]
     public void OpenedAdCardShowsAdDetailsReportsAndOpensContactLinks()
     {
-        string output = Harness.Play(Open + "click GameObject/itemName; wait 3; click btnNext; wait 2; click btnReport; wait 1; "
+        string output = Harness.Play(Open + "click GameObject/itemName#2; wait 3; click btnNext; wait 2; click btnReport; wait 1; "
             + "click btnWebAddress; click btnEmail; show", data: OpenedCard(3));
         Assert.Contains("typeTag [UISprite] sprite=ad_tag", output);
         Assert.Contains("txtGoodsName [UILabel] text=\"星宝果汁 新品上市\"", output);
@@ -88,7 +93,7 @@ public class TreasureBoxTests
     public void ClaimedPrizeIsListedUnderMyPrizesAndShowsItsCodeRecordsAndExchangeWays()
     {
         string data = OpenedCard(1);
-        string claim = Harness.Play(Open + "click GameObject/itemName; wait 3; click btnNext; wait 2; click receiveAwardBtn; wait 1; "
+        string claim = Harness.Play(Open + "click GameObject/itemName#2; wait 3; click btnNext; wait 2; click receiveAwardBtn; wait 1; "
             + "input inputName 张三; input inputPhone 13800138000; input inputAddress 广州市天河区星河路2号; input inputEmail zs@example.com; "
             + "click AwardPanel/btnConfirm; wait 1; click ConfirmAwardPanel/btnConfirm; wait 3", data: data);
         Assert.Contains("领取成功", claim);
@@ -108,13 +113,25 @@ public class TreasureBoxTests
     {
         string output = Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; show; click n3; wait 1; call DragRecognizer.get_enabled; "
             + "call MainSceneView.Respond_btnAwardBox; wait 2; click GameObject/itemName; wait 2; show", data: Caught(1));
-        Assert.Contains("Label [UILabel ItemsUpdateLayout] text=\"生活好物\"", output);
+        Assert.Matches("InfoContainer [^\\n]*\\s+n0 [^\\n]*\\s+Label [^\\n]*\\s+mask [^\\n]*\\s+n1 [^\\n]* button\\s+Label [^\\n]*text=\"生活好物\"", output);
         Assert.Contains("text=\"数码电子\"", output);
         Assert.Contains("text=\"美食饮品\"", output);
         Assert.Contains("\"tagId\":3}", output);
         Assert.Contains("txtDesc [UILabel] text=\"星宝果汁 新品上市\"", output);
         // Closing the map undoes what opening it did: camera drag is back on.
         Assert.Contains("get_enabled returned True", output);
+    }
+
+    [Fact]
+    public void MapReopensWithTheChosenTagHighlightedAndAllGoodsClearsIt()
+    {
+        string output = Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; click n3; wait 1; call MainSceneView.onClickMapBtn; wait 1; show; "
+            + "click n0; wait 1; call MainSceneView.Respond_btnAwardBox; wait 2; click GameObject/itemName; wait 2", data: Caught(1));
+        // Only the chosen tag's cell shows its highlight mask; the all-goods cell n0 sends tag 0.
+        Assert.Matches("n0 [^\\n]* button\\s+Label [^\\n]*\\s+n1 ", output);
+        Assert.Matches("n3 [^\\n]* button\\s+Label [^\\n]*text=\"美食饮品\"\\s+mask ", output);
+        Assert.Contains("\"tagId\":0}", output);
+        Assert.DoesNotContain("[ERROR]", output);
     }
 
     [Fact]

@@ -117,9 +117,10 @@ namespace UnityEngine
         static object CopyValue(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : v;
-            if (v != null && v.GetType().IsClass && v.GetType().Assembly == typeof(Object).Assembly && !(v is Delegate))
+            if (v != null && v.GetType().IsClass && !(v is Array) && v.GetType().Assembly == typeof(Object).Assembly && !(v is Delegate))
             {
                 // A serialized class of the stand-ins (an EventDelegate): copied, its object references mapped.
+                // (An array of stand-in objects reports their assembly too: it is mapped element by element below.)
                 var copy = MemberwiseCloneOf(v);
                 foreach (var f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     if (f.GetValue(v) is Object r && map.TryGetValue(r, out var mr)) f.SetValue(copy, mr);

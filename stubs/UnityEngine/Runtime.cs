@@ -90,13 +90,14 @@ namespace UnityEngine.StandIn
             return t == null ? null : t.gameObject;
         }
 
-        /// <summary>The app goes to the background (true) or comes back (false), in Unity's order on Android:
-        /// focus lost before the pause, and the pause ended before the focus comes back.</summary>
+        /// <summary>The app goes to the background (true) or comes back (false), in the order the game's
+        /// Unity calls them (Engine.cs relies on it): the pause before the focus going out, the focus before
+        /// the pause coming back.</summary>
         public static void Pause(bool paused)
         {
-            if (paused) foreach (var mb in Live()) Send(mb, "OnApplicationFocus", false);
-            foreach (var mb in Live()) Send(mb, "OnApplicationPause", paused);
             if (!paused) foreach (var mb in Live()) Send(mb, "OnApplicationFocus", true);
+            foreach (var mb in Live()) Send(mb, "OnApplicationPause", paused);
+            if (paused) foreach (var mb in Live()) Send(mb, "OnApplicationFocus", false);
         }
 
         /// <summary>OnApplicationQuit to all, prefs saved, every object destroyed.</summary>
@@ -220,7 +221,7 @@ namespace UnityEngine.StandIn
             if (ft.IsArray ? cur is Array a && a.Length > 0 : cur is Object o && o != null) return;
             var value = TableValue(c, f);
             if (value == null && (ft.IsArray || ft.IsAbstract || (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)))) return;
-            f.SetValue(c, value ?? Pick(BlankChild(c.transform, f.Name), ft));
+            f.SetValue(c, value ?? Pick(BlankChild(Under(c, f, 0), f.Name), ft));
             WireClick(c, f);
         }
 
