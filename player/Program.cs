@@ -32,6 +32,7 @@ static class Program
         Screen.height = int.Parse(screen[1]);
 
         // The server settings point at this machine before anything reads them.
+        Runtime.RealTime = Opt("time", "fast") == "real"; // real: frames keep to the wall clock
         string host = Opt("server", "127.0.0.1");
         GameConfig.netType = GameConfig.NetType.TEST_NET;
         GameConfig.IP = host;
@@ -126,7 +127,9 @@ static class Program
                 else Say(a1 + " has no " + (cmd == "input" ? "UIInput" : "UIPopupList"));
                 break;
             case "tap":
-                if ((go = Target(a1, true)) == null) return;
+                // A finger aims at what is on screen: of several objects of that name, the one nearest the centre.
+                var named = Runtime.AllObjects().Where(g => g.activeInHierarchy && (g.name == a1 || PathOf(g).EndsWith("/" + a1))).ToList();
+                if ((go = named.Count > 1 ? named.OrderBy(OffCentre).First() : Target(a1, true)) == null) return;
                 Say("tap at " + Runtime.Tap(go));
                 break;
             case "key":
@@ -175,6 +178,12 @@ static class Program
         if (go == null) Say("no object " + path);
         else if (active && !go.activeInHierarchy) { Say(path + " is not active"); return null; }
         return go;
+    }
+
+    static float OffCentre(GameObject g)
+    {
+        Vector3 p = Runtime.CameraFor(g).WorldToScreenPoint(g.transform.position);
+        return Math.Abs(p.x / Screen.width - 0.5f) + Math.Abs(p.y / Screen.height - 0.5f);
     }
 
     static string PathOf(GameObject g) { return g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name; }

@@ -1,10 +1,7 @@
 // The app's life (issue 9): Engine's back key and quit dialog, background and foreground with the logout and
 // login records, quitting, the update prompt from getDeviceId, and the heartbeat watchdog.
-using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -18,17 +15,10 @@ public class AppLifeTests
         this.server = server;
     }
 
-    static int AppId(string output)
-    {
-        Match m = Regex.Match(output, @"device id------->(\d+)");
-        Assert.True(m.Success, output);
-        return int.Parse(m.Groups[1].Value);
-    }
-
     /// <summary>The shared server's lines for one endpoint and one player, in order.</summary>
     string[] Lines(string endpoint, int appId)
     {
-        return server.Output.Split('\n').Where(l => l.StartsWith("[http] " + endpoint + " ") && l.Contains("\"loginCustomerId\":" + appId + ",")).ToArray();
+        return server.Lines(endpoint, "loginCustomerId", appId);
     }
 
     static string After(string output, string command)
@@ -40,7 +30,7 @@ public class AppLifeTests
     public void BackKeyAsksThenConfirmingSendsTheLogoutRecordAndQuits()
     {
         string output = Harness.Play("wait 3; tap imgNoBgFlare; wait 1; key escape; wait 1; show; click PopPanel_QuitGame/UB_sure; wait 2; show");
-        int appId = AppId(output);
+        int appId = Harness.AppId(output);
         Assert.Contains("PopPanel_QuitGame [TipBoard_quitGame", output);
         Assert.Contains("{\"loginCustomerId\":" + appId + ",\"clickScreanTimes\":1,\"clickStarTimes\":0}", Lines("doLogoutRecord", appId).Single());
         // The player quit 0.5 s after the click: the last show never ran.
@@ -51,7 +41,7 @@ public class AppLifeTests
     public void CancelClosesTheDialogAndARepeatedBackKeyDoesNotStackDialogs()
     {
         string output = Harness.Play("wait 3; key escape; wait 1; key escape; wait 1; show; call TipBoard_quitGame.Respond_btn_cancle; wait 2; show");
-        int appId = AppId(output);
+        int appId = Harness.AppId(output);
         string first = After(output, "show");
         Assert.Single(Regex.Matches(first.Substring(0, first.IndexOf("[CMD] call")), "PopPanel_QuitGame"));
         Assert.DoesNotContain("PopPanel_QuitGame", After(output, "wait 2"));
@@ -63,7 +53,7 @@ public class AppLifeTests
     public void BackgroundThenForegroundSendsTheLogoutThenTheLoginRecord()
     {
         string output = Harness.Play("wait 3; tap imgNoBgFlare; wait 1; pause; wait 2; resume; wait 2");
-        int appId = AppId(output);
+        int appId = Harness.AppId(output);
         Assert.Contains("\"clickScreanTimes\":1,\"clickStarTimes\":0}", Lines("doLogoutRecord", appId).Single());
         Assert.Single(Lines("doLoginRecord", appId));
         int logout = server.Output.IndexOf(Lines("doLogoutRecord", appId)[0]);
@@ -122,35 +112,26 @@ public class AppLifeTests
     [Fact]
     public void SilentHeartbeatsRaiseTheNetworkTipAndItsButtonReconnects()
     {
-        var log = new StringBuilder();
-        Process hung = LivePlayer.StartServer("127.0.16.4", log);
-        try
+        using (var hung = new Server("--host 127.0.16.4"))
+        using (var player = new LivePlayer("--module LoginModule --server 127.0.16.4"))
         {
-            using (var player = new LivePlayer("--module LoginModule --server 127.0.16.4"))
-            {
-                player.Do("input AccountName tester; select ServerName local; select PortName 10000; call LoginView.OnClickLogin; wait 20");
-                // The server stops answering but keeps the link: only the watchdog can notice.
-                LivePlayer.Signal(hung, "STOP");
-                string output = player.Do("wait 45; show");
-                Assert.DoesNotContain("网络发生异常断开", output);
-                // Checks every 15 s: the first after the stop still sees a reply, the next three count misses,
-                // the fourth silent one (about 70 s after the stop) raises the tip.
-                output = player.Do("wait 30; show");
-                Assert.Contains("heart beat info Disappeared!", output);
-                Assert.Contains("LB_tipInfo [UILabel] text=\"网络发生异常断开，请再次尝试连接..\"", output);
-                Assert.DoesNotContain("SocketManager: link lost", output);
-                LivePlayer.Signal(hung, "CONT");
-                output = player.Do("click PopPanel_SureTip/UB_sure; wait 2; show");
-                Assert.Contains("断开socket连接，并试图去重新连接socket!", output);
-                Assert.Equal(2, Regex.Matches(output, "SocketManager: connected to 127.0.16.4:10000").Count);
-                Assert.Equal(2, Regex.Matches(output, "reciveInfo cmd->helloFromU3D").Count);
-                Assert.DoesNotContain("PopPanel_", After(output, "wait 2"));
-            }
-        }
-        finally
-        {
-            LivePlayer.Signal(hung, "CONT");
-            hung.Kill(true);
+            player.Do("input AccountName tester; select ServerName local; select PortName 10000; call LoginView.OnClickLogin; wait 20");
+            // The server stops answering but keeps the link: only the watchdog can notice.
+            hung.Signal("STOP");
+            string output = player.Do("wait 45; show");
+            Assert.DoesNotContain("网络发生异常断开", output);
+            // Checks every 15 s: the first after the stop still sees a reply, the next three count misses,
+            // the fourth silent one (about 70 s after the stop) raises the tip.
+            output = player.Do("wait 30; show");
+            Assert.Contains("heart beat info Disappeared!", output);
+            Assert.Contains("LB_tipInfo [UILabel] text=\"网络发生异常断开，请再次尝试连接..\"", output);
+            Assert.DoesNotContain("SocketManager: link lost", output);
+            hung.Signal("CONT");
+            output = player.Do("click PopPanel_SureTip/UB_sure; wait 2; show");
+            Assert.Contains("断开socket连接，并试图去重新连接socket!", output);
+            Assert.Equal(2, Regex.Matches(output, "SocketManager: connected to 127.0.16.4:10000").Count);
+            Assert.Equal(2, Regex.Matches(output, "reciveInfo cmd->helloFromU3D").Count);
+            Assert.DoesNotContain("PopPanel_", After(output, "wait 2"));
         }
     }
 }

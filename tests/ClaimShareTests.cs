@@ -29,11 +29,6 @@ public class ClaimShareTests
     const string OpenPrize = "wait 3; call MainSceneView.Respond_btnAwardBox; wait 2; click itemName; wait 3; click btnNext; wait 2; ";
     const string FillForm = "input inputName 张三; input inputAddress 广州市天河区星河路2号; input inputEmail zhangsan@example.com; ";
 
-    static string Screen(string output, int index)
-    {
-        return Regex.Split(output, @"\[CMD\] show\r?\n").Skip(index + 1).First().Split("[CMD]")[0];
-    }
-
     [Fact]
     public void ClaimChecksTheFormThenSubmitsAndListsThePrizeInMyPrizes()
     {
@@ -43,7 +38,7 @@ public class ClaimShareTests
             + "input inputPhone 13812345678; click AwardPanel/btnConfirm; wait 1; show; "
             + "click ConfirmAwardPanel/btnConfirm; wait 1; show; wait 3; show", data: data);
 
-        string checkedForm = Screen(output, 0), confirm = Screen(output, 1), success = Screen(output, 2), after = Screen(output, 3);
+        string checkedForm = Harness.Screen(output, 1), confirm = Harness.Screen(output, 2), success = Harness.Screen(output, 3), after = Harness.Screen(output, 4);
         Assert.Contains("labelPhoneTips", checkedForm);
         Assert.DoesNotContain("ConfirmAwardPanel", checkedForm);
         Assert.DoesNotContain("labelNameTips", checkedForm);
@@ -76,7 +71,7 @@ public class ClaimShareTests
         string second = Harness.Play(OpenPrize + "click receiveAwardBtn; wait 1; show; click btnNotice; wait 1; show; click btnLeft; "
             + "click AwardPanel/btnCancel; wait 1; show; click receiveAwardBtn; wait 1; click AwardPanel/btnConfirm; wait 1; "
             + "click ConfirmAwardPanel/btnConfirm; wait 1; show", data: data);
-        string form = Screen(second, 0), notice = Screen(second, 1), cancelled = Screen(second, 2), refused = Screen(second, 3);
+        string form = Harness.Screen(second, 1), notice = Harness.Screen(second, 2), cancelled = Harness.Screen(second, 3), refused = Harness.Screen(second, 4);
         Assert.Contains("inputPhone [UIInput] input=\"020-88886666\"", form);
         Assert.Contains("inputName [UIInput] input=\"张三\"", form);
         Assert.Contains("NoticePanel [NoticePanel", notice);
@@ -99,7 +94,7 @@ public class ClaimShareTests
             + "click Item_Friends; wait 1; click DetermineBtn; wait 1; click Item_weibo; wait 1; click DetermineBtn; wait 1; "
             + "click Item_QQZone; wait 1; show; click GotoAwardBoxBtn; wait 1; show", data: data);
 
-        string shared = Screen(output, 0), limited = Screen(output, 1), toBox = Screen(output, 2);
+        string shared = Harness.Screen(output, 1), limited = Harness.Screen(output, 2), toBox = Harness.Screen(output, 3);
         Assert.Contains("ConfirmShareSuccess [ShareSuccessfulPanel", shared);
         Assert.Contains("PopupText [UILabel] text=\"\"", shared);
         Assert.DoesNotContain("ConfirmShareFailure", shared);
@@ -124,11 +119,11 @@ public class ClaimShareTests
         string output = Harness.Play(OpenPrize + "click ShareBtn; wait 1; click Item_WeChat; wait 0.5; show; wait 2; show; "
             + "click Item_QQ; wait 0.5; click PopupBtn; wait 0.2; show", "--module MainSceneModule --share fail", data);
 
-        Assert.Contains("ConfirmShareFailure [ShareFailurePanel", Screen(output, 0));
-        Assert.DoesNotContain("ConfirmShareSuccess", Screen(output, 0));
-        Assert.DoesNotContain("ConfirmShareFailure", Screen(output, 1));
-        Assert.Contains("SharePanel [SharePanel", Screen(output, 1));
-        Assert.DoesNotContain("ConfirmShareFailure", Screen(output, 2));
+        Assert.Contains("ConfirmShareFailure [ShareFailurePanel", Harness.Screen(output, 1));
+        Assert.DoesNotContain("ConfirmShareSuccess", Harness.Screen(output, 1));
+        Assert.DoesNotContain("ConfirmShareFailure", Harness.Screen(output, 2));
+        Assert.Contains("SharePanel [SharePanel", Harness.Screen(output, 2));
+        Assert.DoesNotContain("ConfirmShareFailure", Harness.Screen(output, 3));
         Assert.DoesNotContain("doSharePrizeInfo", output);
         Assert.DoesNotContain("[ERROR]", output);
     }

@@ -3,9 +3,12 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,11 +23,24 @@ public sealed class Server : IDisposable
     internal Server(string args)
     {
         process = Harness.Start("GameServer.dll", args, output);
-        for (int i = 0; i < 200 && !Output.Contains("listening on"); i++) Thread.Sleep(50);
+        // The socket side says "listening on" first; the HTTP side's line comes last, once both take requests.
+        for (int i = 0; i < 200 && !Output.Contains("[http] listening on"); i++) Thread.Sleep(50);
     }
 
     /// <summary>What the server printed so far: one line a request.</summary>
     public string Output { get { lock (output) return output.ToString(); } }
+
+    /// <summary>The server's lines for one endpoint and one player (key: the field holding the player's id), in order.</summary>
+    public string[] Lines(string endpoint, string key, int appId)
+    {
+        return Output.Split('\n').Where(l => l.StartsWith("[http] " + endpoint + " ") && l.Contains("\"" + key + "\":" + appId + ",")).ToArray();
+    }
+
+    /// <summary>Sends the server process a signal: STOP pauses it (links stay, nothing is answered), CONT goes on.</summary>
+    public void Signal(string signal)
+    {
+        Process.Start("kill", "-" + signal + " " + process.Id).WaitForExit();
+    }
 
     public void Dispose()
     {
@@ -59,6 +75,34 @@ public static class Harness
         return Path.Combine(Path.GetTempPath(), "starbaby-tests", Guid.NewGuid().ToString("N"));
     }
 
+    /// <summary>A fresh data folder holding cards caught but not yet posted, as the game saves them at quit.</summary>
+    public static string Caught(int cards)
+    {
+        string data = NewDataFolder();
+        Directory.CreateDirectory(Path.Combine(data, "persistent"));
+        File.WriteAllText(Path.Combine(data, "persistent", "PlayerPrefs.json"), "{\"pf_gainedCardAmount\":\"i:" + cards + "\"}");
+        return data;
+    }
+
+    /// <summary>The player's id that getDeviceId gave this run.</summary>
+    public static int AppId(string output)
+    {
+        Match m = Regex.Match(output, @"device id------->(\d+)");
+        Assert.True(m.Success, output);
+        return int.Parse(m.Groups[1].Value);
+    }
+
+    /// <summary>What the n-th `show` (from 1) printed: the lines after it up to the next command.</summary>
+    public static string Screen(string output, int n)
+    {
+        return Regex.Split(output, @"\[CMD\] show\r?\n").Skip(n).First().Split("[CMD]")[0];
+    }
+
+    public static int Count(string text, string part)
+    {
+        return Regex.Matches(text, Regex.Escape(part)).Count;
+    }
+
     internal static Process Start(string dll, string args, StringBuilder output)
     {
         var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, dll) + "\" " + args)
@@ -79,5 +123,62 @@ public static class Harness
     static string FindRoot([CallerFilePath] string here = "")
     {
         return Path.GetDirectoryName(Path.GetDirectoryName(here));
+    }
+}
+
+/// <summary>
+/// The player fed step by step through a named pipe, so a test can stop, pause or restart a server between
+/// steps. Each Do returns once the player has run the commands given.
+/// </summary>
+sealed class LivePlayer : IDisposable
+{
+    readonly Process process;
+    readonly StringBuilder output = new StringBuilder();
+    readonly StreamWriter input;
+    int step;
+
+    public LivePlayer(string options)
+    {
+        string data = Harness.NewDataFolder();
+        Directory.CreateDirectory(data);
+        string pipe = Path.Combine(data, "commands");
+        Process.Start("mkfifo", "\"" + pipe + "\"").WaitForExit();
+        process = Harness.Start("Player.dll", options + " --data \"" + data + "\" \"" + pipe + "\"", output);
+        Task<FileStream> open = Task.Run(() => new FileStream(pipe, FileMode.Open, FileAccess.Write));
+        Assert.True(open.Wait(60000), "the player did not open its command pipe: " + Output);
+        input = new StreamWriter(open.Result) { AutoFlush = true };
+    }
+
+    public string Output { get { lock (output) return output.ToString(); } }
+
+    public string Do(string commands)
+    {
+        // The player echoes a command once the ones before it are done, so an echoed marker ends the step.
+        string marker = "wait 0.02" + (++step);
+        input.Write(commands.Replace("; ", "\n") + "\n" + marker + "\n");
+        for (int i = 0; i < 1200 && !Output.Contains("[CMD] " + marker + "\n"); i++) Thread.Sleep(50);
+        Assert.Contains("[CMD] " + marker + "\n", Output);
+        return Output;
+    }
+
+    /// <summary>Repeats the commands until the output holds text (something that happens in real time).</summary>
+    public string DoUntil(string commands, string text)
+    {
+        for (int i = 0; i < 100 && !Output.Contains(text); i++) Do(commands);
+        Assert.Contains(text, Output);
+        return Output;
+    }
+
+    /// <summary>Types quit; true once the player has ended (within a minute).</summary>
+    public bool Quit()
+    {
+        input.Write("quit\n");
+        return process.WaitForExit(60000);
+    }
+
+    public void Dispose()
+    {
+        input.Dispose();
+        if (!process.WaitForExit(30000)) process.Kill(true);
     }
 }

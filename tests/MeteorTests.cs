@@ -91,7 +91,7 @@ public class MeteorTests
     {
         var shows = Shows(Harness.Play("wait 3; tap MeteorTest/bodyCollider; show; tap starBabyPos1; show"));
         Assert.Contains("BodyExplosion [DestroyFx]", shows[0]);
-        Assert.Matches("Label_missInfo \\[MeteorTailTip_ins\\]\n +txtNumYear \\[UILabel\\] text=\"\\[FFFF00\\]\\d+\"", shows[0]);
+        Assert.Matches("Label_missInfo \\[MeteorTailTip_ins\\][^\n]*\n +txtNumYear \\[UILabel\\] text=\"\\[FFFF00\\]\\d+\"", shows[0]);
         Assert.Equal(1, Count(shows[0], "MeteorTest [LaunchMeteor"));
         // One tip at a time: the miss shows its tip and closes the light-year one.
         Assert.Contains("MeteorNoTouchTip [MeteorNoTouchTip]", shows[1]);
@@ -102,10 +102,12 @@ public class MeteorTests
     public void EachHeadHitExplodesTheMeteorAndGivesOneCardOnTheBadgeAndInThePrefs()
     {
         string data = Harness.NewDataFolder();
-        var shows = Shows(Harness.Play(Tutorial + "; wait 0.7; tap headCollider; show; wait 0.6; tap headCollider; show; wait 1.5; show; quit", data: data));
-        int heads = shows.Take(2).Count(s => s.Contains("HeadExplosion [DestroyFx]"));
+        string taps = string.Concat(Enumerable.Repeat("; wait 0.6; tap headCollider; show", 4));
+        var shows = Shows(Harness.Play(Tutorial + taps + "; wait 1.5; show; quit", data: data));
+        // A tap may land on a meteor still in the top-right corner, where taps do not count (the buttons are there).
+        int heads = shows.Take(4).Count(s => s.Contains("HeadExplosion [DestroyFx]"));
         Assert.True(heads >= 1);
-        Assert.Equal(1 + heads, Badge(shows[2]));
+        Assert.Equal(1 + heads, Badge(shows[4]));
         Assert.Equal("i:" + (1 + heads), Pref(data, "pf_gainedCardAmount"));
     }
 

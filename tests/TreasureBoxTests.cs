@@ -3,8 +3,6 @@
 // only in a restarted player: the game throttles card clicks to one a real second (GlobalUtil.isNormalClick). `NAME#2` is the
 // player's way to the second of several objects so named (the second card of the grid).
 using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 [Collection("server")]
@@ -12,34 +10,23 @@ public class TreasureBoxTests
 {
     const string Open = "wait 0.2; call MainSceneView.Respond_btnAwardBox; wait 2; ";
 
-    /// <summary>A fresh data folder holding cards caught but not yet posted.</summary>
-    static string Caught(int cards)
-    {
-        string data = Harness.NewDataFolder();
-        Directory.CreateDirectory(Path.Combine(data, "persistent"));
-        File.WriteAllText(Path.Combine(data, "persistent", "PlayerPrefs.json"), "{\"pf_gainedCardAmount\":\"i:" + cards + "\"}");
-        return data;
-    }
-
     /// <summary>Two caught cards, the first opened with the map's tag (1: the film ticket prize, 3: the juice ad); returns the
     /// data folder. The box lists face-down cards first, so the opened one is then the second cell.</summary>
     static string OpenedCard(int tag)
     {
-        string data = Caught(2);
+        string data = Harness.Caught(2);
         Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; click n" + tag + "; wait 1; " + Open + "click GameObject/itemName; wait 2", data: data);
         return data;
     }
 
-    static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
-
     [Fact]
     public void AwardBoxPostsCaughtCardsAndListsThemFaceDown()
     {
-        string output = Harness.Play(Open + "show; call DragRecognizer.get_enabled", data: Caught(2));
+        string output = Harness.Play(Open + "show; call DragRecognizer.get_enabled", data: Harness.Caught(2));
         Assert.Contains("\"num\":2}", output);
         Assert.Contains("TreasureBoxPanel [TreasureBoxPanelNew", output);
-        Assert.Equal(2, Count(output, "itemName [GetRecentlyItem"));
-        Assert.Equal(2, Count(output, "cardFront [UITexture]"));
+        Assert.Equal(2, Harness.Count(output, "itemName [GetRecentlyItem"));
+        Assert.Equal(2, Harness.Count(output, "cardFront [UITexture]"));
         Assert.DoesNotContain("cardBack", output);
         Assert.Contains("objGetRecently [UILabel] text=\"2\"", output);
         Assert.Contains("get_enabled returned False", output);
@@ -48,7 +35,7 @@ public class TreasureBoxTests
     [Fact]
     public void ClickingAFaceDownCardFlipsItAndLowersTheBadge()
     {
-        string output = Harness.Play(Open + "click GameObject/itemName#2; wait 2; show", data: Caught(2));
+        string output = Harness.Play(Open + "click GameObject/itemName#2; wait 2; show", data: Harness.Caught(2));
         Assert.Contains("doOpenCardById request ok", output);
         Assert.Contains("objGetRecently [UILabel] text=\"1\"", output);
         // The second card turned over; the first stays face down.
@@ -69,7 +56,7 @@ public class TreasureBoxTests
         Assert.Contains("prizeProvidCompanyNameLabel [UILabel] text=\"星宝文化传媒有限公司\"", output);
         Assert.Matches("surplusTimeLabel \\[UILabel\\] text=\"\\d+天\\d+时\\d+分\\d+秒\"", output);
         // The pictures: one cell each, loaded over HTTP and cached under temporaryCachePath.
-        Assert.Equal(2, Count(output, "PictureItem(Clone)"));
+        Assert.Equal(2, Harness.Count(output, "PictureItem(Clone)"));
         Assert.True(File.Exists(Path.Combine(data, "cache", "Asset", "Image", "prize3-1.png")));
         Assert.True(File.Exists(Path.Combine(data, "cache", "Asset", "Image", "prize3-2.png")));
     }
@@ -112,7 +99,7 @@ public class TreasureBoxTests
     public void MapListsTagsAndTheChosenTagGoesOutWithTheNextCard()
     {
         string output = Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; show; click n3; wait 1; call DragRecognizer.get_enabled; "
-            + "call MainSceneView.Respond_btnAwardBox; wait 2; click GameObject/itemName; wait 2; show", data: Caught(1));
+            + "call MainSceneView.Respond_btnAwardBox; wait 2; click GameObject/itemName; wait 2; show", data: Harness.Caught(1));
         Assert.Matches("InfoContainer [^\\n]*\\s+n0 [^\\n]*\\s+Label [^\\n]*\\s+mask [^\\n]*\\s+n1 [^\\n]* button\\s+Label [^\\n]*text=\"生活好物\"", output);
         Assert.Contains("text=\"数码电子\"", output);
         Assert.Contains("text=\"美食饮品\"", output);
@@ -126,7 +113,7 @@ public class TreasureBoxTests
     public void MapReopensWithTheChosenTagHighlightedAndAllGoodsClearsIt()
     {
         string output = Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; click n3; wait 1; call MainSceneView.onClickMapBtn; wait 1; show; "
-            + "click n0; wait 1; call MainSceneView.Respond_btnAwardBox; wait 2; click GameObject/itemName; wait 2", data: Caught(1));
+            + "click n0; wait 1; call MainSceneView.Respond_btnAwardBox; wait 2; click GameObject/itemName; wait 2", data: Harness.Caught(1));
         // Only the chosen tag's cell shows its highlight mask; the all-goods cell n0 sends tag 0.
         Assert.Matches("n0 [^\\n]* button\\s+Label [^\\n]*\\s+n1 ", output);
         Assert.Matches("n3 [^\\n]* button\\s+Label [^\\n]*text=\"美食饮品\"\\s+mask ", output);
@@ -138,11 +125,11 @@ public class TreasureBoxTests
     public void LeavingTheBoxRestoresTheSceneAndTheBoxOpensAgain()
     {
         string output = Harness.Play(Open + "click btnExit; wait 1; call DragRecognizer.get_enabled; show; call MainSceneView.Respond_btnAwardBox; wait 2; show",
-            data: Caught(1));
+            data: Harness.Caught(1));
         int exit = output.IndexOf("[CMD] click btnExit"), reopen = output.IndexOf("[CMD] call MainSceneView.Respond_btnAwardBox", exit);
         Assert.Contains("get_enabled returned True", output);
         Assert.DoesNotContain("TreasureBoxPanel [", output.Substring(exit, reopen - exit));
-        Assert.Equal(1, Count(output.Substring(reopen), "itemName [GetRecentlyItem"));
+        Assert.Equal(1, Harness.Count(output.Substring(reopen), "itemName [GetRecentlyItem"));
         Assert.Contains("objGetRecently [UILabel] text=\"1\"", output.Substring(reopen));
     }
 }

@@ -13,11 +13,9 @@ public abstract class UIRect : MonoBehaviour
 {
     public class AnchorPoint
     {
-        public Transform target;
         public float relative = 0f;
         public int absolute = 0;
 
-        public AnchorPoint() { }
         public AnchorPoint(float relative) { this.relative = relative; }
     }
 

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static bool isPlaying { get { return true; } }
-        public static string loadedLevelName { get; private set; } = "";
 
         static string Dir(string path) { Directory.CreateDirectory(path); return path; }
 
@@ -44,7 +43,6 @@ namespace UnityEngine
         internal static void LoadNow(string name)
         {
             Runtime.ClearScene();
-            loadedLevelName = name;
             var go = new GameObject(name) { IsPlaceholder = true };
             var type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
                 .FirstOrDefault(t => t.Name == name + "Scene" && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);

@@ -18,18 +18,12 @@ namespace UnityEngine
         public Collider collider { get { return go.GetComponent<Collider>(); } }
         public Camera camera { get { return go.GetComponent<Camera>(); } }
         public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
-        public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
         public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

@@ -18,9 +18,8 @@ namespace UnityEngine
         static void Write(string prefix, object message, LogType type, string stack)
         {
             string text = message == null ? "Null" : message.ToString();
-            var w = StandIn.Runtime.Log ?? Console.Out;
-            w.WriteLine(prefix + text.Replace("\r", "").Replace("\n", "\\n") + (type == LogType.Exception ? " | " + stack.Replace("\r", "").Replace("\n", " | ") : ""));
-            w.Flush();
+            Console.Out.WriteLine(prefix + text.Replace("\r", "").Replace("\n", "\\n") + (type == LogType.Exception ? " | " + stack.Replace("\r", "").Replace("\n", " | ") : ""));
+            Console.Out.Flush();
             Application.Emit(text, stack, type);
         }
     }

@@ -40,15 +40,8 @@ namespace UnityEngine
     public class AndroidJavaObject
     {
         readonly string className;
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            this.className = className;
-            Log("<init>", args);
-        }
-        protected AndroidJavaObject(string className, bool quiet) { this.className = className; }
+        internal AndroidJavaObject(string className) { this.className = className; }
 
-        public void Call(string methodName, params object[] args) { Log(methodName, args); }
-        public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Blank<T>(methodName); }
         public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Log(methodName, args); return Blank<T>(methodName); }
         public T GetStatic<T>(string fieldName) { Log(fieldName, null); return Blank<T>(fieldName); }
@@ -59,7 +52,7 @@ namespace UnityEngine
         }
         T Blank<T>(string member)
         {
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + member, true);
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + member);
             if (typeof(T) == typeof(string)) return (T)(object)"";
             return default(T);
         }
@@ -67,6 +60,6 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className, true) { }
+        public AndroidJavaClass(string className) : base(className) { }
     }
 }

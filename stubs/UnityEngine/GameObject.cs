@@ -21,7 +21,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         public GameObject(string name, params Type[] components) : this(name, false)
         {
@@ -145,7 +144,6 @@ namespace UnityEngine
             }
             return (includeInactive || activeInHierarchy) && Placeheld(typeof(T)) is T added ? added : default(T);
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return Hierarchy().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
@@ -157,15 +155,5 @@ namespace UnityEngine
             foreach (var mb in components.OfType<MonoBehaviour>().ToList()) mb.Message(methodName, value);
         }
 
-        /// <summary>An active object by name, or by path from a root ("a/b"); null when none.</summary>
-        public static GameObject Find(string name)
-        {
-            if (name.Contains("/"))
-            {
-                var g = Runtime.FindPath(name.TrimStart('/'));
-                return g != null && g.activeInHierarchy ? g : null;
-            }
-            return Runtime.AllObjects().FirstOrDefault(g => g.objName == name && g.activeInHierarchy);
-        }
     }
 }

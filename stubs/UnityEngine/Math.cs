@@ -88,24 +88,6 @@ namespace UnityEngine
             if (n < 1e-12f) return identity;
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            var f = forward.normalized;
-            if (f == Vector3.zero) return identity;
-            var r = Vector3.Cross(upwards, f).normalized;
-            if (r == Vector3.zero) r = Vector3.Cross(Math.Abs(f.y) < 0.9f ? Vector3.up : Vector3.right, f).normalized;
-            var u = Vector3.Cross(f, r);
-            // Rotation matrix columns r, u, f -> quaternion.
-            float m00 = r.x, m11 = u.y, m22 = f.z, tr = m00 + m11 + m22;
-            Quaternion q;
-            if (tr > 0f) { float s = (float)Math.Sqrt(tr + 1f) * 2f; q = new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s); }
-            else if (m00 > m11 && m00 > m22) { float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f; q = new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s); }
-            else if (m11 > m22) { float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f; q = new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s); }
-            else { float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f; q = new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, 0.25f * s, (r.y - u.x) / s); }
-            return q;
-        }
-
         /// <summary>Degrees in 0..360, in Unity's z-x-y order.</summary>
         public Vector3 eulerAngles
         {

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine (outside code, not available here): MonoBehaviour, coroutines and yield instructions.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -51,7 +50,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
         /// <summary>Stops coroutines started by name; the game starts none that way, so nothing matches.</summary>
         public void StopCoroutine(string methodName) { }
-        public void StopAllCoroutines() { Stop(c => true); }
         void Stop(System.Func<Coroutine, bool> match)
         {
             foreach (var c in Runtime.coroutines) if (ReferenceEquals(c.owner, this) && match(c)) c.done = true;
@@ -62,9 +60,6 @@ namespace UnityEngine
         {
             Runtime.invokes.Add(new Runtime.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate, frame = Time.frameCount });
         }
-        public void CancelInvoke() { Runtime.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
-        public void CancelInvoke(string methodName) { Runtime.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Runtime.invokes.Any(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
     }
 
     public class YieldInstruction { }

@@ -32,11 +32,10 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Object u ? this == u : o == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
-            Runtime.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            Runtime.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time));
         }
 
         public static void DontDestroyOnLoad(Object obj)
@@ -45,12 +44,8 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.dontDestroy = true;
         }
 
-        public static Object Instantiate(Object original) { return Clone(original, null, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, null, null, parent); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, null, null, parent); }
 
         static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
         {

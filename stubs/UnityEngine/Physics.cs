@@ -57,28 +57,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        Vector3 centerField;
-        float radiusField = 0.5f;
-        public Vector3 center { get { return centerField; } set { centerField = value; } }
-        public float radius { get { return radiusField; } set { radiusField = value; } }
-        float WorldRadius { get { var s = transform.lossyScale; return radiusField * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
-        public override Bounds bounds { get { float r = WorldRadius; return new Bounds(transform.TransformPoint(centerField), new Vector3(r, r, r) * 2f); } }
-
-        internal override bool Intersect(Ray ray, out float distance)
-        {
-            var oc = ray.origin - transform.TransformPoint(centerField);
-            float r = WorldRadius, b = Vector3.Dot(oc, ray.direction), disc = b * b - (oc.sqrMagnitude - r * r);
-            distance = 0f;
-            if (disc < 0f) return false;
-            float s = (float)Math.Sqrt(disc);
-            if (-b + s < 0f) return false;
-            distance = Math.Max(-b - s, 0f);
-            return true;
-        }
-    }
-
     public class Rigidbody : Component
     {
         bool freeze;
@@ -89,8 +67,8 @@ namespace UnityEngine
     {
         Vector3 o, d;
         public Ray(Vector3 origin, Vector3 direction) { o = origin; d = direction.normalized; }
-        public Vector3 origin { get { return o; } set { o = value; } }
-        public Vector3 direction { get { return d; } set { d = value.normalized; } }
+        public Vector3 origin { get { return o; } }
+        public Vector3 direction { get { return d; } }
         public Vector3 GetPoint(float distance) { return o + d * distance; }
         public override string ToString() { return "Origin: " + o + ", Dir: " + d; }
     }
@@ -132,24 +110,23 @@ namespace UnityEngine
     /// </summary>
     public class Camera : Behaviour
     {
-        float orthoSize = 5f, depthField;
+        float orthoSize = 5f;
         int mask = -1;
         Rect rectField = new Rect(0f, 0f, 1f, 1f);
 
         public float orthographicSize { get { return orthoSize; } set { orthoSize = value; } }
-        public float depth { get { return depthField; } set { depthField = value; } }
         public int cullingMask { get { return mask; } set { mask = value; } }
         public Rect rect { get { return rectField; } set { rectField = value; } }
         public Rect pixelRect { get { return new Rect(rectField.x * Screen.width, rectField.y * Screen.height, rectField.width * Screen.width, rectField.height * Screen.height); } }
         public float aspect { get { var r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; } }
 
-        /// <summary>Enabled cameras on active objects, by depth.</summary>
+        /// <summary>Enabled cameras on active objects.</summary>
         public static Camera[] allCameras
         {
             get
             {
                 return Runtime.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>())
-                    .Where(c => c.enabled).OrderBy(c => c.depthField).ToArray();
+                    .Where(c => c.enabled).ToArray();
             }
         }
 
@@ -209,8 +186,8 @@ namespace UnityEngine
     public static class Input
     {
         static Vector3 mousePos;
-        static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        static readonly bool[] held = new bool[3], down = new bool[3];
+        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly List<Touch> touchList = new List<Touch>();
         static float axisX, axisY;
         static readonly Queue<Action> planned = new Queue<Action>();
@@ -220,21 +197,16 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return mousePos; } }
         public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && held[button]; }
         public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && down[button]; }
-        public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && up[button]; }
         public static Touch[] touches { get { return touchList.ToArray(); } }
-        public static int touchCount { get { return touchList.Count; } }
-        public static Touch GetTouch(int index) { return touchList[index]; }
-        public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
         /// <summary>"Mouse X"/"Mouse Y": this frame's pointer move in pixels times 0.1, as Unity's default axes.</summary>
         public static float GetAxis(string axisName) { return axisName == "Mouse X" ? axisX : axisName == "Mouse Y" ? axisY : 0f; }
 
         /// <summary>End of frame: this frame's presses end, and the next planned input (if any) is set for the coming frame.</summary>
         public static void NextFrame()
         {
-            Array.Clear(down, 0, 3); Array.Clear(up, 0, 3);
-            keysDown.Clear(); keysUp.Clear();
+            Array.Clear(down, 0, 3);
+            keysDown.Clear();
             axisX = axisY = 0f;
             touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
             for (int i = 0; i < touchList.Count; i++) { var t = touchList[i]; t.phase = TouchPhase.Stationary; touchList[i] = t; }
@@ -266,7 +238,7 @@ namespace UnityEngine
         }
         internal static void Release(Vector3 pos)
         {
-            mousePos = new Vector3(pos.x, pos.y, 0f); held[0] = false; up[0] = true;
+            mousePos = new Vector3(pos.x, pos.y, 0f); held[0] = false;
             SetTouch(TouchPhase.Ended);
         }
         static void SetTouch(TouchPhase phase)
@@ -274,7 +246,6 @@ namespace UnityEngine
             if (touchList.Count == 0) return;
             var t = touchList[0]; t.position = mousePos; t.phase = phase; touchList[0] = t;
         }
-        internal static void KeyPress(KeyCode k) { keysDown.Add(k); keysHeld.Add(k); }
-        internal static void KeyRelease(KeyCode k) { keysHeld.Remove(k); keysUp.Add(k); }
+        internal static void KeyPress(KeyCode k) { keysDown.Add(k); }
     }
 }

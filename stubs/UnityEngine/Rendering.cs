@@ -56,11 +56,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         Color startColorField = Color.white;
-        bool playing = true;
         public Color startColor { get { return startColorField; } set { startColorField = value; } }
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
     }
 
     public class AudioClip : Object
@@ -72,10 +68,10 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         AudioClip clipField;
-        bool loopField, playing;
+        bool loopField;
         public AudioClip clip { get { return clipField; } set { clipField = value; } }
         public bool loop { get { return loopField; } set { loopField = value; } }
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = clipField != null; }
+        /// <summary>No sound here.</summary>
+        public void Play() { }
     }
 }

@@ -23,8 +23,6 @@ namespace UnityEngine.StandIn
         public static string ShippedDataFolder = AppContext.BaseDirectory;
         /// <summary>While any returns true, a frame waits (real time, at most 5 s) before advancing the clock.</summary>
         public static readonly List<Func<bool>> Busy = new List<Func<bool>>();
-        /// <summary>Where Debug writes its lines; null means standard output.</summary>
-        public static TextWriter Log;
         public static bool QuitRequested;
 
         internal static readonly List<Transform> roots = new List<Transform>();
@@ -38,6 +36,10 @@ namespace UnityEngine.StandIn
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
         internal class Invocation { public MonoBehaviour owner; public string method; public float due, rate; public int frame; }
+
+        /// <summary>Frames keep pace with the wall clock instead of running as fast as they can.</summary>
+        public static bool RealTime;
+        static readonly Stopwatch clock = Stopwatch.StartNew();
 
         /// <summary>One frame: Start, FixedUpdate, Update, coroutines and invokes, LateUpdate, destroys, a level load;
         /// then it waits while Busy (real time, at most 5 s), and the clock advances.</summary>
@@ -68,6 +70,8 @@ namespace UnityEngine.StandIn
             while (Busy.Any(b => b()) && sw.ElapsedMilliseconds < 5000) Thread.Sleep(5);
             Input.NextFrame();
             Time.Advance(FixedStep);
+            // RealTime: the game's own clock reads (DateTime.Now) see the time the frames stand for.
+            while (RealTime && clock.Elapsed.TotalSeconds < Time.realtimeSinceStartup) Thread.Sleep(1);
         }
 
         /// <summary>Frames until the given time has passed (unscaled; at least one frame), or until the app quits.</summary>

@@ -38,10 +38,10 @@ namespace UnityEngine.StandIn
             Input.Plan(frames);
         }
 
-        /// <summary>A key down (and held) on the next frame, up on the frame after.</summary>
+        /// <summary>A key down on the next frame, up on the frame after (a frame with no input planned).</summary>
         public static void Key(KeyCode key)
         {
-            Input.Plan(() => Input.KeyPress(key), () => Input.KeyRelease(key));
+            Input.Plan(() => Input.KeyPress(key), () => { });
         }
 
         /// <summary>The camera that renders the object: of the cameras whose culling mask takes its layer, the one

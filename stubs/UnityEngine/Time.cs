@@ -5,20 +5,17 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static double now, real;
+        static double now;
 
         public static float time { get { return (float)now; } }
-        public static float timeScale { get; set; } = 1f;
-        public static float deltaTime { get { return Runtime.FixedStep * timeScale; } }
-        public static float unscaledDeltaTime { get { return Runtime.FixedStep; } }
-        public static float fixedDeltaTime { get { return Runtime.FixedStep; } set { Runtime.FixedStep = value; } }
-        public static float realtimeSinceStartup { get { return (float)real; } }
+        public static float deltaTime { get { return Runtime.FixedStep; } }
+        /// <summary>The same as time: the clock never runs scaled.</summary>
+        public static float realtimeSinceStartup { get { return (float)now; } }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float step)
         {
-            now += (double)step * timeScale;
-            real += step;
+            now += step;
             frameCount++;
         }
     }

@@ -32,9 +32,7 @@ namespace UnityEngine
         byte[] data = new byte[0];
         Texture2D tex;
 
-        public string url { get; private set; }
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
         /// <summary>Null on success; the failure, or "status reason" for a reply other than 2xx.</summary>
         public string error { get { return done ? err : null; } }
         public byte[] bytes { get { return done ? data : new byte[0]; } }
@@ -59,7 +57,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             Interlocked.Increment(ref pending);
             Task.Run(async () =>
             {
