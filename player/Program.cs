@@ -31,8 +31,9 @@ static class Program
         Screen.width = int.Parse(screen[0]);
         Screen.height = int.Parse(screen[1]);
 
-        // The server settings point at this machine before anything reads them.
         Runtime.RealTime = Opt("time", "fast") == "real"; // real: frames keep to the wall clock
+
+        // The server settings point at this machine before anything reads them.
         string host = Opt("server", "127.0.0.1");
         GameConfig.netType = GameConfig.NetType.TEST_NET;
         GameConfig.IP = host;

@@ -26,6 +26,14 @@ public class ClaimShareTests
         return data;
     }
 
+    /// <summary>Opens the first face-down card of the player in `data` under the map's tag (1: the cinema ticket, 4: the KTV
+    /// voucher, 5: the limited figure, one in stock; each a whole 1/1 prize).</summary>
+    static void OpenUnderTag(string data, int tag)
+    {
+        Harness.Play("wait 0.2; call MainSceneView.onClickMapBtn; wait 1; click n" + tag + "; wait 1; call MainSceneView.Respond_btnAwardBox; wait 2; "
+            + "click GameObject/itemName; wait 2", data: data);
+    }
+
     const string OpenPrize = "wait 3; call MainSceneView.Respond_btnAwardBox; wait 2; click itemName; wait 3; click btnNext; wait 2; ";
     const string FillForm = "input inputName 张三; input inputAddress 广州市天河区星河路2号; input inputEmail zhangsan@example.com; ";
 
@@ -84,6 +92,61 @@ public class ClaimShareTests
         Assert.DoesNotContain("PrizeBeforePanel", refused);
         Assert.Contains("MyAwardItem", refused);
         Assert.DoesNotContain("[ERROR]", first + second);
+    }
+
+    [Fact]
+    public void ASecondPrizeIsClaimedInTheSameRun()
+    {
+        string data = Harness.Caught(2);
+        OpenUnderTag(data, 1);
+        OpenUnderTag(data, 4);
+        // Two card clicks in one run: the frames keep to the wall clock so the game's one-click-a-second throttle lets both through.
+        string submit = "click AwardPanel/btnConfirm; wait 0.5; click ConfirmAwardPanel/btnConfirm; wait 2.5; ";
+        string output = Harness.Play("wait 0.2; call MainSceneView.Respond_btnAwardBox; wait 1.5; click GameObject/itemName; wait 1; click btnNext; wait 0.5; "
+            + "click receiveAwardBtn; wait 0.5; " + FillForm + "input inputPhone 13812345678; " + submit + "show; click btnGetRecently; wait 0.5; "
+            + "click GameObject/itemName#2; wait 1; click btnNext; wait 0.5; click receiveAwardBtn; wait 0.5; " + submit + "show", "--module MainSceneModule --time real", data);
+
+        string first = Harness.Screen(output, 1), second = Harness.Screen(output, 2);
+        Assert.Equal(1, Harness.Count(first, "MyAwardItem"));
+        Assert.Contains("txtDesc [UILabel] text=\"KTV欢唱券\"", first);
+        // The second claim (the form keeps its values) goes the same way: both prizes stand in my prizes.
+        Assert.DoesNotContain("AwardPanel", second);
+        Assert.DoesNotContain("SuccessPanel", second);
+        Assert.Equal(2, Harness.Count(second, "MyAwardItem"));
+        Assert.Matches("txtDesc \\[UILabel\\] text=\"电影票\"[\\s\\S]*txtDesc \\[UILabel\\] text=\"KTV欢唱券\"", second);
+        string appId = Harness.AppId(output).ToString();
+        string[] claims = server.Output.Split('\n').Where(l => l.Contains("doUpdatePrizeInfo") && l.Contains("\"customerId\":" + appId + "}")).ToArray();
+        Assert.Equal(2, claims.Length);
+        Assert.Contains("\"prizeId\":6,", claims[0]);
+        Assert.Contains("\"contact\":\"张三\",\"mobile\":\"13812345678\"", claims[1]);
+        Assert.Contains("\"prizeId\":3,", claims[1]);
+        Assert.All(claims, c => Assert.Contains("\"code\":\"1001\"", c));
+        Assert.DoesNotContain("[ERROR]", output);
+    }
+
+    [Fact]
+    public void ARefusedClaimShowsTheServersMessageWhoseTapGoesBackToTheRecentList()
+    {
+        // The limited figure has one in stock; another device (a data folder of its own) claims it first.
+        string other = Harness.Caught(1), mine = Harness.Caught(1);
+        OpenUnderTag(other, 5);
+        OpenUnderTag(mine, 5);
+        string claim = OpenPrize + "click receiveAwardBtn; wait 1; " + FillForm + "input inputPhone 13912345678; click AwardPanel/btnConfirm; wait 1; "
+            + "click ConfirmAwardPanel/btnConfirm; wait 1; ";
+        Assert.Contains("\"code\":\"1001\"", Harness.Play(claim, data: other));
+        string output = Harness.Play(claim + "show; click backGroundBtn; wait 1; show", data: mine);
+
+        string refused = Harness.Screen(output, 1), back = Harness.Screen(output, 2);
+        Assert.Contains("\"code\":\"1002\",\"msg\":\"奖品已经领完了\"", output);
+        Assert.Matches("TipsPanel \\[TipsPanel[^\\n]*\\s+LB_tipInfo \\[UILabel\\] text=\"奖品已经领完了\"", refused);
+        Assert.DoesNotContain("SuccessPanel", refused);
+        // The tap closes the tip and the claim dialogs and the box lists the recent cards again (asked anew).
+        Assert.DoesNotContain("TipsPanel", back);
+        Assert.DoesNotContain("AwardPanel", back);
+        Assert.Contains("btnGetRecently [UIButton UIEventListener UISprite] button sprite=RecentlyObtain_select_1", back);
+        Assert.Matches("itemName \\[GetRecentlyItem[^\\n]*\\s+[^\\n]*\\s+txtDesc \\[UILabel\\] text=\"星宝限量公仔\"", back);
+        Assert.Contains("getHasOpenedCards", output.Substring(output.IndexOf("[CMD] click backGroundBtn")));
+        Assert.DoesNotContain("[ERROR]", output);
     }
 
     [Fact]

@@ -50,7 +50,7 @@ namespace GameServer
         readonly int shareLimit;
         readonly int[] meteor;
         readonly DateTime start = DateTime.Now;
-        readonly Dictionary<int, string> tags = new Dictionary<int, string> { { 1, "生活好物" }, { 2, "数码电子" }, { 3, "美食饮品" } };
+        readonly Dictionary<int, string> tags = new Dictionary<int, string> { { 1, "生活好物" }, { 2, "数码电子" }, { 3, "美食饮品" }, { 4, "休闲娱乐" }, { 5, "限量珍藏" } };
         readonly List<Company> companies = new List<Company>();
         readonly List<Prize> prizes = new List<Prize>();
         readonly List<Card> cards = new List<Card>();
@@ -85,6 +85,8 @@ namespace GameServer
             AddPrize("prize", "电影票", 1, 1, 1, 40, 20, "一张卡即可兑换电影票一张。");
             AddPrize("chip", "智能手环", 2, 2, 5, 299, 5, "集齐5个碎片可兑换智能手环一只。");
             AddPrize("ad", "流星手机 限时优惠", 2, 2, 1, 1999, 0, "新款手机，限时九折。");
+            AddPrize("prize", "KTV欢唱券", 1, 4, 1, 88, 50, "一张卡即可兑换KTV欢唱券一张。");
+            AddPrize("prize", "星宝限量公仔", 1, 5, 1, 128, 1, "限量一只，先领先得。");
         }
 
         void AddPrize(string kind, string title, int companyId, int tagId, int fragments, int value, int amount, string description)
