@@ -138,20 +138,39 @@ public class MeteorTests
     [Fact]
     public void StarBabyCollectsWhileIdleItsPopupsOpenAgainAndTheNextLaunchCredits()
     {
-        string data = Harness.NewDataFolder();
-        var shows = Shows(Harness.Play(Tutorial + "; wait 7; show; click UB_sure; wait 0.5; tap starBabyPos1; wait 0.3; show; "
-            + "click UB_sure; wait 6.5; show; quit", data: data));
+        // The helper counts its cards by the game's own clock (DateTime.Now), so the frames keep to the wall clock. The
+        // tutorial tap at 3 s restarts the 5 s countdown: the run starts at 8 s, and at the server's 6 s interval its
+        // count is taken at 8, 14 and 20 s; the tap at 20.5 s ends it with at least one whole interval counted.
+        string data = Harness.NewDataFolder(), real = "--module MainSceneModule --time real";
+        int Number(string show, string text)
+        {
+            Match m = Regex.Match(show, "text=\"" + text + "(-?\\d+)\"");
+            Assert.True(m.Success, show);
+            return int.Parse(m.Groups[1].Value);
+        }
+        int Saved(string key) { return int.Parse(Pref(data, key).Substring(2)); }
+        var shows = Shows(Harness.Play(Tutorial + "; wait 4; show; click UB_sure; wait 12; tap starBabyPos1; wait 1.5; show; "
+            + "click UB_sure; wait 5.2; show; quit", real, data));
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[0]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[0]);
-        // With its popup closed, a tap ends the run: the helper goes and the result popup opens.
+        // With its popup closed, a tap ends the run: the helper goes and the result popup reports the run's cards. The
+        // badge rose by just that much: the cards the helper caught flew into the box, the count made up the rest.
         Assert.DoesNotContain("xingzai_A", shows[1]);
-        Assert.Contains("text=\"自动摘星结束，获得流星卡片:", shows[1]);
-        // Its OK starts the next 5 s countdown: the helper and its popup come again.
+        int won = Number(shows[1], "自动摘星结束，获得流星卡片:");
+        Assert.True(won >= 1);
+        Assert.Equal(Badge(shows[0]) + won, Badge(shows[1]));
+        // Its OK starts the next 5 s countdown: the helper and its popup come again; the quit saves that run.
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[2]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[2]);
+        int cards = Saved("pf_gainedCardAmount"), counted = Saved("fetchedStarsNum"), made = Saved("createdCardNum");
 
-        var next = Shows(Harness.Play("wait 3; show", data: data))[0];
-        Assert.Contains("text=\"获得流星卡片:", next);
+        // The next launch credits what that run counted and the intervals since it began, less the cards the helper
+        // already made; the popup's number goes onto the badge and into the prefs.
+        var next = Shows(Harness.Play("wait 3; show; quit", real, data))[0];
+        int credit = Number(next, "获得流星卡片:");
+        Assert.True(credit - counted + made >= 0);
+        Assert.Equal(cards + credit, Badge(next));
+        Assert.Equal(cards + credit, Saved("pf_gainedCardAmount"));
     }
 
     [Fact]
