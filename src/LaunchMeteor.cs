@@ -140,8 +140,9 @@ public class LaunchMeteor : Recycler
         }
     }
     /// <summary>
-    /// Runs every time the meteor comes out of the pool. It re-arms the move loop, picks the speed
-    /// band, subscribes to taps and recolours the trail.
+    /// Runs every time the meteor comes out of the pool. It clears the last flight's explosion,
+    /// viewport and tap state, re-arms the move loop, picks the speed band, subscribes to taps and
+    /// recolours the trail.
     /// </summary>
     void Init()
     {
