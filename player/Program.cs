@@ -129,8 +129,7 @@ static class Program
                 break;
             case "tap":
                 // A finger aims at what is on screen: of several objects of that name, the one nearest the centre.
-                var named = Runtime.AllObjects().Where(g => g.activeInHierarchy && (g.name == a1 || PathOf(g).EndsWith("/" + a1))).ToList();
-                if ((go = named.Count > 1 ? named.OrderBy(OffCentre).First() : Target(a1, true)) == null) return;
+                if ((go = Target(a1, true, OffCentre)) == null) return;
                 Say("tap at " + Runtime.Tap(go));
                 break;
             case "key":
@@ -159,9 +158,10 @@ static class Program
 
     static void Say(string s) { Console.WriteLine("[PLAYER] " + s); }
 
-    /// <summary>The object at a path from a root, else one of that name (or path ending) anywhere, active ones first;
-    /// PATH#N: the Nth of those in the order `show` prints them (the second card of a grid: GameObject/itemName#2).</summary>
-    static GameObject Find(string path)
+    /// <summary>The object at a path from a root, else one of that name (or path ending) anywhere, active ones first
+    /// (then by rank, where given); PATH#N: the Nth of those in the order `show` prints them (the second card of a grid:
+    /// GameObject/itemName#2).</summary>
+    static GameObject Find(string path, Func<GameObject, float> rank = null)
     {
         if (string.IsNullOrEmpty(path)) return null;
         int hash = path.LastIndexOf('#'), nth;
@@ -170,12 +170,12 @@ static class Program
         GameObject go = nth == 1 ? Runtime.FindPath(path.Trim('/')) : null;
         if (go != null) return go;
         return Runtime.AllObjects().Where(g => g.name == path || PathOf(g).EndsWith("/" + path.Trim('/')))
-            .OrderBy(g => g.activeInHierarchy ? 0 : 1).Skip(nth - 1).FirstOrDefault();
+            .OrderBy(g => g.activeInHierarchy ? 0 : 1).ThenBy(g => rank == null ? 0f : rank(g)).Skip(nth - 1).FirstOrDefault();
     }
 
-    static GameObject Target(string path, bool active)
+    static GameObject Target(string path, bool active, Func<GameObject, float> rank = null)
     {
-        GameObject go = Find(path);
+        GameObject go = Find(path, rank);
         if (go == null) Say("no object " + path);
         else if (active && !go.activeInHierarchy) { Say(path + " is not active"); return null; }
         return go;

@@ -15,16 +15,9 @@ public static class ObjectPool
 
     public static GameObject Spawn(this GameObject prefab)
     {
-        GameObject obj = null;
         List<GameObject> list;
-        if (idle.TryGetValue(prefab, out list))
-        {
-            while (obj == null && list.Count > 0)
-            {
-                obj = list[list.Count - 1];
-                list.RemoveAt(list.Count - 1);
-            }
-        }
+        idle.TryGetValue(prefab, out list);
+        GameObject obj = Pool.TakeIdle(list);
         if (obj == null)
         {
             obj = (GameObject)Object.Instantiate(prefab);

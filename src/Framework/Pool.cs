@@ -77,17 +77,9 @@ public class Pool
             prefabs[path] = prefab;
         }
 
-        GameObject go = null;
         List<GameObject> list;
-        if (idle.TryGetValue(path, out list))
-        {
-            // Idle instances destroyed meanwhile (by a scene load, say) count as null: skipped.
-            while (go == null && list.Count > 0)
-            {
-                go = list[list.Count - 1];
-                list.RemoveAt(list.Count - 1);
-            }
-        }
+        idle.TryGetValue(path, out list);
+        GameObject go = TakeIdle(list);
         if (go == null)
         {
             // Made inactive, so its Awake and OnEnable run only once it is placed.
@@ -116,6 +108,21 @@ public class Pool
             if (rotation.HasValue) t.localRotation = rotation.Value;
         }
         if (active) go.SetActive(true);
+        return go;
+    }
+
+    /// <summary>
+    /// The last idle instance still alive, taken off the list; ones destroyed meanwhile (by a scene
+    /// load, say) count as null and are skipped.
+    /// </summary>
+    internal static GameObject TakeIdle(List<GameObject> list)
+    {
+        GameObject go = null;
+        while (go == null && list != null && list.Count > 0)
+        {
+            go = list[list.Count - 1];
+            list.RemoveAt(list.Count - 1);
+        }
         return go;
     }
 

@@ -109,9 +109,8 @@ namespace GameServer
             string aesKey = null;
             if (!string.IsNullOrEmpty(pk))
             {
-                // Base64 has '+', which a form that was not escaped would turn into a space.
-                aesKey = Encoding.UTF8.GetString(rsa.Decrypt(Convert.FromBase64String(pk.Replace(' ', '+')), RSAEncryptionPadding.Pkcs1));
-                d = Aes(d == null ? "" : d.Replace(' ', '+'), aesKey, false);
+                aesKey = Encoding.UTF8.GetString(rsa.Decrypt(Convert.FromBase64String(pk), RSAEncryptionPadding.Pkcs1));
+                d = Aes(d ?? "", aesKey, false);
             }
             JObject data = string.IsNullOrWhiteSpace(d) ? new JObject() : JObject.Parse(d);
             data.Remove("callback");
@@ -137,20 +136,7 @@ namespace GameServer
             Dictionary<string, string> form = new Dictionary<string, string>();
             string body;
             using (StreamReader reader = new StreamReader(req.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-            string type = req.ContentType ?? "";
-            int b = type.IndexOf("boundary=");
-            if (type.StartsWith("multipart/form-data") && b >= 0)
-            {
-                foreach (string part in body.Split("--" + type.Substring(b + 9).Trim('"')))
-                {
-                    int n = part.IndexOf("name=\""), v = part.IndexOf("\r\n\r\n");
-                    if (n < 0 || v < 0) continue;
-                    string key = part.Substring(n + 6, part.IndexOf('"', n + 6) - n - 6);
-                    form[key] = part.Substring(v + 4).TrimEnd('\r', '\n');
-                }
-                return form;
-            }
-            foreach (string pair in (body + "&" + req.Url.Query.TrimStart('?')).Split('&', StringSplitOptions.RemoveEmptyEntries))
+            foreach (string pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries))
             {
                 int eq = pair.IndexOf('=');
                 if (eq > 0) form[WebUtility.UrlDecode(pair.Substring(0, eq))] = WebUtility.UrlDecode(pair.Substring(eq + 1));

@@ -112,20 +112,19 @@ namespace UnityEngine
         static object CopyValue(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : v;
-            if (v != null && v.GetType().IsClass && !(v is Array) && v.GetType().Assembly == typeof(Object).Assembly && !(v is Delegate))
-            {
-                // A serialized class of the stand-ins (an EventDelegate): copied, its object references mapped.
-                // (An array of stand-in objects reports their assembly too: it is mapped element by element below.)
-                var copy = MemberwiseCloneOf(v);
-                foreach (var f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (f.GetValue(v) is Object r && map.TryGetValue(r, out var mr)) f.SetValue(copy, mr);
-                return copy;
-            }
             if (v is Array a)
             {
                 var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map), i);
                 return na;
+            }
+            if (v != null && v.GetType().IsClass && v.GetType().Assembly == typeof(Object).Assembly && !(v is Delegate))
+            {
+                // A serialized class of the stand-ins (an EventDelegate): copied, its object references mapped.
+                var copy = MemberwiseCloneOf(v);
+                foreach (var f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (f.GetValue(v) is Object r && map.TryGetValue(r, out var mr)) f.SetValue(copy, mr);
+                return copy;
             }
             if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {

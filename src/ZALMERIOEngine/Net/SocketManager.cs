@@ -184,10 +184,13 @@ namespace ZALMERIOEngine.Managers
                 }
                 if (code >= 0)
                     silent = false;
-                int i = code == 0 ? -1 : awaiting.FindIndex(a => a.Key == code);
                 if (code == 0)
+                {
                     awaiting.Clear();
-                else if (i >= 0)
+                    return;
+                }
+                int i = awaiting.FindIndex(a => a.Key == code);
+                if (i >= 0)
                     awaiting.RemoveAt(i);
             }
         }
