@@ -74,6 +74,14 @@ public class GetRecentlyItem : AutoScrollViewTable.AutoScrollViewTableElement
         {
             UpdateTurnedOverCard();
         }
+        else
+        {
+            // A reused cell may still show the card it held before: it is set face down.
+            cardFront.localEulerAngles = Vector3.zero;
+            cardFront.gameObject.SetActive(true);
+            imgCardFront.gameObject.SetActive(true);
+            cardBack.gameObject.SetActive(false);
+        }
 	}
 
     public override void updateData(object data)

@@ -43,7 +43,8 @@ public class LoginProxy : Proxy
 	
 	public void AccoutLogin(object body)
 	{
-        SocketManager.instance.Connect(GameConfig.socketTest_ip,GameConfig.socketTest_port);
+        LoginInfo info = (LoginInfo)body;
+        SocketManager.instance.Connect(info.serverName, info.port);
 	}
 
 	//send_msg after connect
@@ -55,7 +56,8 @@ public class LoginProxy : Proxy
 
         AccountLoginDataManager.instance.beganHeartBeat = true;
 		// The heartbeat coroutine re-creates itself after each 5 second wait, so one connect
-		// starts an endless send loop on command 10006 until the task is stopped elsewhere.
+		// starts an endless send loop on command 10006; the loop of an earlier link stops here.
+		if (tc_heartCheck != null) tc_heartCheck.Stop();
 		tc_heartCheck = new Task_coroutine(Cortine_TestSendToServer_heartCheck(), true);
 	}
 

@@ -50,17 +50,21 @@ public class AppLifeTests
     }
 
     [Fact]
-    public void BackgroundThenForegroundSendsTheLogoutThenTheLoginRecord()
+    public void BackgroundSendsTheLogoutRecordAndOnlyTheForegroundReadsItsReplyAndSendsTheLoginRecord()
     {
-        string output = Harness.Play("wait 3; tap imgNoBgFlare; wait 1; pause; wait 2; resume; wait 2");
-        int appId = Harness.AppId(output);
-        Assert.Contains("\"clickScreanTimes\":1,\"clickStarTimes\":0}", Lines("doLogoutRecord", appId).Single());
-        Assert.Single(Lines("doLoginRecord", appId));
-        int logout = server.Output.IndexOf(Lines("doLogoutRecord", appId)[0]);
-        Assert.True(logout < server.Output.IndexOf(Lines("doLoginRecord", appId)[0]));
-        // The parameterless handlers take their direction from call order: the pause comes first going out.
-        Assert.Contains("POST_doLogoutRecord", output.Substring(0, output.IndexOf("[CMD] resume")));
-        Assert.DoesNotContain("POST_doLogoutRecord", After(output, "resume"));
+        using (var player = new LivePlayer("--module MainSceneModule"))
+        {
+            string output = player.Do("wait 3; tap imgNoBgFlare; wait 1; pause; wait 2");
+            int appId = Harness.AppId(output);
+            // The logout record leaves from the pause handler; in the background no frame runs, so its reply waits.
+            Assert.Contains("\"clickScreanTimes\":1,\"clickStarTimes\":0}", Lines("doLogoutRecord", appId).Single());
+            Assert.Empty(Lines("doLoginRecord", appId));
+            Assert.DoesNotContain("POST_doLogoutRecord", output);
+            output = After(player.Do("resume; wait 2"), "resume");
+            Assert.Contains("POST_doLogoutRecord OK", output);
+            Assert.Contains("POST_doLoginRecord OK", output);
+            Assert.Single(Lines("doLoginRecord", appId));
+        }
     }
 
     [Fact]
@@ -115,7 +119,7 @@ public class AppLifeTests
         using (var hung = new Server("--host 127.0.16.4"))
         using (var player = new LivePlayer("--module LoginModule --server 127.0.16.4"))
         {
-            player.Do("input AccountName tester; select ServerName local; select PortName 10000; call LoginView.OnClickLogin; wait 20");
+            player.Do("input AccountName tester; select ServerName 127.0.16.4; select PortName 10000; call LoginView.OnClickLogin; wait 20");
             // The server stops answering but keeps the link: only the watchdog can notice.
             hung.Signal("STOP");
             string output = player.Do("wait 45; show");

@@ -7,45 +7,40 @@ using Xunit;
 [Collection("server")]
 public class LoginTests
 {
-    const string Login = "input AccountName tester; select ServerName local; select PortName 10000; call LoginView.OnClickLogin";
+    const string Login = "input AccountName tester; select ServerName 127.0.0.1; select PortName 10000; call LoginView.OnClickLogin";
     const string DisconnectTip = "网络发生异常断开，请再次尝试连接..";
 
     [Fact]
-    public void LoginSavesTheValuesAndConnectsToTheSettingsAddress()
+    public void LoginConnectsToThePickedServerAndPortAndLastLoginToTheSavedOnes()
     {
-        string data = Harness.NewDataFolder();
-        string output = Harness.Play(Login + "; wait 1", "--module LoginModule", data);
-        // The chosen server and port are saved; the socket goes to GameConfig's address (LoginProxy ignores the body).
-        Assert.Contains("-----------LoginCommand--------", output);
-        Assert.Contains("SocketManager: connected to 127.0.0.1:10000", output);
-        string prefs = File.ReadAllText(Path.Combine(data, "persistent", "PlayerPrefs.json"));
-        Assert.Contains("\"ACCOUNTNAME\": \"s:tester\"", prefs);
-        Assert.Contains("\"SERVERNAME\": \"s:local\"", prefs);
-        Assert.Contains("\"PORT\": \"i:10000\"", prefs);
+        using (var second = new Server("--host 127.0.16.6 --socket-port 10001"))
+        {
+            string data = Harness.NewDataFolder();
+            string output = Harness.Play(Login.Replace("127.0.0.1", "127.0.16.6").Replace("10000", "10001") + "; wait 3", "--module LoginModule", data);
+            Assert.Contains("-----------LoginCommand--------", output);
+            Assert.Contains("SocketManager: connected to 127.0.16.6:10001", output);
+            Assert.Contains("[socket] 9999 hello", second.Output);
+            string prefs = File.ReadAllText(Path.Combine(data, "persistent", "PlayerPrefs.json"));
+            Assert.Contains("\"ACCOUNTNAME\": \"s:tester\"", prefs);
+            Assert.Contains("\"SERVERNAME\": \"s:127.0.16.6\"", prefs);
+            Assert.Contains("\"PORT\": \"i:10001\"", prefs);
+            // After a restart the saved server and port are used, not the settings' address.
+            output = Harness.Play("call LoginView.OnClickLastLogin; wait 2", "--module LoginModule", data);
+            Assert.Contains("SocketManager: connected to 127.0.16.6:10001", output);
+            Assert.Contains("reciveInfo cmd->helloFromU3D", output);
+        }
     }
 
     [Fact]
     public void AnEmptyAccountOnlyLogs()
     {
         string data = Harness.NewDataFolder();
-        string output = Harness.Play("select ServerName local; select PortName 10000; call LoginView.OnClickLogin; wait 5", "--module LoginModule", data);
+        string output = Harness.Play("select ServerName 127.0.0.1; select PortName 10000; call LoginView.OnClickLogin; wait 5", "--module LoginModule", data);
         Assert.Contains("Please input your account name", output);
         Assert.DoesNotContain("LoginCommand", output);
         Assert.DoesNotContain("SocketManager: connected", output);
         Assert.False(File.Exists(Path.Combine(data, "persistent", "PlayerPrefs.json")) &&
             File.ReadAllText(Path.Combine(data, "persistent", "PlayerPrefs.json")).Contains("ACCOUNTNAME"));
-    }
-
-    [Fact]
-    public void LastLoginAfterARestartConnectsWithTheSavedValues()
-    {
-        string data = Harness.NewDataFolder();
-        Harness.Play(Login + "; wait 1", "--module LoginModule", data);
-        string output = Harness.Play("call LoginView.OnClickLastLogin; wait 2", "--module LoginModule", data);
-        Assert.Contains("-----------LoginCommand--------", output);
-        Assert.Contains("SocketManager: connected to 127.0.0.1:10000", output);
-        Assert.Contains("reciveInfo cmd->helloFromU3D", output);
-        Assert.Contains("\"ACCOUNTNAME\": \"s:tester\"", File.ReadAllText(Path.Combine(data, "persistent", "PlayerPrefs.json")));
     }
 
     [Fact]
@@ -77,7 +72,7 @@ public class LoginTests
             server.Signal("STOP");
             using (var player = new LivePlayer("--module LoginModule --server 127.0.16.5"))
             {
-                string output = player.Do(Login + "; wait 12; show");
+                string output = player.Do(Login.Replace("127.0.0.1", "127.0.16.5") + "; wait 12; show");
                 Assert.Contains("SocketManager: connected to 127.0.16.5:10000", output);
                 Assert.Contains("网络请求处理超时,请重新尝试!", output);
                 Assert.DoesNotContain("reciveInfo cmd->helloFromU3D", output);
@@ -94,7 +89,7 @@ public class LoginTests
         using (var server = new Server("--host 127.0.16.3"))
         using (var player = new LivePlayer("--module LoginModule --server 127.0.16.3"))
         {
-            string output = player.Do(Login + "; wait 10");
+            string output = player.Do(Login.Replace("127.0.0.1", "127.0.16.3") + "; wait 10");
             Assert.Equal(1, Harness.Count(output, "reciveInfo cmd->helloFromU3D"));
             server.Dispose();
             output = player.DoUntil("wait 1; show", DisconnectTip);
@@ -108,6 +103,9 @@ public class LoginTests
                 output = player.Do("click PopPanel_NetTip_Exce/UB_sure; wait 2; show");
                 Assert.Equal(2, Harness.Count(output, "reciveInfo cmd->helloFromU3D"));
                 Assert.DoesNotContain("PopPanel_", output.Substring(output.LastIndexOf("[CMD] show")));
+                // The earlier link's heartbeat loop has stopped: one heartbeat every 5 s, as before the drop.
+                output = player.Do("wait 20");
+                Assert.InRange(Harness.Count(output.Substring(output.LastIndexOf("[CMD] wait 20")), "revice heart-------------------->"), 3, 5);
             }
         }
     }
@@ -118,7 +116,7 @@ public class LoginTests
         using (var server = new Server("--host 127.0.16.3"))
         using (var player = new LivePlayer("--module LoginModule --server 127.0.16.3"))
         {
-            player.Do(Login + "; wait 2");
+            player.Do(Login.Replace("127.0.0.1", "127.0.16.3") + "; wait 2");
             server.Dispose();
             player.DoUntil("wait 1; show", DisconnectTip);
             using (new Server("--host 127.0.16.3"))

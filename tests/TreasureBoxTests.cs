@@ -3,6 +3,7 @@
 // only in a restarted player: the game throttles card clicks to one a real second (GlobalUtil.isNormalClick). `NAME#2` is the
 // player's way to the second of several objects so named (the second card of the grid).
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [Collection("server")]
@@ -33,14 +34,35 @@ public class TreasureBoxTests
     }
 
     [Fact]
-    public void ClickingAFaceDownCardFlipsItAndLowersTheBadge()
+    public void TheAwardBoxButtonOpensTheBoxOnlyOnceTheCaughtCardHasLanded()
     {
-        string output = Harness.Play(Open + "click GameObject/itemName#2; wait 2; show", data: Harness.Caught(2));
-        Assert.Contains("doOpenCardById request ok", output);
-        Assert.Contains("objGetRecently [UILabel] text=\"1\"", output);
-        // The second card turned over; the first stays face down.
-        Assert.Matches("itemName \\[GetRecentlyItem UIEventListener\\]\\s+cardFront \\[UITexture\\] texture=none\\s+txtDesc \\[UILabel\\] text=\"\"\\s+"
-            + "txtPercent \\[UILabel\\] text=\"\"\\s+GameObject\\s+itemName \\[GetRecentlyItem UIEventListener\\]\\s+cardBack \\[UITexture\\] texture=\\s+txtDesc \\[UILabel\\] text=\"[^\"]+\"", output);
+        string output = Harness.Play("wait 3; tap MeteorTest/headCollider; wait 0.5; click btn_awardBox; wait 0.1; show; wait 2; "
+            + "click btn_awardBox; wait 2; show");
+        string[] shows = output.Split("[CMD] show");
+        // The click while the card flies is refused; only the second one posts the card and opens the box.
+        Assert.Contains("Texture_meteorCard_0 [UITexture CardMove_ins]", shows[1]);
+        Assert.DoesNotContain("TreasureBoxPanel [", shows[1]);
+        int second = output.LastIndexOf("[CMD] click btn_awardBox");
+        Assert.DoesNotContain("\"num\":1}", output.Substring(0, second));
+        Assert.Contains("\"num\":1}", output.Substring(second));
+        Assert.Equal(1, Harness.Count(shows[2], "itemName [GetRecentlyItem"));
+    }
+
+    [Fact]
+    public void ClickingAFaceDownCardFlipsItLowersTheBadgeAndReusedCellsStayFaceDown()
+    {
+        string[] shows = Harness.Play(Open + "click GameObject/itemName#2; wait 2; show; click btnMyAward; wait 1; click btnGetRecently; wait 1; show",
+            data: Harness.Caught(5)).Split("[CMD] show");
+        Assert.Contains("doOpenCardById request ok", shows[0]);
+        Assert.Contains("objGetRecently [UILabel] text=\"4\"", shows[1]);
+        Assert.Matches("itemName \\[GetRecentlyItem UIEventListener\\]\\s+cardFront \\[UITexture\\] texture=none\\s+GameObject\\s+"
+            + "itemName \\[GetRecentlyItem UIEventListener\\]\\s+cardBack \\[UITexture\\] texture=\\s+txtDesc \\[UILabel\\] text=\"[^\"]+\"", shows[1]);
+        // The second card turned over and the others stay face down, also when the tab lays the grid out again on reused cells.
+        foreach (string show in shows.Skip(1))
+        {
+            Assert.Equal(1, Harness.Count(show, "cardBack ["));
+            Assert.Equal(4, Harness.Count(show, "cardFront ["));
+        }
     }
 
     [Fact]
@@ -54,6 +76,8 @@ public class TreasureBoxTests
         Assert.Contains("prizeNameLabel [UILabel] text=\"电影票\"", output);
         Assert.Contains("prizeDescLabel [UILabel] text=\"一张卡即可兑换电影票一张。\"", output);
         Assert.Contains("prizeProvidCompanyNameLabel [UILabel] text=\"星宝文化传媒有限公司\"", output);
+        // A recent card's page asks no exchange ways and keeps their section hidden.
+        Assert.DoesNotContain("exchangeMode", output);
         Assert.Matches("surplusTimeLabel \\[UILabel\\] text=\"\\d+天\\d+时\\d+分\\d+秒\"", output);
         // The pictures: one cell each, loaded over HTTP and cached under temporaryCachePath.
         Assert.Equal(2, Harness.Count(output, "PictureItem(Clone)"));

@@ -24,6 +24,8 @@ namespace UnityEngine.StandIn
         /// <summary>While any returns true, a frame waits (real time, at most 5 s) before advancing the clock.</summary>
         public static readonly List<Func<bool>> Busy = new List<Func<bool>>();
         public static bool QuitRequested;
+        /// <summary>The app is in the background: no frame runs, and the RealTime clock stands.</summary>
+        public static bool Paused { get; private set; }
 
         internal static readonly List<Transform> roots = new List<Transform>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -45,6 +47,7 @@ namespace UnityEngine.StandIn
         /// then it waits while Busy (real time, at most 5 s), and the clock advances.</summary>
         public static void Frame()
         {
+            if (Paused) return;
             StartPending();
             foreach (var mb in Live()) { EnsureStarted(mb); if (Alive(mb)) Send(mb, "FixedUpdate", null); }
             foreach (var mb in Live()) { EnsureStarted(mb); if (Alive(mb)) Send(mb, "Update", null); }
@@ -74,9 +77,11 @@ namespace UnityEngine.StandIn
             while (RealTime && clock.Elapsed.TotalSeconds < Time.realtimeSinceStartup) Thread.Sleep(1);
         }
 
-        /// <summary>Frames until the given time has passed (unscaled; at least one frame), or until the app quits.</summary>
+        /// <summary>Frames until the given time has passed (unscaled; at least one frame), or until the app quits.
+        /// In the background only the wall clock passes.</summary>
         public static void Run(float seconds)
         {
+            if (Paused) { Thread.Sleep(TimeSpan.FromSeconds(seconds)); return; }
             int n = Math.Max(1, (int)Math.Round(seconds / FixedStep));
             for (int i = 0; i < n && !quitDone; i++) Frame();
         }
@@ -96,12 +101,14 @@ namespace UnityEngine.StandIn
 
         /// <summary>The app goes to the background (true) or comes back (false), in the order the game's
         /// Unity calls them (Engine.cs relies on it): the pause before the focus going out, the focus before
-        /// the pause coming back.</summary>
+        /// the pause coming back. In between no frame runs: what the frames would do waits for the first one after.</summary>
         public static void Pause(bool paused)
         {
+            if (!paused) { Paused = false; clock.Start(); }
             if (!paused) foreach (var mb in Live()) Send(mb, "OnApplicationFocus", true);
             foreach (var mb in Live()) Send(mb, "OnApplicationPause", paused);
             if (paused) foreach (var mb in Live()) Send(mb, "OnApplicationFocus", false);
+            if (paused) { Paused = true; clock.Stop(); }
         }
 
         /// <summary>OnApplicationQuit to all, prefs saved, every object destroyed.</summary>
