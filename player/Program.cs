@@ -67,6 +67,12 @@ static class Program
         engine.LOGLevelSeting = level;
         engineGo.SetActive(true);
         Runtime.Frame();
+        // The login screen's server list, set in its scene, holds the server's address, picked as its first entry.
+        foreach (var view in Runtime.AllObjects().SelectMany(g => g.GetComponents<LoginView>()))
+        {
+            view.ServerName.items.Add(host);
+            view.ServerName.value = host;
+        }
 
         TextReader input = script != null ? new StreamReader(script) : Console.In;
         string line;

@@ -16,7 +16,9 @@ public class LoginTests
         using (var second = new Server("--host 127.0.16.6 --socket-port 10001"))
         {
             string data = Harness.NewDataFolder();
-            string output = Harness.Play(Login.Replace("127.0.0.1", "127.0.16.6").Replace("10000", "10001") + "; wait 3", "--module LoginModule", data);
+            string output = Harness.Play(Login.Replace("127.0.0.1", "127.0.16.6").Replace("10000", "10001") + "; wait 3",
+                "--module LoginModule --server 127.0.16.6", data);
+            Assert.DoesNotContain("is not among", output);
             Assert.Contains("-----------LoginCommand--------", output);
             Assert.Contains("SocketManager: connected to 127.0.16.6:10001", output);
             Assert.Contains("[socket] 9999 hello", second.Output);
@@ -24,7 +26,7 @@ public class LoginTests
             Assert.Contains("\"ACCOUNTNAME\": \"s:tester\"", prefs);
             Assert.Contains("\"SERVERNAME\": \"s:127.0.16.6\"", prefs);
             Assert.Contains("\"PORT\": \"i:10001\"", prefs);
-            // After a restart the saved server and port are used, not the settings' address.
+            // After a restart pointed at the shared server, the saved server and port are used, not the settings' address.
             output = Harness.Play("call LoginView.OnClickLastLogin; wait 2", "--module LoginModule", data);
             Assert.Contains("SocketManager: connected to 127.0.16.6:10001", output);
             Assert.Contains("reciveInfo cmd->helloFromU3D", output);
