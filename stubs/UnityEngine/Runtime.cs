@@ -24,8 +24,8 @@ namespace UnityEngine.StandIn
         /// <summary>While any returns true, a frame waits (real time, at most 5 s) before advancing the clock.</summary>
         public static readonly List<Func<bool>> Busy = new List<Func<bool>>();
         public static bool QuitRequested;
-        /// <summary>The app is in the background: no frame runs, and the RealTime clock stands.</summary>
-        public static bool Paused { get; private set; }
+        /// <summary>The app is in the background: the RealTime clock stands, and no frame runs.</summary>
+        public static bool Paused { get { return !clock.IsRunning; } }
 
         internal static readonly List<Transform> roots = new List<Transform>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -104,11 +104,17 @@ namespace UnityEngine.StandIn
         /// the pause coming back. In between no frame runs: what the frames would do waits for the first one after.</summary>
         public static void Pause(bool paused)
         {
-            if (!paused) { Paused = false; clock.Start(); }
-            if (!paused) foreach (var mb in Live()) Send(mb, "OnApplicationFocus", true);
+            if (!paused)
+            {
+                clock.Start();
+                foreach (var mb in Live()) Send(mb, "OnApplicationFocus", true);
+            }
             foreach (var mb in Live()) Send(mb, "OnApplicationPause", paused);
-            if (paused) foreach (var mb in Live()) Send(mb, "OnApplicationFocus", false);
-            if (paused) { Paused = true; clock.Stop(); }
+            if (paused)
+            {
+                foreach (var mb in Live()) Send(mb, "OnApplicationFocus", false);
+                clock.Stop();
+            }
         }
 
         /// <summary>OnApplicationQuit to all, prefs saved, every object destroyed.</summary>
