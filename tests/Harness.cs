@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -17,6 +18,9 @@ public sealed class Server : IDisposable
 {
     readonly Process process;
     readonly StringBuilder output = new StringBuilder();
+    static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+    readonly string address;
+    bool stopped;
 
     public Server() : this("") { }
 
@@ -24,11 +28,26 @@ public sealed class Server : IDisposable
     {
         process = Harness.Start("GameServer.dll", args, output);
         // The socket side says "listening on" first; the HTTP side's line comes last, once both take requests.
-        for (int i = 0; i < 200 && !Output.Contains("[http] listening on"); i++) Thread.Sleep(50);
+        for (int i = 0; i < 200 && !Printed.Contains("[http] listening on"); i++) Thread.Sleep(50);
+        address = Regex.Match(Printed, @"\[http\] listening on ([^/,]+)").Groups[1].Value;
     }
 
-    /// <summary>What the server printed so far: one line a request.</summary>
-    public string Output { get { lock (output) return output.ToString(); } }
+    string Printed { get { lock (output) return output.ToString(); } }
+
+    /// <summary>What the server printed so far: one line a request. Its lines come through a pipe and reach the
+    /// test a moment later, so a path of its own, which the server logs as a 404, marks the end: once that line is
+    /// here, so is every line printed before it. A stopped or ended server prints nothing more and is not asked.</summary>
+    public string Output
+    {
+        get
+        {
+            if (stopped || process.HasExited) return Printed;
+            string path = "/output-end-" + Guid.NewGuid().ToString("N");
+            http.GetAsync("http://" + address + path).ContinueWith(t => t.Exception);
+            for (int i = 0; i < 400 && !Printed.Contains(path + " -> 404"); i++) Thread.Sleep(25);
+            return Printed;
+        }
+    }
 
     /// <summary>The server's lines for one endpoint and one player (key: the field holding the player's id), in order.</summary>
     public string[] Lines(string endpoint, string key, int appId)
@@ -40,6 +59,7 @@ public sealed class Server : IDisposable
     public void Signal(string signal)
     {
         Process.Start("kill", "-" + signal + " " + process.Id).WaitForExit();
+        stopped = signal == "STOP";
     }
 
     public void Dispose()
