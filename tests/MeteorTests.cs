@@ -140,7 +140,9 @@ public class MeteorTests
     {
         // The helper counts its cards by the game's own clock (DateTime.Now), so the frames keep to the wall clock. The
         // tutorial tap at 3 s restarts the 5 s countdown: the run starts at 8 s, and at the server's 6 s interval its
-        // count is taken at 8, 14 and 20 s; the tap at 20.5 s ends it with at least one whole interval counted.
+        // count is taken at 8, 14, 20 and 26 s; the tap at 25.8 s ends it with at least one whole interval counted.
+        // The helper's last catch (0.2 s after a count) is long over then: one ending in the tap's own frame would add
+        // its card after the run was credited.
         string data = Harness.NewDataFolder(), real = "--module MainSceneModule --time real";
         int Number(string show, string text)
         {
@@ -149,7 +151,7 @@ public class MeteorTests
             return int.Parse(m.Groups[1].Value);
         }
         int Saved(string key) { return int.Parse(Pref(data, key).Substring(2)); }
-        var shows = Shows(Harness.Play(Tutorial + "; wait 4; show; click UB_sure; wait 12; tap starBabyPos1; wait 1.5; show; "
+        var shows = Shows(Harness.Play(Tutorial + "; wait 4; show; click UB_sure; wait 17.1; tap starBabyPos1; wait 1.5; show; "
             + "click UB_sure; wait 5.2; show; quit", real, data));
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[0]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[0]);
