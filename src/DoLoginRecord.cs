@@ -57,9 +57,7 @@ public class DoLoginRecord : NetRequest
                     }
                     else  //服务器错误
                     {
-                        // If deserialising gave null, reading msg here throws instead of reporting
-                        // the error.
-                        this.netRequestTimeOutManager.End_NetRequest(false, dataResponse.msg, NetRequestTimeOutManager.NetExceType.NetServerExce, string.Empty);
+                        this.netRequestTimeOutManager.End_NetRequest(false, null == dataResponse ? string.Empty : dataResponse.msg, NetRequestTimeOutManager.NetExceType.NetServerExce, string.Empty);
                     }
                 }
                 else //数据不合法

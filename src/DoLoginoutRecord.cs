@@ -59,7 +59,7 @@ public class DoLoginoutRecord : NetRequest
                     }
                     else //服务器错误
                     {
-                        this.netRequestTimeOutManager.End_NetRequest(false, dataResponse.msg, NetRequestTimeOutManager.NetExceType.NetServerExce, string.Empty);
+                        this.netRequestTimeOutManager.End_NetRequest(false, null == dataResponse ? string.Empty : dataResponse.msg, NetRequestTimeOutManager.NetExceType.NetServerExce, string.Empty);
                     }
                 }
                 else //数据不合法

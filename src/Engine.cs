@@ -81,7 +81,7 @@ public class Engine : ZALMERIOBaseEngine
 
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         // 应用关闭时取消订阅 /
         EventManager.instance.RemoveEventListener(EventManager.instance, "socket_onConnect", _OnSocketReConnectSuc);

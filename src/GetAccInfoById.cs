@@ -55,7 +55,7 @@ using Logger = ZALMERIOEngine.Log.Logger;
                         }
                         else //服务器错误
                         {
-                            this.netRequestTimeOutManager.End_NetRequest(false, dataResponse.msg, NetRequestTimeOutManager.NetExceType.NetServerExce, string.Empty);
+                            this.netRequestTimeOutManager.End_NetRequest(false, null == dataResponse ? string.Empty : dataResponse.msg, NetRequestTimeOutManager.NetExceType.NetServerExce, string.Empty);
                         }
                     }
                     else //数据不合法

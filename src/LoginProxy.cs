@@ -39,6 +39,10 @@ public class LoginProxy : Proxy
 
         //remove cmd and listener
         ProtocolManager.instance.RemoveProtocolListent(9999, _OnRecivedInfoFormServer_helloFromU3D);
+
+		// The heartbeat loop of this proxy ends with it.
+		if (tc_heartCheck != null) tc_heartCheck.Stop();
+		AccountLoginDataManager.instance.beganHeartBeat = false;
 	}
 	
 	public void AccoutLogin(object body)
@@ -56,7 +60,7 @@ public class LoginProxy : Proxy
 
         AccountLoginDataManager.instance.beganHeartBeat = true;
 		// The heartbeat coroutine re-creates itself after each 5 second wait, so one connect
-		// starts an endless send loop on command 10006; the loop of an earlier link stops here.
+		// starts a send loop on command 10006 until OnRemove; the loop of an earlier link stops here.
 		if (tc_heartCheck != null) tc_heartCheck.Stop();
 		tc_heartCheck = new Task_coroutine(Cortine_TestSendToServer_heartCheck(), true);
 	}

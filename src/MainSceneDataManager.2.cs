@@ -69,8 +69,8 @@ public class GetHasOpenedCards : NetRequest
                 }
                 else
                 {
-                    // Reached also when the parsed object is null, and then reading msg throws.
-                    netRequestTimeOutManager.End_NetRequest(false, GetHasOpenedCards_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
+                    // Reached also when the parsed object is null.
+                    netRequestTimeOutManager.End_NetRequest(false, null == GetHasOpenedCards_ins ? string.Empty : GetHasOpenedCards_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
                 }
             }
             else
@@ -127,7 +127,7 @@ public class GetRecentCardsList : NetRequest
                 }
                 else
                 {
-                    netRequestTimeOutManager.End_NetRequest(false, GetRecentCardsList_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
+                    netRequestTimeOutManager.End_NetRequest(false, null == GetRecentCardsList_ins ? string.Empty : GetRecentCardsList_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
                 }
             }
             else
@@ -183,7 +183,7 @@ public class GetPrizeTag : NetRequest
                 }
                 else
                 {
-                    netRequestTimeOutManager.End_NetRequest(false, GetPrizeTag_ins.head.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
+                    netRequestTimeOutManager.End_NetRequest(false, null == GetPrizeTag_ins ? string.Empty : GetPrizeTag_ins.head.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
                 }
             }
             else
@@ -236,7 +236,7 @@ public class GetShareSuccessAward : NetRequest
                 }
                 else
                 {
-                    netRequestTimeOutManager.End_NetRequest(false, GetSharePrizeInfo_ins.head.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
+                    netRequestTimeOutManager.End_NetRequest(false, null == GetSharePrizeInfo_ins ? string.Empty : GetSharePrizeInfo_ins.head.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
                 }
             }
             else
@@ -294,7 +294,7 @@ public class GetPrizeFragmentCountByCondtion : NetRequest
                 }
                 else
                 {
-                    netRequestTimeOutManager.End_NetRequest(false, getPrizeFragmentCountByCondtion_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
+                    netRequestTimeOutManager.End_NetRequest(false, null == getPrizeFragmentCountByCondtion_ins ? string.Empty : getPrizeFragmentCountByCondtion_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
                 }
             }
             else
@@ -346,7 +346,7 @@ public class GetPrizeList : NetRequest
                 }
                 else
                 {
-                    netRequestTimeOutManager.End_NetRequest(false, GetPrizeList_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
+                    netRequestTimeOutManager.End_NetRequest(false, null == GetPrizeList_ins ? string.Empty : GetPrizeList_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
                 }
             }
             else
@@ -402,7 +402,7 @@ public class GetRecentPrizeList : NetRequest
                 }
                 else
                 {
-                    netRequestTimeOutManager.End_NetRequest(false, GetRecentPrizeList_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
+                    netRequestTimeOutManager.End_NetRequest(false, null == GetRecentPrizeList_ins ? string.Empty : GetRecentPrizeList_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
                 }
             }
             else
@@ -449,7 +449,7 @@ public class MeteorExpressionParams : NetRequest
             if (!string.IsNullOrEmpty(decryptData) && JsonHelp.instance.IsRegularJsonStr(decryptData))
             {
                 JsonParserClass.GetConfigInfo_json getConfigInfo_ins = JsonFx.Json.JsonReader.Deserialize<JsonParserClass.GetConfigInfo_json>(decryptData);
-                if (getConfigInfo_ins != null && !RET_CODE_ERROR.Equals(getConfigInfo_ins.code))
+                if (getConfigInfo_ins != null && getConfigInfo_ins.data != null && !RET_CODE_ERROR.Equals(getConfigInfo_ins.code))
                 {
                     MainSceneDataManager.instance.meteorFrequencyRate = getConfigInfo_ins.data.starFrequency;
                     MainSceneDataManager.instance.meteorSpeedRate = getConfigInfo_ins.data.starFlySpeed;
@@ -469,7 +469,7 @@ public class MeteorExpressionParams : NetRequest
                 }
                 else
                 {
-                    netRequestTimeOutManager.End_NetRequest(false, getConfigInfo_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
+                    netRequestTimeOutManager.End_NetRequest(false, null == getConfigInfo_ins ? string.Empty : getConfigInfo_ins.msg, NetRequestTimeOutManager.NetExceType.NetServerExce);
                 }
             }
             else

@@ -127,7 +127,7 @@ public class MainSceneDataManager
         }
         else
         {
-            _url = "http://" + GameConfig.IP;
+            _url = "https://" + GameConfig.IP;
         }
         _url += url_pre + urlPath;
         return _url;

@@ -97,7 +97,7 @@ public class VersionUpdate {
 
             www.Dispose();
 
-        } else {
+        } else if ( fileInfo.Exists ) {
 
             Logger.Log ( "not android platform" , null );
 

@@ -67,15 +67,30 @@ public class RequestTests
     }
 
     [Fact]
-    public void ReplyTheClientCannotUseEndsInTimeoutTipWhoseRetrySendsAgain()
+    public void ConfigWithoutDataEndsInServerTipWhoseRetrySendsAgain()
     {
         using (var unset = new Server("--host 127.0.0.106 --socket-port 10106 --meteor none"))
         {
-            string output = Harness.Play("wait 9; show; wait 2; show; click PopPanel_SureTip/UB_sure; wait 1", "--module MainSceneModule --server 127.0.0.106");
-            string[] shows = output.Split("[CMD] show");
-            Assert.DoesNotContain("网络请求处理超时", shows[1]);
-            Assert.Contains("LB_tipInfo [UILabel] text=\"网络请求处理超时,请重新尝试!\"", shows[2]);
+            string output = Harness.Play("wait 1; show; click PopPanel_NetTip_Exce/UB_sure; wait 1", "--module MainSceneModule --server 127.0.0.106");
+            Assert.Contains("LB_tipNetExceType [UILabel] text=\"服务器服务异常,请稍后再试!\"", Harness.Screen(output, 1));
+            Assert.DoesNotContain("[ERROR]", output);
             Assert.Equal(2, Regex.Matches(unset.Output, @"\[http\] getConfigInfo \(encrypted\)").Count);
+        }
+    }
+
+    [Fact]
+    public void UnansweredRequestEndsInTimeoutTipWhoseRetrySendsAgain()
+    {
+        using (var hung = new Server("--host 127.0.0.107 --socket-port 10107"))
+        {
+            hung.Signal("STOP");
+            using var player = new LivePlayer("--module MainSceneModule --server 127.0.0.107 --time real");
+            Assert.DoesNotContain("网络请求处理超时", Harness.Screen(player.Do("wait 9; show"), 1));
+            Assert.Contains("LB_tipInfo [UILabel] text=\"网络请求处理超时,请重新尝试!\"", Harness.Screen(player.Do("wait 2; show"), 2));
+            hung.Signal("CONT");
+            player.Do("click PopPanel_SureTip/UB_sure; wait 1");
+            Assert.True(player.Quit());
+            Assert.Equal(2, Regex.Matches(hung.Output, @"\[http\] getDeviceId ").Count);
         }
     }
 

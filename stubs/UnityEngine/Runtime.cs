@@ -21,7 +21,7 @@ namespace UnityEngine.StandIn
         public static string DataFolder = Path.Combine(Path.GetTempPath(), "standin-data");
         /// <summary>Shipped data: dataPath; StreamingAssets and Resources below it.</summary>
         public static string ShippedDataFolder = AppContext.BaseDirectory;
-        /// <summary>While any returns true, a frame waits (real time, at most 5 s) before advancing the clock.</summary>
+        /// <summary>While any returns true, a frame waits (real time, at most 5 s) before advancing the fast clock.</summary>
         public static readonly List<Func<bool>> Busy = new List<Func<bool>>();
         public static bool QuitRequested;
         /// <summary>The app is in the background: the RealTime clock stands, and no frame runs.</summary>
@@ -44,7 +44,7 @@ namespace UnityEngine.StandIn
         static readonly Stopwatch clock = Stopwatch.StartNew();
 
         /// <summary>One frame: Start, FixedUpdate, Update, coroutines and invokes, LateUpdate, destroys, a level load;
-        /// then it waits while Busy (real time, at most 5 s), and the clock advances.</summary>
+        /// then, on the fast clock, it waits while Busy (real time, at most 5 s), and the clock advances.</summary>
         public static void Frame()
         {
             if (Paused) return;
@@ -70,7 +70,7 @@ namespace UnityEngine.StandIn
             if (pendingLevel != null) { var level = pendingLevel; pendingLevel = null; Application.LoadNow(level); }
             if (QuitRequested) Quit();
             var sw = Stopwatch.StartNew();
-            while (Busy.Any(b => b()) && sw.ElapsedMilliseconds < 5000) Thread.Sleep(5);
+            while (!RealTime && Busy.Any(b => b()) && sw.ElapsedMilliseconds < 5000) Thread.Sleep(5);
             Input.NextFrame();
             Time.Advance(FixedStep);
             // RealTime: the game's own clock reads (DateTime.Now) see the time the frames stand for.
