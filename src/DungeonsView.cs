@@ -391,6 +391,7 @@ public class DungeonsView : MonoBehaviour
             {
                 if (normalItems[i].count != 0)
                 {
+                    chapterAwareIcoList[i].spriteName = normalItems[i].itemId.ToString();
                     //赋值数值
                     UILabel childNumLB = chapterAwareIcoList[i].transform.parent.GetComponentInChildren<UILabel>();
                     if (childNumLB != null)
@@ -408,6 +409,7 @@ public class DungeonsView : MonoBehaviour
             {
                 if (vipItems[i].count != 0)
                 {
+                    chapterAwareIcoListVip[i].spriteName = vipItems[i].itemId.ToString();
                     //赋值数值
                     UILabel childNumLB = chapterAwareIcoListVip[i].transform.parent.GetComponentInChildren<UILabel>();
                     if (childNumLB != null)

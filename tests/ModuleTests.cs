@@ -28,6 +28,9 @@ public class ModuleTests
         Assert.Contains("tryTimesLB [UILabel] text=\"1\"", screen);
         Assert.Contains("maxTimesLB [UILabel] text=\"5\"", screen);
         Assert.Contains("sandPannelSprite [UISprite] sprite=title_chapter1", screen);
+        // Each award slot shows its item's icon beside the count.
+        Assert.Contains("chapterAwareIcoList1 [UISprite] sprite=1002", screen);
+        Assert.Contains("chapterAwareIcoListVip0 [UISprite] sprite=1003", screen);
         Assert.DoesNotContain("[ERROR]", output);
     }
 

@@ -4,11 +4,12 @@ using System.Collections.Generic;
 namespace Config
 {
     /// <summary>
-    /// An item award of a dungeon chapter: how many are given.
+    /// An item award of a dungeon chapter: which item (its icon's sprite name) and how many are given.
     /// </summary>
     [Serializable]
     public class AwardItem
     {
+        public int itemId;
         public int count;
     }
 
