@@ -50,7 +50,7 @@ public class PlayAnimation
 				}
 				initSpriteName = name + "00";
 			} else {
-				if (count < 10) {
+				if (count < 9) {
 					char_name = "0"+(count+1);
 				} else {
 					char_name = string.Empty + (count+1);

@@ -89,10 +89,10 @@ public class SceneComponentTests
     [Fact]
     public void FrameAnimationNamesFramesWithTwoDigitsAndCallsBackOnceAtTheEnd()
     {
-        // Counted from 01 without isZeroBegan: the 12th and last frame stays shown, from the atlas that holds it.
-        var counted = Animate("boom", 12, zeroBegan: false, stopResume: false);
+        // Counted from 01 without isZeroBegan: the 10th and last frame stays shown, from the atlas that holds it.
+        var counted = Animate("boom", 10, zeroBegan: false, stopResume: false);
         Assert.Equal(1, counted.ends);
-        Assert.Equal("boom12", counted.sprite.spriteName);
+        Assert.Equal("boom10", counted.sprite.spriteName);
         Assert.Same(counted.atlases[1], counted.sprite.atlas);
 
         // Counted from 00, and stopResume shows the first frame again at the end.
