@@ -57,14 +57,14 @@ public class SqlliteManager : MonoBehaviour
 			fi.Directory.Create();
 		if(fi.Exists)
 		{
-			// Both branches call OpenLocalDB by name after the same 2-second delay. Invoke finds
-			// it by string, so renaming the method breaks the call without any compile error.
+			// Both branches call OpenLocalDB by name after the same 2-second delay, the copy's once
+			// the file is written. Invoke finds it by string, so renaming the method breaks the call
+			// without any compile error.
 			Invoke("OpenLocalDB", 2.0f);
 		}
 		else//如果本地文库不存在 
 		{
 			StartCoroutine(CopyStreamAssetFileToSandBox(sqlliteFileName));
-			Invoke("OpenLocalDB", 2.0f);
 		}
 		
 	}
@@ -127,6 +127,8 @@ public class SqlliteManager : MonoBehaviour
 		if((newName+newQq+newBlog)==string.Empty)
 		{
 			log+="\n Unknowm problem!";
+			qr.Release();
+			db.Close();
 			throw new Exception("Unknowm problem!");
 		}
 		//内存释放
@@ -176,6 +178,7 @@ public class SqlliteManager : MonoBehaviour
 				log += "\n\n Did you copy db file into StreamingAssets ?\n";
 			}
 		}
+		Invoke("OpenLocalDB", 2.0f);
 	}
 
 
