@@ -294,6 +294,7 @@ public class DungeonDataManager
         //全部副本列表info
         dungeonInfoList = new List<DungeonDetailInfo>(); ;
         mainDungeonInfoList = new List<DungeonDetailInfo>();
+        BossInfoList = new List<DungeonDetailInfo>();
         for (int i = 0; i < list.Length; i++)
         {
             dungeonInfoList.Add(list[i]);
@@ -309,7 +310,6 @@ public class DungeonDataManager
             }
             if (list[i].dungeon_type == 1001)
             {
-                // BossInfoList is appended to and not recreated, unlike the two lists above.
                 BossInfoList.Add(list[i]);
             }
         }
