@@ -36,8 +36,7 @@ public class OutLog : MonoBehaviour {
 	/// </summary>
 	/// <returns>The current date.</returns>
 	private string getCurDate() {
-		// "hh" is a 12-hour clock, so morning and afternoon hours share a file and append to it.
-		return DateTime.Now.ToString("yyyy-MM-dd hh")+".txt";
+		return DateTime.Now.ToString("yyyy-MM-dd HH")+".txt";
 	}
 	/// <summary>
 	/// 获得文件写入者
@@ -101,7 +100,7 @@ public class OutLog : MonoBehaviour {
 		yield return null;
 	}
 	
-	void Destory() {
+	void OnDestroy() {
 		startUp = false;
 		if (streamWriter != null) {
 			streamWriter.Close();
