@@ -47,6 +47,7 @@ public class AdPictureShowPanel : PanelUI_Base {
     }
 
     long currentTime;
+    bool isCurrentTimeTicking;
 
     void onClickBtnNext(GameObject go) {
         if (this._panelType == 0)  // 广告按钮点击 跳转到 广告卡详细
@@ -144,9 +145,12 @@ public class AdPictureShowPanel : PanelUI_Base {
         }
         currentTime = GlobalUtil.GetTimeSeconds(_beforeFragPanelInfo.serverCurTime);
         // This adds one per second to the server time so the prize detail panel gets a current
-        // clock. Every call starts another repeating invoke, so showing the prize card twice makes
-        // the time advance twice as fast.
-        InvokeRepeating("updateCurrentTime", 0, 1f);
+        // clock. The repeating invoke is started once; showing the prize card again only resets
+        // the time.
+        if (!isCurrentTimeTicking) {
+            isCurrentTimeTicking = true;
+            InvokeRepeating("updateCurrentTime", 0, 1f);
+        }
     }
 
     void updateCurrentTime() {
@@ -158,13 +162,14 @@ public class AdPictureShowPanel : PanelUI_Base {
             return;
         }
         // All URLs load into the same texture, so the last one loaded stays on screen. An empty
-        // entry hides the texture and nothing later shows it again.
+        // entry hides the texture until a later URL shows it again.
         for (int i = 0; i < texUrl.Length; i++) {
             string url = texUrl[i];
             if (string.IsNullOrEmpty(url)) {
                 texture.gameObject.SetActive(false);
             }
             else {
+                texture.gameObject.SetActive(true);
                 ProtocolConvertAssistant.instance.LoadImgFormSrc(url, this.texture);
             }
         }

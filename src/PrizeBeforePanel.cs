@@ -90,6 +90,7 @@ public class PrizeBeforePanel : PanelUI_Base
     private string phoneNo;
     private string extendNo;
     private long curTimeSecs;
+    private bool isEndTimeTicking = false;
 
     public MainSceneProxy proxy
     {
@@ -265,9 +266,12 @@ public class PrizeBeforePanel : PanelUI_Base
         prizeEndTimeLabel.text = beforeFragPanelInfo.endTime;
         prizeDescLabel.text = beforeFragPanelInfo.Desc;
         // Starts a once-per-second tick that advances the local clock and refreshes the countdown.
-        // Each call to updatePanel starts another repeating call, so the clock then advances more
-        // than once per second.
-        InvokeRepeating("updateEndTime", 0, 1);
+        // It is started once; a later updatePanel only resets the clock.
+        if (!isEndTimeTicking)
+        {
+            isEndTimeTicking = true;
+            InvokeRepeating("updateEndTime", 0, 1);
+        }
 
     }
 
@@ -658,15 +662,14 @@ public class PrizeBeforePanel : PanelUI_Base
                 // The next row starts below this one by its height plus a fixed gap of 54.
                 downLoacalPos = obj.transform.localPosition - (downLinePos + new Vector3(0, curWidget.height, 0));
 
-                tempHeight += curWidget.height;
+                tempHeight += curWidget.height + (int)downLinePos.y;
             }
 
             if (companyInfosDownLine != null)
             {
                 companyInfosDownLine.transform.localPosition = downLoacalPos;
-                // Row gaps are not added per row here; only the divider's height and a single gap
-                // are added.
-                tempHeight += companyInfosDownLine.GetComponent<UIWidget>().height + (int)downLinePos.y;
+                // Each row's gap is counted with the row; the divider adds its own height.
+                tempHeight += companyInfosDownLine.GetComponent<UIWidget>().height;
             }
 
             UIWidget companyWidget = companyInfosContainer.GetComponent<UIWidget>();

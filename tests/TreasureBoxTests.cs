@@ -2,8 +2,11 @@
 // Caught cards are seeded the way the game reads them at start (PlayerPrefs pf_gainedCardAmount). A card is clicked again
 // only in a restarted player: the game throttles card clicks to one a real second (GlobalUtil.isNormalClick). `NAME#2` is the
 // player's way to the second of several objects so named (the second card of the grid).
+using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [Collection("server")]
@@ -83,6 +86,34 @@ public class TreasureBoxTests
         Assert.Equal(2, Harness.Count(output, "PictureItem(Clone)"));
         Assert.True(File.Exists(Path.Combine(data, "cache", "Asset", "Image", "prize3-1.png")));
         Assert.True(File.Exists(Path.Combine(data, "cache", "Asset", "Image", "prize3-2.png")));
+    }
+
+    [Fact]
+    public void APrizeCardOrItsPrizeViewShownAgainKeepsItsClockAtOneSecondASecond()
+    {
+        // Frames keep to the wall clock, so the card's second tap gets through the click throttle and the waits are real seconds.
+        string output = Harness.Play(Open + "click GameObject/itemName#2; wait 1.5; click GameObject/itemName#2; wait 8; click btnNext; wait 0.5; show; "
+            + "click btnNext; wait 0.5; show; wait 5; show", "--module MainSceneModule --time real", OpenedCard(1));
+        string asked = output.Substring(0, output.IndexOf("[CMD] click btnNext"));
+        long left = Seconds(asked, "expireTime") - Seconds(asked, "serverTime");
+        // The prize view opens 8.5 s after the card's last answer, and its countdown then goes down one a second.
+        Assert.InRange(left - Countdown(output, 1), 7, 13);
+        Assert.InRange(Countdown(output, 2) - Countdown(output, 3), 4, 6);
+    }
+
+    /// <summary>The last date of that name in the server's answers, in seconds.</summary>
+    static long Seconds(string output, string name)
+    {
+        string date = Regex.Matches(output, "\"" + name + "\":\"([^\"]+)\"").Last().Groups[1].Value;
+        return DateTime.ParseExact(date, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture).Ticks / TimeSpan.TicksPerSecond;
+    }
+
+    /// <summary>The prize view's countdown on the n-th screen shown, in seconds.</summary>
+    static long Countdown(string output, int n)
+    {
+        Match m = Regex.Match(Harness.Screen(output, n), "surplusTimeLabel \\[UILabel\\] text=\"(\\d+)天(\\d+)时(\\d+)分(\\d+)秒\"");
+        Assert.True(m.Success, output);
+        return ((long.Parse(m.Groups[1].Value) * 24 + long.Parse(m.Groups[2].Value)) * 60 + long.Parse(m.Groups[3].Value)) * 60 + long.Parse(m.Groups[4].Value);
     }
 
     [Fact]
