@@ -53,7 +53,8 @@ public class AutoScrollViewTable : MonoBehaviour
 		}
 		// Releases the old anchors and items before rebuilding.
 		Destory();
-		items = itemDatas;
+		// A copy, so that Destory clears the table's list and not the caller's.
+		items = new ArrayList(itemDatas);
 		initTableData(items);
 		tableItemLayout();
 		updateTableItem(offsetRowIndex);
@@ -149,6 +150,11 @@ public class AutoScrollViewTable : MonoBehaviour
 	
 	public void updateTableItem(int offsetRowNum)
 	{
+		// Nothing to lay out before init has been given items.
+		if(items == null)
+		{
+			return;
+		}
 		int count = items.Count;
 		int rowCount = count / limitColumnNum + 1;		
 		// Rows here are counted from 1. For an offset of 2 and limitRowNum 4, rows 3–6 are
@@ -179,8 +185,8 @@ public class AutoScrollViewTable : MonoBehaviour
 							if(itemObj!=null)
 							{
                                 AddChild(tableItem[i, j], itemObj);
+								tempItemTransform = itemObj.transform;
 							}
-							tempItemTransform = itemObj.transform;
 						}
 					}
 				}

@@ -213,6 +213,7 @@ public class GetAwardPanel : PanelUI_Base
     {
         UIEventListener.Get(btnConfirm.gameObject).onClick -= onClickBtnConfirm;
         UIEventListener.Get(btnCancel.gameObject).onClick -= onClickBtnCancel;
+        UIEventListener.Get(btnNotice.gameObject).onClick -= onClickBtnNotice;
     }
 
     /// <summary>

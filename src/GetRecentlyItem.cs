@@ -45,7 +45,7 @@ public class GetRecentlyItem : AutoScrollViewTable.AutoScrollViewTableElement
 	
     void OnEnable()
     {
-		// The listener is added again on each re-enable after the first Start.
+		// Init runs again on each re-enable after the first Start; it keeps one listener.
 		if(everInit)
 		{
 			Init();
@@ -55,6 +55,7 @@ public class GetRecentlyItem : AutoScrollViewTable.AutoScrollViewTableElement
 	private void Init()
 	{
 		everInit = true;
+        UIEventListener.Get(gameObject).onClick -= onClickSelf;
         UIEventListener.Get(gameObject).onClick += onClickSelf;
     }
 

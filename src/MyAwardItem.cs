@@ -53,7 +53,7 @@ public class MyAwardItem : AutoScrollViewTable.AutoScrollViewTableElement
 	
 	void OnEnable ()
 	{
-		// Re-added on each re-enable, as in GetRecentlyItem.
+		// Init runs again on each re-enable, as in GetRecentlyItem; it keeps one listener.
 		if(everInit)
 		{
 			Init();
@@ -63,6 +63,7 @@ public class MyAwardItem : AutoScrollViewTable.AutoScrollViewTableElement
 	 private void Init()
     {
 		everInit = true;
+        UIEventListener.Get(gameObject).onClick -= onClickSelf;
         UIEventListener.Get(gameObject).onClick += onClickSelf;
     }
 

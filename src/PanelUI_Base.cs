@@ -63,7 +63,7 @@ public class PanelUI_Base : MonoBehaviour
 	void OnDisable () {
 		_OnDisable ();
 	}
-	void OnDestory () {
+	void OnDestroy () {
 		_OnDestory ();
 	}
 	void PlaySelfAnimation () {

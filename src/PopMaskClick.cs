@@ -38,7 +38,7 @@ public class PopMaskClick : MonoBehaviour
 		//由该单元初始化时确定
 		gameObject.GetComponent<UIPanel>().depth = panelDepth;
 	}
-	void OnDestory(){
+	void OnDestroy(){
 		EventManager.instance.RemoveEventListener(EventManager.instance,"TOUCH_specifiedUI",OnTouchMask);
 	}
 	void OnTouchMask (params object[] args)

@@ -9,6 +9,7 @@ public class PrizeInfos : MonoBehaviour {
     }
     void Update() {
         float itemW = 0;
+        float totalH = 0;
         Vector3 v3 = Vector3.zero;
         for (int i = 0; i < transform.childCount; i++) {
             Transform item = transform.GetChild(i);
@@ -21,6 +22,7 @@ public class PrizeInfos : MonoBehaviour {
 
             if(item.gameObject.activeSelf) {
                 itemW = item.GetComponent<UIWidget>().localSize.y;
+                totalH += itemW;
 
                 // Inactive children keep their position and do not consume vertical space.
                 item.localPosition = v3;
@@ -29,8 +31,7 @@ public class PrizeInfos : MonoBehaviour {
         }
 
         UIWidget UIW = GetComponent<UIWidget>();
-        // Uses only the last active child's height, so the result depends on which child is active
-        // last.
-        UIW.height = (int)(itemW - UIW.localSize.y);
+        // Fits the active children: the sum of their heights.
+        UIW.height = (int)totalH;
     }
 }
