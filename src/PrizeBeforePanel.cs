@@ -668,8 +668,8 @@ public class PrizeBeforePanel : PanelUI_Base
             if (companyInfosDownLine != null)
             {
                 companyInfosDownLine.transform.localPosition = downLoacalPos;
-                // Each row's gap is counted with the row; the divider adds its own height.
-                tempHeight += companyInfosDownLine.GetComponent<UIWidget>().height;
+                // Each row's gap is counted with the row; the divider adds its height and one more gap.
+                tempHeight += companyInfosDownLine.GetComponent<UIWidget>().height + (int)downLinePos.y;
             }
 
             UIWidget companyWidget = companyInfosContainer.GetComponent<UIWidget>();
@@ -867,7 +867,7 @@ public class PrizeBeforePanel : PanelUI_Base
             itemObj.transform.localPosition = downLoacalPos;
             downLoacalPos = itemObj.transform.localPosition - (downLinePos + new Vector3(0, curWidget.height, 0));
 
-            // Unlike the company rows, each item here adds its gap of 54 to the height.
+            // As with the company rows, each item here adds its gap of 54 to the height.
             tempHeight += curWidget.height + (int)downLinePos.y;
         }
         if (downLine != null)
