@@ -90,6 +90,7 @@ public class PrizeBeforePanel : PanelUI_Base
     private string phoneNo;
     private string extendNo;
     private long curTimeSecs;
+    private bool isEndTimeTicking = false;
 
     public MainSceneProxy proxy
     {
@@ -265,9 +266,12 @@ public class PrizeBeforePanel : PanelUI_Base
         prizeEndTimeLabel.text = beforeFragPanelInfo.endTime;
         prizeDescLabel.text = beforeFragPanelInfo.Desc;
         // Starts a once-per-second tick that advances the local clock and refreshes the countdown.
-        // Each call to updatePanel starts another repeating call, so the clock then advances more
-        // than once per second.
-        InvokeRepeating("updateEndTime", 0, 1);
+        // It is started once; a later updatePanel only resets the clock.
+        if (!isEndTimeTicking)
+        {
+            isEndTimeTicking = true;
+            InvokeRepeating("updateEndTime", 0, 1);
+        }
 
     }
 
@@ -658,14 +662,13 @@ public class PrizeBeforePanel : PanelUI_Base
                 // The next row starts below this one by its height plus a fixed gap of 54.
                 downLoacalPos = obj.transform.localPosition - (downLinePos + new Vector3(0, curWidget.height, 0));
 
-                tempHeight += curWidget.height;
+                tempHeight += curWidget.height + (int)downLinePos.y;
             }
 
             if (companyInfosDownLine != null)
             {
                 companyInfosDownLine.transform.localPosition = downLoacalPos;
-                // Row gaps are not added per row here; only the divider's height and a single gap
-                // are added.
+                // Each row's gap is counted with the row; the divider adds its height and one more gap.
                 tempHeight += companyInfosDownLine.GetComponent<UIWidget>().height + (int)downLinePos.y;
             }
 
@@ -864,7 +867,7 @@ public class PrizeBeforePanel : PanelUI_Base
             itemObj.transform.localPosition = downLoacalPos;
             downLoacalPos = itemObj.transform.localPosition - (downLinePos + new Vector3(0, curWidget.height, 0));
 
-            // Unlike the company rows, each item here adds its gap of 54 to the height.
+            // As with the company rows, each item here adds its gap of 54 to the height.
             tempHeight += curWidget.height + (int)downLinePos.y;
         }
         if (downLine != null)
