@@ -72,8 +72,8 @@ public class StarBabyControl : MonoBehaviour {
         if (!string.IsNullOrEmpty(timeString))
         {
             DateTime dt = DateTime.ParseExact(timeString, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
-            // Time since quit divided by the interval. Example: 600 s away with a 6 s interval
-            // adds 100.
+            // Time since the stamp (about the quit) divided by the interval. Example: 600 s away
+            // with a 6 s interval adds 100.
             _gainedStarAmount += GetAutoFetchedAmount(DateTime.Now - dt);//星仔自动摘星
             // Cards already made by the helper are taken off so they are not counted twice.
             _gainedStarAmount -= _createdCardNum;//如果单击屏幕创建了新卡片，忽略卡片払请
@@ -269,9 +269,10 @@ public class StarBabyControl : MonoBehaviour {
     {
         if (tc_autoFetchStar != null && tc_autoFetchStar.Running)
         {
-            // Stores the run's start, not the quit time, so the count at next login covers the
-            // whole run, with the saved count and card count kept apart.
-            string _current = dt_beganAutoFetch.ToString("yyyyMMddHHmmss");
+            // Stores the time the saved count reaches (the run's start plus the intervals it
+            // counted), so the next login adds only the intervals after it, and the card count is
+            // kept apart.
+            string _current = dt_beganAutoFetch.AddSeconds(fetchedStarsNum * autoFetchTime).ToString("yyyyMMddHHmmss");
             PlayerPrefs.SetString("autoFetchTime", _current);
             PlayerPrefs.SetInt("fetchedStarsNum", fetchedStarsNum);
             PlayerPrefs.SetInt("createdCardNum", createdCardNum);

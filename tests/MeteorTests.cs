@@ -152,7 +152,7 @@ public class MeteorTests
         }
         int Saved(string key) { return int.Parse(Pref(data, key).Substring(2)); }
         var shows = Shows(Harness.Play(Tutorial + "; wait 4; show; click UB_sure; wait 17.1; tap starBabyPos1; wait 1.5; show; "
-            + "click UB_sure; wait 5.2; show; quit", real, data));
+            + "click UB_sure; wait 5.2; show; wait 13; quit", real, data));
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[0]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[0]);
         // With its popup closed, a tap ends the run: the helper goes and the result popup reports the run's cards. The
@@ -161,16 +161,17 @@ public class MeteorTests
         int won = Number(shows[1], "自动摘星结束，获得流星卡片:");
         Assert.True(won >= 1);
         Assert.Equal(Badge(shows[0]) + won, Badge(shows[1]));
-        // Its OK starts the next 5 s countdown: the helper and its popup come again; the quit saves that run.
+        // Its OK starts the next 5 s countdown: the helper and its popup come again; the quit, two counts into that run,
+        // saves it.
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[2]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[2]);
         int cards = Saved("pf_gainedCardAmount"), counted = Saved("fetchedStarsNum"), made = Saved("createdCardNum");
 
-        // The next launch credits what that run counted and the intervals since it began, less the cards the helper
-        // already made; the popup's number goes onto the badge and into the prefs.
+        // The next launch credits what that run counted and the intervals since its last count (quit and relaunch come
+        // within about one), less the cards the helper already made; the popup's number goes onto the badge and the prefs.
         var next = Shows(Harness.Play("wait 3; show; quit", real, data))[0];
         int credit = Number(next, "获得流星卡片:");
-        Assert.True(credit - counted + made >= 0);
+        Assert.InRange(credit - counted + made, 0, 1);
         Assert.Equal(cards + credit, Badge(next));
         Assert.Equal(cards + credit, Saved("pf_gainedCardAmount"));
     }
