@@ -46,6 +46,7 @@ public class MeteorNoTouchTip : Recycler
     
     public void DestroySelf()
     {
+        transform.DOKill();
         Pool.instance.Recycle(gameObject);
     }
 

@@ -89,13 +89,18 @@ public class MeteorTests
     [Fact]
     public void BodyTapShowsTheLightYearTipAndAMissTheNoTouchTipInstead()
     {
-        var shows = Shows(Harness.Play("wait 3; tap MeteorTest/bodyCollider; show; tap starBabyPos1; show"));
+        string miss = "; wait 1.3; tap starBabyPos1; wait 0.3; show";
+        var shows = Shows(Harness.Play("wait 3; tap MeteorTest/bodyCollider; show; tap starBabyPos1; show" + miss + miss));
         Assert.Contains("BodyExplosion [DestroyFx]", shows[0]);
         Assert.Matches("Label_missInfo \\[MeteorTailTip_ins\\][^\n]*\n +txtNumYear \\[UILabel\\] text=\"\\[FFFF00\\]\\d+\"", shows[0]);
         Assert.Equal(1, Count(shows[0], "MeteorTest [LaunchMeteor"));
         // One tip at a time: the miss shows its tip and closes the light-year one.
         Assert.Contains("MeteorNoTouchTip [MeteorNoTouchTip]", shows[1]);
         Assert.DoesNotContain("Label_missInfo", shows[1]);
+        // The tip goes back to the pool after 1 s and its pulse with it: each later miss's tip pulses alike.
+        string Scale(string show) { return Regex.Match(show, "MeteorNoTouchTip \\[MeteorNoTouchTip\\] scale=(\\S+)").Groups[1].Value; }
+        Assert.NotEqual("", Scale(shows[2]));
+        Assert.Equal(Scale(shows[2]), Scale(shows[3]));
     }
 
     [Fact]
