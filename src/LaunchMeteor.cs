@@ -160,7 +160,7 @@ public class LaunchMeteor : Recycler
             // Next(1, Length) returns a value from 1 to Length-1, so at least two FxColor
             // components are needed.
             colorIndex = _colorRan.Next(1, fxColorArray.Length);//随机获取预设内颜色
-            if (fxList.Count <= fxColorArray[colorIndex - 1].fxColor.Count)//预设拖尾火花粒子效果所持有的粒子数目不小于颜色数目。
+            if (fxList.Count <= fxColorArray[colorIndex].fxColor.Count)//预设拖尾火花粒子效果所持有的粒子数目不小于颜色数目。
             {
                 for (int i = 0; i < fxList.Count; i++)
                 {
@@ -239,7 +239,7 @@ public class LaunchMeteor : Recycler
                 _MeteorSpeed = 0;
                 scri_MainSceneView.tutorialHand_Sprite.gameObject.SetActive(true);
                 GeneratorMeteorManager.Instance.tutorialMeteorStoped = true;
-                StopCoroutine(StopTutorialMeteor());
+                yield break;
             }
         }
     }
