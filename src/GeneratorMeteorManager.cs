@@ -229,7 +229,7 @@ public class GeneratorMeteorManager
 
     /// <summary>
     /// Roll 0–99. Above 40 gives a normal star and 1–40 a special one. 0 gives a slow item, but
-    /// only if none is tracked yet; otherwise nothing spawns and null is added to the list.
+    /// only if none is tracked yet; otherwise nothing spawns.
     /// </summary>
     private void GenerateChangeAngleMeteor()
     {
@@ -256,7 +256,7 @@ public class GeneratorMeteorManager
 
         }
         
-        if (list_meteor != null)
+        if (list_meteor != null && Go != null)
         {
             lock (meteorLock)
                 list_meteor.Add(Go);
@@ -293,8 +293,8 @@ public class GeneratorMeteorManager
             Go = Pool.Get(ResConfig.Model_Special_Meteor, _emissionPoint.position + offset, Quaternion.identity, _emissionPoint);
             _meteorStyle = MeteorStyle.special;
         }
-        // The style is set to special for both branches.
-        Go.GetComponent<LaunchMeteor>().meteorStyle = MeteorStyle.special;
+        // The style of the branch taken.
+        Go.GetComponent<LaunchMeteor>().meteorStyle = _meteorStyle;
         if (meteorLock != null)
             lock (meteorLock)
                 list_meteor.Add(Go);
@@ -309,8 +309,10 @@ public class GeneratorMeteorManager
         if (!ExsistAnySpecifiedType(MeteorStyle.slow))
         {//生成慢速道具
             Vector3 offset = UnityEngine.Random.onUnitSphere * 0.2f; //生成0.2米范围内的随机xyz向量
-            Go = Pool.Get(ResConfig.Model_Slow, _emissionPoint.position, Quaternion.identity, _emissionPoint);
+            Go = Pool.Get(ResConfig.Model_Slow, _emissionPoint.position + offset, Quaternion.identity, _emissionPoint);
             Go.GetComponent<LaunchMeteor>().meteorStyle = MeteorStyle.slow;
+            lock (meteorLock)
+                list_meteor.Add(Go);
 		}
     }
 
