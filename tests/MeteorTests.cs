@@ -157,7 +157,7 @@ public class MeteorTests
         }
         int Saved(string key) { return int.Parse(Pref(data, key).Substring(2)); }
         var shows = Shows(Harness.Play(Tutorial + "; wait 4; show; click UB_sure; wait 17.1; tap starBabyPos1; wait 1.5; show; "
-            + "click UB_sure; wait 5.2; show; wait 13; quit", real, data));
+            + "click UB_sure; wait 5.2; show; wait 18.4; quit", real, data));
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[0]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[0]);
         // With its popup closed, a tap ends the run: the helper goes and the result popup reports the run's cards. The
@@ -166,17 +166,18 @@ public class MeteorTests
         int won = Number(shows[1], "自动摘星结束，获得流星卡片:");
         Assert.True(won >= 1);
         Assert.Equal(Badge(shows[0]) + won, Badge(shows[1]));
-        // Its OK starts the next 5 s countdown: the helper and its popup come again; the quit, two counts into that run,
-        // saves it.
+        // Its OK starts the next 5 s countdown: the helper and its popup come again; the quit, just after that run's third
+        // count, saves it.
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[2]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[2]);
         int cards = Saved("pf_gainedCardAmount"), counted = Saved("fetchedStarsNum"), made = Saved("createdCardNum");
 
-        // The next launch credits what that run counted and the intervals since its last count (quit and relaunch come
-        // within about one), less the cards the helper already made; the popup's number goes onto the badge and the prefs.
+        // The next launch credits what that run counted and the intervals since its last count (a count may fall short by
+        // one; quit and relaunch take less than one more), less the cards the helper already made; the popup's number
+        // goes onto the badge and into the prefs.
         var next = Shows(Harness.Play("wait 3; show; quit", real, data))[0];
         int credit = Number(next, "获得流星卡片:");
-        Assert.InRange(credit - counted + made, 0, 1);
+        Assert.InRange(credit - counted + made, 0, 2);
         Assert.Equal(cards + credit, Badge(next));
         Assert.Equal(cards + credit, Saved("pf_gainedCardAmount"));
     }
