@@ -83,12 +83,15 @@ public class TimerUtilManager
 
     public IEnumerator UpdatePerFrame()
     {
-        // The flag is checked once per frame. Clearing IsStart ends this coroutine, and ticking
-        // again needs a new UpdatePerFrame coroutine.
+        // The flag is checked once per frame, before and after the wait. Clearing IsStart stops the
+        // next tick and ends this coroutine, and ticking again needs a new UpdatePerFrame coroutine.
         while (_isStart) 
         {
             yield return null;
-            StartGeneratorRandomTime();
+            if (_isStart)
+            {
+                StartGeneratorRandomTime();
+            }
         }
     }
 

@@ -123,8 +123,7 @@ public class MeteorTests
         var shows = Shows(Harness.Play(Tutorial + KeepTapping(300) + "; tap starBabyPos1; wait 2.9; show; wait 1" + taps
             + "; show; tap SlowMeteor/headCollider; wait 1.5; show" + KeepTapping(295) + "; tap starBabyPos1; wait 3.5; "
             + "tap SlowMeteor/headCollider; wait 0.05; show"));
-        // The big star is announced, the stream pauses and the screen is cleared for it (the generator's last tick may
-        // still send one meteor).
+        // The big star is announced, the stream pauses and the screen is cleared for it.
         Assert.Contains("Label_slowMeteorComing [MeteorSlowComingTip_ins]", shows[0]);
         Assert.InRange(Count(shows[0], "[LaunchMeteor"), 1, 2);
         Assert.Contains("SlowMeteor [LaunchMeteor", shows[0]);
