@@ -17,6 +17,7 @@ public class EffectManager
     
    
     private List<EffectBase> list_effect = new List<EffectBase>();
+    private int insNameCount = 0;
 
     public void Update()
     {
@@ -28,9 +29,8 @@ public class EffectManager
     /// <returns></returns>
     public string GeneratorInsName(string curNameKey)
     {
-        // The suffix is the current count. After a removal, a later instance can repeat an earlier
-        // name.
-        string _newInsName = curNameKey + "_" + list_effect.Count;
+        // The suffix counts every name given, so a name is not given again after a removal.
+        string _newInsName = curNameKey + "_" + insNameCount++;
         return _newInsName;
     }
 
