@@ -15,10 +15,12 @@ public class MeteorComboTip_ins : Recycler
     bool everInit;
     float deadTimeCost = 1f;
     Vector3 _finalPosition = new Vector3(0f, 72.2f, 0f);
+    Vector3 _startPosition;
 
     void Start()
     {
         everInit = true;
+        _startPosition = combo.localPosition;
         Init();
     }
     void OnEnable()
@@ -30,6 +32,7 @@ public class MeteorComboTip_ins : Recycler
     }
     void Init()
     {
+        combo.localPosition = _startPosition;
         StartCoroutine(DestroyCombo(deadTimeCost));
     }
 
