@@ -28,9 +28,8 @@ public class BounsValue : MonoBehaviour {
 			Logger.Log("hit size:" + touchedObject.touchTarget.collider.bounds.size);
 
 			Bounds bound = touchedObject.hitInfo.collider.bounds;
-			// Point at the bottom of the bounds, straight below the hit in x, at the bounds'
-			// centre z.
-			Vector3 undersidePosi = new Vector3(touchedObject.hitInfo.point.x,bound.center.y - bound.extents.y,bound.center.z);
+			// Point at the bottom of the bounds, straight below the hit in x and z.
+			Vector3 undersidePosi = new Vector3(touchedObject.hitInfo.point.x,bound.center.y - bound.extents.y,touchedObject.hitInfo.point.z);
 			float dis = (touchedObject.hitInfo.point - undersidePosi).magnitude;
 			// Hit height above the bottom as a fraction of bounds height, e.g. 0.5 above a height
 			// of 2 gives 0.25.
