@@ -111,6 +111,11 @@ public class MainSceneView : MonoBehaviour
         ZALMERIOEngine.Managers.EventManager.instance.RemoveEventListener(ZALMERIOEngine.Managers.EventManager.instance, "ClickLiberty_notHit", OnLayerObjNotTouch);
         ZALMERIOEngine.Managers.EventManager.instance.RemoveEventListener(ZALMERIOEngine.Managers.EventManager.instance, "ClickMeteor_hitedTail", OnHitMeteorTail);
         ZALMERIOEngine.Managers.EventManager.instance.RemoveEventListener(ZALMERIOEngine.Managers.EventManager.instance, "TOUCH_Restart_Meteor", ReStartMeteor);
+        // Made in Start, which a view destroyed in its first frame has not run.
+        if (_insCardDynManager != null)
+        {
+            _insCardDynManager.OnDestroy();
+        }
         // Clearing the flag ends the while loop; StopCoroutine by name does not match a coroutine
         // started from an IEnumerator.
         isStartWaitAndBigStartCoroutine = false;
@@ -423,10 +428,10 @@ public class CardDynManager
     }
 
     /// <summary>
-    /// Listeners are removed only when the finalizer runs, so until collection the event manager
-    /// can still call this instance.
+    /// Called from MainSceneView.OnDestroy: the event manager holds this instance through its
+    /// listeners, so a finalizer would never run.
     /// </summary>
-    ~CardDynManager()
+    public void OnDestroy()
     {
         ZALMERIOEngine.Managers.EventManager.instance.RemoveEventListener(ZALMERIOEngine.Managers.EventManager.instance, "MeteorCardIns_Destroy", On_MeteorCardDestroy);
         ZALMERIOEngine.Managers.EventManager.instance.RemoveEventListener(ZALMERIOEngine.Managers.EventManager.instance, "MeteorCardIns_Generate", On_MeteorCardGenerate);
@@ -472,13 +477,14 @@ public class CardDynManager
             }
             #endregion
 
-            GameObject ins = Pool.Get(ResConfig.NormalFab_meteorCard, ngui_worldPos, Quaternion.identity, ins_MainSceneView.panel_UI);
+            GameObject ins = Pool.Get(ResConfig.NormalFab_meteorCard, ngui_worldPos, Quaternion.identity, ins_MainSceneView.panel_UI, true, false);
             ins.name += "_" + list_card.Count;
             CardMove_ins cardMoveIns = ins.GetComponent<CardMove_ins>();
             cardMoveIns.cardAngle = finalAngle;
             // Depth rises with list size so later cards draw above earlier ones.
             cardMoveIns.selfDepth = list_card.Count + 1;
             cardMoveIns.returnBoxPos = ins_MainSceneView.btn_awardBox.transform.position;
+            ins.SetActive(true);
             list_card.Add(ins);
         }
         // Set after the loop; it returns to true only when the list is empty again, so the reward
