@@ -89,13 +89,18 @@ public class MeteorTests
     [Fact]
     public void BodyTapShowsTheLightYearTipAndAMissTheNoTouchTipInstead()
     {
-        var shows = Shows(Harness.Play("wait 3; tap MeteorTest/bodyCollider; show; tap starBabyPos1; show"));
+        string miss = "; wait 1.3; tap starBabyPos1; wait 0.3; show";
+        var shows = Shows(Harness.Play("wait 3; tap MeteorTest/bodyCollider; show; tap starBabyPos1; show" + miss + miss));
         Assert.Contains("BodyExplosion [DestroyFx]", shows[0]);
         Assert.Matches("Label_missInfo \\[MeteorTailTip_ins\\][^\n]*\n +txtNumYear \\[UILabel\\] text=\"\\[FFFF00\\]\\d+\"", shows[0]);
         Assert.Equal(1, Count(shows[0], "MeteorTest [LaunchMeteor"));
         // One tip at a time: the miss shows its tip and closes the light-year one.
         Assert.Contains("MeteorNoTouchTip [MeteorNoTouchTip]", shows[1]);
         Assert.DoesNotContain("Label_missInfo", shows[1]);
+        // The tip goes back to the pool after 1 s and its pulse with it: each later miss's tip pulses alike.
+        string Scale(string show) { return Regex.Match(show, "MeteorNoTouchTip \\[MeteorNoTouchTip\\] scale=(\\S+)").Groups[1].Value; }
+        Assert.NotEqual("", Scale(shows[2]));
+        Assert.Equal(Scale(shows[2]), Scale(shows[3]));
     }
 
     [Fact]
@@ -118,8 +123,7 @@ public class MeteorTests
         var shows = Shows(Harness.Play(Tutorial + KeepTapping(300) + "; tap starBabyPos1; wait 2.9; show; wait 1" + taps
             + "; show; tap SlowMeteor/headCollider; wait 1.5; show" + KeepTapping(295) + "; tap starBabyPos1; wait 3.5; "
             + "tap SlowMeteor/headCollider; wait 0.05; show"));
-        // The big star is announced, the stream pauses and the screen is cleared for it (the generator's last tick may
-        // still send one meteor).
+        // The big star is announced, the stream pauses and the screen is cleared for it.
         Assert.Contains("Label_slowMeteorComing [MeteorSlowComingTip_ins]", shows[0]);
         Assert.InRange(Count(shows[0], "[LaunchMeteor"), 1, 2);
         Assert.Contains("SlowMeteor [LaunchMeteor", shows[0]);
@@ -152,7 +156,7 @@ public class MeteorTests
         }
         int Saved(string key) { return int.Parse(Pref(data, key).Substring(2)); }
         var shows = Shows(Harness.Play(Tutorial + "; wait 4; show; click UB_sure; wait 17.1; tap starBabyPos1; wait 1.5; show; "
-            + "click UB_sure; wait 5.2; show; quit", real, data));
+            + "click UB_sure; wait 5.2; show; wait 18.4; quit", real, data));
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[0]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[0]);
         // With its popup closed, a tap ends the run: the helper goes and the result popup reports the run's cards. The
@@ -161,16 +165,18 @@ public class MeteorTests
         int won = Number(shows[1], "自动摘星结束，获得流星卡片:");
         Assert.True(won >= 1);
         Assert.Equal(Badge(shows[0]) + won, Badge(shows[1]));
-        // Its OK starts the next 5 s countdown: the helper and its popup come again; the quit saves that run.
+        // Its OK starts the next 5 s countdown: the helper and its popup come again; the quit, just after that run's third
+        // count, saves it.
         Assert.Contains("xingzai_A [StarBodyZaiXing]", shows[2]);
         Assert.Contains("text=\"星仔出现，将帮助你自动摘星！\"", shows[2]);
         int cards = Saved("pf_gainedCardAmount"), counted = Saved("fetchedStarsNum"), made = Saved("createdCardNum");
 
-        // The next launch credits what that run counted and the intervals since it began, less the cards the helper
-        // already made; the popup's number goes onto the badge and into the prefs.
+        // The next launch credits what that run counted and the intervals since its last count (a count may fall short by
+        // one; quit and relaunch take less than one more), less the cards the helper already made; the popup's number
+        // goes onto the badge and into the prefs.
         var next = Shows(Harness.Play("wait 3; show; quit", real, data))[0];
         int credit = Number(next, "获得流星卡片:");
-        Assert.True(credit - counted + made >= 0);
+        Assert.InRange(credit - counted + made, 0, 2);
         Assert.Equal(cards + credit, Badge(next));
         Assert.Equal(cards + credit, Saved("pf_gainedCardAmount"));
     }
