@@ -46,7 +46,7 @@ public class Engine : ZALMERIOBaseEngine
 
         //设置屏幕常亮
         if(autoScreenSleep == true){
-            Screen.sleepTimeout = (int)-2;
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
         }
 
         NRTOManaIns_socketConnect = new NetRequestTimeOutManager(true);

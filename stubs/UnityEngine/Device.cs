@@ -13,6 +13,8 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; } = -2;
     }
 
+    public static class SleepTimeout { public const int SystemSetting = -2; }
+
     public static class SystemInfo
     {
         static string id;
