@@ -81,7 +81,7 @@ public class GetDeviceId : NetRequest
     /// </summary>
     public void continueNormal()
     {
-        if((int)Logger.LOG_LEVEL>=(int)LogLevel.INFO)
+        if(Logger.LOG_LEVEL>=LogLevel.INFO)
         {
             NGUIDebug.Log("device id------->"+GameConfig.AppID);
         }

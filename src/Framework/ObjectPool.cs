@@ -20,7 +20,7 @@ public static class ObjectPool
         GameObject obj = Pool.TakeIdle(list);
         if (obj == null)
         {
-            obj = (GameObject)Object.Instantiate(prefab);
+            obj = Object.Instantiate(prefab);
             spawnedFrom.AddOrUpdate(obj, prefab);
             return obj;
         }

@@ -85,7 +85,7 @@ public class Pool
             // Made inactive, so its Awake and OnEnable run only once it is placed.
             bool prefabActive = prefab.activeSelf;
             prefab.SetActive(false);
-            go = (GameObject)Object.Instantiate(prefab);
+            go = Object.Instantiate(prefab);
             prefab.SetActive(prefabActive);
             go.name = prefab.name;
             sources.AddOrUpdate(go, path);
