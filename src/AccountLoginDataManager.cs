@@ -19,7 +19,7 @@ public class AccountLoginDataManager
     public void Init()
     {
         //网络监听
-        ZALMERIOEngine.Managers.ProtocolManager.instance.AddProtocolListent(10006, GetHeartBeatResp);
+        ZALMERIOEngine.Managers.ProtocolManager.instance.AddProtocolListent(NetProtocol.CommandCode.HEART_BEAT_RESP, GetHeartBeatResp);
     }
     
 

@@ -26,19 +26,19 @@ public class LoginProxy : Proxy
         EventManager.instance.AddEventListener(EventManager.instance, "socket_onConnect", _OnConnectSocket);
 
         //add cmd and listener
-        ProtocolManager.instance.AddProtocolListent(9998, _OnRecivedInfoFormServer_getServerTime);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.test_myInfo_getServerTime, _OnRecivedInfoFormServer_getServerTime);
         //add cmd and listener
-        ProtocolManager.instance.AddProtocolListent(9999, _OnRecivedInfoFormServer_helloFromU3D);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.test_myInfo_helloFromU3D, _OnRecivedInfoFormServer_helloFromU3D);
 	}
 	public override void OnRemove()
 	{
 		EventManager.instance.RemoveEventListener(EventManager.instance, "socket_onConnect", _OnConnectSocket);
 
         //remove cmd and listener
-        ProtocolManager.instance.RemoveProtocolListent(9998, _OnRecivedInfoFormServer_getServerTime);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.test_myInfo_getServerTime, _OnRecivedInfoFormServer_getServerTime);
 
         //remove cmd and listener
-        ProtocolManager.instance.RemoveProtocolListent(9999, _OnRecivedInfoFormServer_helloFromU3D);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.test_myInfo_helloFromU3D, _OnRecivedInfoFormServer_helloFromU3D);
 
 		// The heartbeat loop of this proxy ends with it.
 		if (tc_heartCheck != null) tc_heartCheck.Stop();
@@ -72,7 +72,7 @@ public class LoginProxy : Proxy
 	{
 		TestReq req = new TestReq();
 		req.my_name = "come form u3dClient_hello!!";
-		ProtocolManager.instance.SendMessage(9999, req);
+		ProtocolManager.instance.SendMessage(CommandCode.test_myInfo_helloFromU3D, req);
 	}
 
 	/// <summary>
