@@ -82,7 +82,7 @@ public class LoginProxy : Proxy
 	IEnumerator Cortine_TestSendToServer_heartCheck()
 	{
 		TestSendToServer_heartCheck();
-		yield return new WaitForSeconds(5);
+		yield return new WaitForSeconds(GameConfig.heartInfo_interval_server);
 		tc_heartCheck = new Task_coroutine(Cortine_TestSendToServer_heartCheck(), true);
 	}
 

@@ -46,7 +46,7 @@ public partial class NetRequestTimeOutManager
     {
         // This 10-second wait is the only timeout. If End_NetRequest stops the coroutine first,
         // Timeout_NetRequest never runs.
-        yield return new WaitForSeconds(10f);
+        yield return new WaitForSeconds(GameConfig.timeout_time);
         Timeout_NetRequest();
     }
     
