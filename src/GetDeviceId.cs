@@ -5,6 +5,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
 using JsonFx.Json;
+using Managers.ModuleData.JsonParserClass;
 using ZALMERIOEngine.Log;
 using Logger = ZALMERIOEngine.Log.Logger;
 
@@ -54,7 +55,7 @@ public class GetDeviceId : NetRequest
                         WWWTool.VersionUpdateData versionUpdateData = new WWWTool.VersionUpdateData(dataResponse.data.updateFlag,dataResponse.data.downloadUrl,dataResponse.data.updateContent,continueNormal);
                         // Flags 1 and 2 show the update panel, which holds continueNormal to call
                         // later; any other value goes on at once.
-                        if (versionUpdateData.updateFlag == 1 || versionUpdateData.updateFlag == 2)
+                        if (versionUpdateData.updateFlag == (int)VersionType.OPTIONAL_UPDATE || versionUpdateData.updateFlag == (int)VersionType.FORCE_UPDATE)
                         {
                             Facade.Instance.SendNotification("SHOW_UPDATAVERSION_PANEL", versionUpdateData);
                         }
