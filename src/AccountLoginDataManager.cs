@@ -33,8 +33,8 @@ public class AccountLoginDataManager
     private void GetHeartBeatResp(params object[] args)
     {
         // The reply object is in args[1]. The as-cast gives null if the payload has another type.
-        NetProtocol.HeartBeatResp _newRole = args[1] as NetProtocol.HeartBeatResp;
-        ZALMERIOEngine.Log.Logger.Log("revice heart-------------------->"+_newRole.timestamp);
+        NetProtocol.HeartBeatResp heartBeat = args[1] as NetProtocol.HeartBeatResp;
+        ZALMERIOEngine.Log.Logger.Log("revice heart-------------------->"+heartBeat.timestamp);
         // Counts heartbeat replies. This count is never reset here.
         recivedHeartInfoNum += 1;
     }

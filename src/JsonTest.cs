@@ -26,13 +26,13 @@ public class JsonTest : MonoBehaviour {
 		} else {
 			// Body is mapped onto GetConfigInfo_json; data can come back null, hence the check
 			// below.
-			JsonParserClass.GetConfigInfo_json oneSpeed = JsonFx.Json.JsonReader.Deserialize<JsonParserClass.GetConfigInfo_json>(www.text);
-			Logger.Log("request code : "+oneSpeed.code);
-			if(oneSpeed.data != null){
-				Logger.Log("request starFlySpeed : "+oneSpeed.data.starFlySpeed);
-				Logger.Log("request starFrequency : "+oneSpeed.data.starFrequency);
+			JsonParserClass.GetConfigInfo_json configInfo = JsonFx.Json.JsonReader.Deserialize<JsonParserClass.GetConfigInfo_json>(www.text);
+			Logger.Log("request code : "+configInfo.code);
+			if(configInfo.data != null){
+				Logger.Log("request starFlySpeed : "+configInfo.data.starFlySpeed);
+				Logger.Log("request starFrequency : "+configInfo.data.starFrequency);
 			}
-			Logger.Log("request msg : "+oneSpeed.msg);
+			Logger.Log("request msg : "+configInfo.msg);
 		}
 	}
 	
