@@ -27,8 +27,8 @@ public class Task_coroutine
 			Start ();
 	}
 	//停止当前携程
-	private void StopCourtine(bool _b){
-		if (_b) {
+	private void StopCourtine(bool manual){
+		if (manual) {
 			task_state.StopCurrentCourtine();
 		}
 	}

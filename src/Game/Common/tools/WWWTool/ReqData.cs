@@ -113,11 +113,11 @@ namespace Game.Common.tools.WWWTool
         public int appId;
         public int tagId;
 
-        public ReqDoOpenCardByIdData(int cardID, int appID, int tarID, Action<object> action = null) : base(action)
+        public ReqDoOpenCardByIdData(int cardID, int appID, int tagID, Action<object> action = null) : base(action)
         {
             id = cardID;
             appId = appID;
-            tagId = tarID;
+            tagId = tagID;
         }
     }
 
@@ -236,9 +236,9 @@ namespace Game.Common.tools.WWWTool
         public int prizeId;
         public int loginCustomerId;
 
-        public ReqDoReportPrize(int prizeIdID, int appID, Action<object> action = null) : base(action)
+        public ReqDoReportPrize(int prizeID, int appID, Action<object> action = null) : base(action)
         {
-            prizeId = prizeIdID;
+            prizeId = prizeID;
             loginCustomerId = appID;
         }
     }
