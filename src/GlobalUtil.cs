@@ -47,8 +47,7 @@ public  class GlobalUtil {
 		int hour = (int)((timeSpan / 60 - day * 24 * 60) / 60);
 		int min = (int)(timeSpan / 60 % 60);
 		int second = (int)(timeSpan % 60);
-		string str = day + "天" + hour + "时" + min + "分" + second + "秒";
-		return str;
+		return day + "天" + hour + "时" + min + "分" + second + "秒";
 	}
 	/// <summary>
 	/// 时间戳转日期格式显示
@@ -65,8 +64,7 @@ public  class GlobalUtil {
 		long timeSec = timeMillisecond_long / 1000; //转换为秒
 		DateTime time = DateTime.Parse(DateTime.Now.ToString("1970-01-01 00:00:00")).AddSeconds(timeSec);
 		time = time.ToLocalTime(); //转换本地时间
-		string timeTransformationStr = time.Year + "-" + (FillFoTwo(time.Month.ToString())) + "-" + (FillFoTwo(time.Day.ToString())) + " " + (FillFoTwo(time.Hour.ToString())) + ":" + (FillFoTwo(time.Minute.ToString())) + ":" + (FillFoTwo(time.Second.ToString()));
-		return timeTransformationStr;
+		return time.Year + "-" + (FillFoTwo(time.Month.ToString())) + "-" + (FillFoTwo(time.Day.ToString())) + " " + (FillFoTwo(time.Hour.ToString())) + ":" + (FillFoTwo(time.Minute.ToString())) + ":" + (FillFoTwo(time.Second.ToString()));
 	}
 	/// <summary>
 	/// 补满两位 （图片名经常是 如 flower_1）

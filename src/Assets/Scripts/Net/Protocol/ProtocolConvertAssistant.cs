@@ -234,19 +234,18 @@ namespace Assets.Scripts.Net.Protocol
                 {
                     // A missing cache file means download and save; an existing one is read from
                     // disk with no network call.
-                    Task_coroutine t1 = new Task_coroutine(WWW_loadImage_net(imgUrl, savePath, img), true);
+                    new Task_coroutine(WWW_loadImage_net(imgUrl, savePath, img), true);
                 }
                 else
                 {
-                    Task_coroutine t1 = new Task_coroutine(WWW_loadImage_local(savePath, img), true);
+                    new Task_coroutine(WWW_loadImage_local(savePath, img), true);
                 }
             }
         }
 
         IEnumerator WWW_loadImage_net(string loadPath, string savePath, UITexture img)
         {
-            string filePath_www = loadPath;
-            using (WWW www = new WWW(filePath_www))
+            using (WWW www = new WWW(loadPath))
             {
                 yield return www;
                 // On a failed load the texture gets the fail picture, and nothing is written to
