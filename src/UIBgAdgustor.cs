@@ -35,17 +35,17 @@ public class UIBgAdgustor : MonoBehaviour
 		{
 			float standard_wh = standard_width / standard_height;
 			float device_wh = device_width / device_height;
-			float temp = 0f;
+			float scale = 0f;
 
             if (device_wh > standard_wh)
 			{
-				temp = device_wh / standard_wh;
-				this.transform.localScale = new Vector3 (temp, 1f, 1f);
+				scale = device_wh / standard_wh;
+				this.transform.localScale = new Vector3 (scale, 1f, 1f);
 			}
 			else
 			{
-				temp = standard_wh / device_wh;
-                this.transform.localScale = new Vector3(1f, temp, 1f);
+				scale = standard_wh / device_wh;
+                this.transform.localScale = new Vector3(1f, scale, 1f);
 			}
 		}
 	}
