@@ -270,11 +270,11 @@ public class DungeonDataManager
         InitChapterAware();
         //网络监听
         //副本连接消息
-        ProtocolManager.instance.AddProtocolListent(32004, ReceivedLatestDungeonInfos);
-        ProtocolManager.instance.AddProtocolListent(32007, ReceivedDungeonEnterTimeAndChapterAware);
-        ProtocolManager.instance.AddProtocolListent(32009, GetDungeonProgress);
-        ProtocolManager.instance.AddProtocolListent(32005, ReceivedGetChapterAwareSuc);
-        ProtocolManager.instance.AddProtocolListent(32008, DungeonHasPassed);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_INFO_RESP, ReceivedLatestDungeonInfos);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_INFO_RESP, ReceivedDungeonEnterTimeAndChapterAware);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_PROGRESS_RESP, GetDungeonProgress);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_AWARD_RESP, ReceivedGetChapterAwareSuc);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ACCMPLISHED_RESP, DungeonHasPassed);
     }
     /// <summary>
     /// 从1关出来回到主场景

@@ -71,14 +71,14 @@ public class DungeonsMediator : Mediator
     public override void OnRegister()
     {
         EventManager.instance.AddEventListener(EventManager.instance, "socket_onConnect", OnSocketConnect);
-        ProtocolManager.instance.AddProtocolListent(32004, OnDungeonInfos);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_INFO_RESP, OnDungeonInfos);
         SocketManager.instance.Connect(GameConfig.socketTest_ip, GameConfig.socketTest_port);
     }
 
     public override void OnRemove()
     {
         EventManager.instance.RemoveEventListener(EventManager.instance, "socket_onConnect", OnSocketConnect);
-        ProtocolManager.instance.RemoveProtocolListent(32004, OnDungeonInfos);
+        ProtocolManager.instance.RemoveProtocolListent(CommandCode.DUNGEON_INFO_RESP, OnDungeonInfos);
     }
 
     private void OnSocketConnect(params object[] args)

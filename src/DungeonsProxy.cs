@@ -22,7 +22,7 @@ public class DungeonsProxy : Proxy
     {
         Debug.Log("-------------QuitDungeons--------------");
         // Quit carries no body.
-        ProtocolManager.instance.SendMessage(32002, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_LEAVE_REQ, null);
     }
 
     internal void EnterDungeons(string dungeonID)
@@ -33,13 +33,13 @@ public class DungeonsProxy : Proxy
         // int.Parse throws on a non-numeric id; the layer is always sent as 0.
         req.dungeon_id = int.Parse(dungeonID);
         req.dungeon_layer = 0;
-        ProtocolManager.instance.SendMessage(32001, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_ENTER_REQ, req);
     }
 
     internal void GetAllDungeonsInfo()
     {
         Debug.Log("~~~~~~~~~~ setnt request all DungeonInfos!");
-        ProtocolManager.instance.SendMessage(32004, null);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_INFO_REQ, null);
     }
 
     internal void GetDungeonsChapterAwareInfo(int chapterID)
@@ -48,7 +48,7 @@ public class DungeonsProxy : Proxy
         DungeonMainLineAwardReq req = new DungeonMainLineAwardReq();
         // The chapter is narrowed to short, so values above 32767 wrap.
         req.chapter = (short)chapterID;
-        ProtocolManager.instance.SendMessage(32005, req);
+        ProtocolManager.instance.SendMessage(CommandCode.DUNGEON_MAIN_LINE_AWARD_REQ, req);
     }
 }
 #endregion

@@ -70,7 +70,7 @@ public class WakanDataManager
         curWakanLV = _wakanList[0].level;
         GetWakanDataByWakanLV(curWakanLV);
         // Protocol 13050 is the upgrade reply; args[1] holds the PlayerUpWakanResp.
-        ProtocolManager.instance.AddProtocolListent(13050, ReciveUpgradeWakanResult);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_UP_WAKAN_RESP, ReciveUpgradeWakanResult);
     }
 
     /// <summary>
