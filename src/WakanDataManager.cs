@@ -110,16 +110,16 @@ public class WakanDataManager
                 {
                     // Condition codes: 1 wakan value, 2 wakan level, 3 player level, 4 coins.
                     // Other codes are ignored and fields not present keep older values.
-                    case 1:
+                    case ConfigGroup.WAKAN_COND_WAKAN_VALUE:
                         upLVCond_wakanValue = ucs.value;
                         break;
-                    case 2:
+                    case ConfigGroup.WAKAN_COND_WAKAN_LEVEL:
                         upLVCond_wakanLV = ucs.value;
                         break;
-                    case 3:
+                    case ConfigGroup.WAKAN_COND_PLAYER_LEVEL:
                         upLVCond_playerLV = ucs.value;
                         break;
-                    case 4:
+                    case ConfigGroup.WAKAN_COND_PLAYER_COIN:
                         upLVCond_coins = ucs.value;
                         break;
                 }
