@@ -308,7 +308,7 @@ public class DungeonDataManager
                 // If several entries have dungeonLayer 1, the last one in the list wins.
                 DungeonFloorInfo=list[i];
             }
-            if (list[i].dungeon_type == 1001)
+            if (list[i].dungeon_type == ConfigGroup.SCENE_TYPE_DUNGEON_BOSS)
             {
                 BossInfoList.Add(list[i]);
             }
