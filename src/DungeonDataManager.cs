@@ -272,9 +272,9 @@ public class DungeonDataManager
         //副本连接消息
         ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_INFO_RESP, ReceivedLatestDungeonInfos);
         ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_INFO_RESP, ReceivedDungeonEnterTimeAndChapterAware);
-        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_PROGRESS_RESP, GetDungeonProgress);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_PROGRESS_RESP, ReceivedDungeonProgress);
         ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_AWARD_RESP, ReceivedGetChapterAwareSuc);
-        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ACCMPLISHED_RESP, DungeonHasPassed);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ACCMPLISHED_RESP, ReceivedDungeonPassed);
     }
     /// <summary>
     /// 从1关出来回到主场景
@@ -342,7 +342,7 @@ public class DungeonDataManager
         DungeonMainLineAwardResp _respChapterAwardResult = args[1] as DungeonMainLineAwardResp;
         EventManager.instance.DispatchEvent(EventManager.instance, "Dung_chaAwareGet_isSuc", _respChapterAwardResult.result);
     }
-    private void GetDungeonProgress(params object[] args)
+    private void ReceivedDungeonProgress(params object[] args)
     {
         ZALMERIOEngine.Log.Logger.Log("~~~~~~~~~~~~~~~~~Recive Dungeon Progress!");
         DungeonProgressResp _latestDungeonPro = args[1] as DungeonProgressResp;
@@ -379,7 +379,7 @@ public class DungeonDataManager
         EventManager.instance.DispatchEvent(EventManager.instance, "Dung_Pro_Update");
     }
 
-    private void DungeonHasPassed(params object[] args)
+    private void ReceivedDungeonPassed(params object[] args)
     {
         ZALMERIOEngine.Log.Logger.Log("~~~~~~~~~~~~~~~~~Recive Dungeon passed!");
         DungeonAccmplishedResp _dungeonAccmplishedResult = args[1] as DungeonAccmplishedResp;
