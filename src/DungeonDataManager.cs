@@ -248,9 +248,8 @@ public class DungeonDataManager
     /// <returns></returns>
     public DungeonMainLineAward GetChapterAwareListByChapterNum(int chaNum)
     {
-            // chaNum is 1-based, so chapter 1 reads entry 0. A value outside the range throws.
-            DungeonMainLineAward awardInfo = _dungeonMainLineAwardList[chaNum-1];
-        return awardInfo;
+        // chaNum is 1-based, so chapter 1 reads entry 0. A value outside the range throws.
+        return _dungeonMainLineAwardList[chaNum-1];
     }
 
     #endregion

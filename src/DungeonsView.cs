@@ -326,9 +326,7 @@ public class DungeonsView : MonoBehaviour
         lvNameLB.text = dungeonsSelectedSceneName;
 
         //通关条件描述信息
-        string passDescribe = string.Empty;
-        passDescribe = DungeonDataManager.instance.GetDungeonPassConditionDescribe(dungeonsSelectedID);
-        lvPassCondition.text = passDescribe;
+        lvPassCondition.text = DungeonDataManager.instance.GetDungeonPassConditionDescribe(dungeonsSelectedID);
 
         //副本通关奖励列表
         List<int> awareIDs = DungeonDataManager.instance.GetDungeonPassAwareListByID(dungeonsSelectedID);

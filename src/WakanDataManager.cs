@@ -218,9 +218,7 @@ public class WakanDataManager
     {
         // A next level exists and the current wakan level meets its wakan-level condition; the
         // player's coins and incense are not known here, the server checks them (results 3 and 4).
-        bool b = upLVCond_wakanLV != -1 && curWakanLV >= upLVCond_wakanLV;
-
-        return b;
+        return upLVCond_wakanLV != -1 && curWakanLV >= upLVCond_wakanLV;
     }
     #endregion
 
