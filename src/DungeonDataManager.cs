@@ -248,9 +248,8 @@ public class DungeonDataManager
     /// <returns></returns>
     public DungeonMainLineAward GetChapterAwareListByChapterNum(int chaNum)
     {
-            // chaNum is 1-based, so chapter 1 reads entry 0. A value outside the range throws.
-            DungeonMainLineAward awardInfo = _dungeonMainLineAwardList[chaNum-1];
-        return awardInfo;
+        // chaNum is 1-based, so chapter 1 reads entry 0. A value outside the range throws.
+        return _dungeonMainLineAwardList[chaNum-1];
     }
 
     #endregion
@@ -270,11 +269,11 @@ public class DungeonDataManager
         InitChapterAware();
         //网络监听
         //副本连接消息
-        ProtocolManager.instance.AddProtocolListent(32004, ReceivedLatestDungeonInfos);
-        ProtocolManager.instance.AddProtocolListent(32007, ReceivedDungeonEnterTimeAndChapterAware);
-        ProtocolManager.instance.AddProtocolListent(32009, GetDungeonProgress);
-        ProtocolManager.instance.AddProtocolListent(32005, ReceivedGetChapterAwareSuc);
-        ProtocolManager.instance.AddProtocolListent(32008, DungeonHasPassed);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_INFO_RESP, ReceivedLatestDungeonInfos);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_INFO_RESP, ReceivedDungeonEnterTimeAndChapterAware);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_PROGRESS_RESP, ReceivedDungeonProgress);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_MAIN_LINE_AWARD_RESP, ReceivedGetChapterAwareSuc);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.DUNGEON_ACCMPLISHED_RESP, ReceivedDungeonPassed);
     }
     /// <summary>
     /// 从1关出来回到主场景
@@ -308,7 +307,7 @@ public class DungeonDataManager
                 // If several entries have dungeonLayer 1, the last one in the list wins.
                 DungeonFloorInfo=list[i];
             }
-            if (list[i].dungeon_type == 1001)
+            if (list[i].dungeon_type == ConfigGroup.SCENE_TYPE_DUNGEON_BOSS)
             {
                 BossInfoList.Add(list[i]);
             }
@@ -342,7 +341,7 @@ public class DungeonDataManager
         DungeonMainLineAwardResp _respChapterAwardResult = args[1] as DungeonMainLineAwardResp;
         EventManager.instance.DispatchEvent(EventManager.instance, "Dung_chaAwareGet_isSuc", _respChapterAwardResult.result);
     }
-    private void GetDungeonProgress(params object[] args)
+    private void ReceivedDungeonProgress(params object[] args)
     {
         ZALMERIOEngine.Log.Logger.Log("~~~~~~~~~~~~~~~~~Recive Dungeon Progress!");
         DungeonProgressResp _latestDungeonPro = args[1] as DungeonProgressResp;
@@ -379,7 +378,7 @@ public class DungeonDataManager
         EventManager.instance.DispatchEvent(EventManager.instance, "Dung_Pro_Update");
     }
 
-    private void DungeonHasPassed(params object[] args)
+    private void ReceivedDungeonPassed(params object[] args)
     {
         ZALMERIOEngine.Log.Logger.Log("~~~~~~~~~~~~~~~~~Recive Dungeon passed!");
         DungeonAccmplishedResp _dungeonAccmplishedResult = args[1] as DungeonAccmplishedResp;

@@ -70,7 +70,7 @@ public class WakanDataManager
         curWakanLV = _wakanList[0].level;
         GetWakanDataByWakanLV(curWakanLV);
         // Protocol 13050 is the upgrade reply; args[1] holds the PlayerUpWakanResp.
-        ProtocolManager.instance.AddProtocolListent(13050, ReciveUpgradeWakanResult);
+        ProtocolManager.instance.AddProtocolListent(CommandCode.PLAYER_UP_WAKAN_RESP, ReciveUpgradeWakanResult);
     }
 
     /// <summary>
@@ -110,16 +110,16 @@ public class WakanDataManager
                 {
                     // Condition codes: 1 wakan value, 2 wakan level, 3 player level, 4 coins.
                     // Other codes are ignored and fields not present keep older values.
-                    case 1:
+                    case ConfigGroup.WAKAN_COND_WAKAN_VALUE:
                         upLVCond_wakanValue = ucs.value;
                         break;
-                    case 2:
+                    case ConfigGroup.WAKAN_COND_WAKAN_LEVEL:
                         upLVCond_wakanLV = ucs.value;
                         break;
-                    case 3:
+                    case ConfigGroup.WAKAN_COND_PLAYER_LEVEL:
                         upLVCond_playerLV = ucs.value;
                         break;
-                    case 4:
+                    case ConfigGroup.WAKAN_COND_PLAYER_COIN:
                         upLVCond_coins = ucs.value;
                         break;
                 }
@@ -218,9 +218,7 @@ public class WakanDataManager
     {
         // A next level exists and the current wakan level meets its wakan-level condition; the
         // player's coins and incense are not known here, the server checks them (results 3 and 4).
-        bool b = upLVCond_wakanLV != -1 && curWakanLV >= upLVCond_wakanLV;
-
-        return b;
+        return upLVCond_wakanLV != -1 && curWakanLV >= upLVCond_wakanLV;
     }
     #endregion
 
