@@ -143,9 +143,8 @@ public class GetAwardPanel : PanelUI_Base
         bool isEmailRight = false;
         if (inputEmail != null)
         {
-            // This field is checked with IsPostalcode, so its accepted format is that rule's, not
-            // an email address.
-            if (SatifyHelp.getInstance().IsPostalcode(inputEmail.value))
+            // This field is checked with IsEmail: an address such as name@host.com passes.
+            if (SatifyHelp.getInstance().IsEmail(inputEmail.value))
             {
                 isEmailRight = true;
             }

@@ -72,7 +72,7 @@ public class NativeManager
     {
         // Only toEmail is checked. The title, the content and the copy addresses are passed on as
         // given.
-        if (!SatifyHelp.getInstance().IsPostalcode(toEmail))
+        if (!SatifyHelp.getInstance().IsEmail(toEmail))
         {
             return false;
         }

@@ -57,13 +57,13 @@ public class SatifyHelp {
 		// Optional +86 or 86 prefix, optional 0, then 11 digits starting 13, 14, 15 or 18.
 		return Regex.IsMatch(str_handset, @"^((\+)?86|((\+)?86)?)0?1[3458]\d{9}$");
 	}
-	//邮编
-	public bool IsPostalcode(string str_postalcode){
-		if(string.IsNullOrEmpty(str_postalcode)){
+	//邮箱
+	public bool IsEmail(string str_email){
+		if(string.IsNullOrEmpty(str_email)){
 			return false;
 		}
 		string emailPatten = @"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$";
-		return Regex.IsMatch(str_postalcode,emailPatten);
+		return Regex.IsMatch(str_email,emailPatten);
 	}
 	public bool IsUrl(string str_url){
 		if(string.IsNullOrEmpty(str_url)){
