@@ -100,7 +100,7 @@ public class AdvertisementPanel : PanelUI_Base {
         
         UIEventListener.Get(btnPhoneNo.gameObject).onClick += OnClickBtnPhoneNo;
         UIEventListener.Get(btnWebAddress.gameObject).onClick += OnClickBtnUrl;
-        UIEventListener.Get(btnEmail.gameObject).onClick += OnClickBtnWebAddress;
+        UIEventListener.Get(btnEmail.gameObject).onClick += OnClickBtnEmail;
         UIEventListener.Get(btnBlog.gameObject).onClick += OnClickBtnUrl;
 
         if (ShareBtn != null) {
@@ -126,7 +126,7 @@ public class AdvertisementPanel : PanelUI_Base {
         UIEventListener.Get(btnGoodsDetails.gameObject).onClick -= onClickArrow;
         UIEventListener.Get(btnPhoneNo.gameObject).onClick -= OnClickBtnPhoneNo;
         UIEventListener.Get(btnWebAddress.gameObject).onClick -= OnClickBtnUrl;
-        UIEventListener.Get(btnEmail.gameObject).onClick -= OnClickBtnWebAddress;
+        UIEventListener.Get(btnEmail.gameObject).onClick -= OnClickBtnEmail;
         UIEventListener.Get(btnBlog.gameObject).onClick -= OnClickBtnUrl;
 
         if (ShareBtn != null) {
@@ -404,7 +404,7 @@ public class AdvertisementPanel : PanelUI_Base {
     }
 
     // 邮箱触发
-    void OnClickBtnWebAddress(GameObject obj) {
+    void OnClickBtnEmail(GameObject obj) {
         if (obj == null) {
             return;
         }
