@@ -11,7 +11,7 @@ public class ItemsUpdateLayout : MonoBehaviour {
         Transform tempTrans;
         float totalHeight = 0;
         float tempItemHeight = 0;
-        Vector3 tempWorldPos = Vector3.zero;
+        Vector3 tempLocalPos = Vector3.zero;
         for (int i = 0; i < this.transform.childCount; i++)
         {
             tempTrans = this.transform.GetChild(i);
@@ -25,7 +25,7 @@ public class ItemsUpdateLayout : MonoBehaviour {
                 // from Vector3.zero.
                 if (i == 0)
                 {
-                    tempWorldPos = tempTrans.localPosition;
+                    tempLocalPos = tempTrans.localPosition;
                 }
                 if (tempTrans.GetComponent<ItemsUpdateLayout>() != null)
                 {
@@ -36,8 +36,8 @@ public class ItemsUpdateLayout : MonoBehaviour {
                 // and 60 from y=0 place items at 0 and -40, total 100.
                 tempItemHeight = tempTrans.GetComponent<UIWidget>().localSize.y;
                 totalHeight += tempItemHeight;
-                tempTrans.localPosition = tempWorldPos;
-                tempWorldPos = new Vector3(tempTrans.localPosition.x, tempTrans.localPosition.y - tempItemHeight, tempTrans.localPosition.z);
+                tempTrans.localPosition = tempLocalPos;
+                tempLocalPos = new Vector3(tempTrans.localPosition.x, tempTrans.localPosition.y - tempItemHeight, tempTrans.localPosition.z);
 
             }
         }
