@@ -8,7 +8,7 @@ public class PrizeInfos : MonoBehaviour {
     void Start() {
     }
     void Update() {
-        float itemW = 0;
+        float itemH = 0;
         float totalH = 0;
         Vector3 v3 = Vector3.zero;
         for (int i = 0; i < transform.childCount; i++) {
@@ -21,12 +21,12 @@ public class PrizeInfos : MonoBehaviour {
             }
 
             if(item.gameObject.activeSelf) {
-                itemW = item.GetComponent<UIWidget>().localSize.y;
-                totalH += itemW;
+                itemH = item.GetComponent<UIWidget>().localSize.y;
+                totalH += itemH;
 
                 // Inactive children keep their position and do not consume vertical space.
                 item.localPosition = v3;
-                v3 = new Vector3(item.localPosition.x, item.localPosition.y - itemW, item.localPosition.z);
+                v3 = new Vector3(item.localPosition.x, item.localPosition.y - itemH, item.localPosition.z);
             }
         }
 
