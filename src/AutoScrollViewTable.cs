@@ -166,10 +166,10 @@ public class AutoScrollViewTable : MonoBehaviour
 		{
 			for(int j=0;j<limitColumnNum;j++)
 			{
-				int columnIndex = i * limitColumnNum + (j + 1);
-				// This is the item's 1-based position, and passing the count ends the whole
+				int itemNumber = i * limitColumnNum + (j + 1);
+				// This is the item's 1-based number, and passing the count ends the whole
 				// update.
-				if(columnIndex > count)
+				if(itemNumber > count)
 				{
 					return;
 				}
