@@ -230,15 +230,15 @@ public class AutoScrollViewTable : MonoBehaviour
 		GameObject itemObj = itemPrefab.Spawn();
 		itemObj.name = ITEM_NAME;
 		itemObj.SetActive(true);
-		AutoScrollViewTableElement itemObjInHere = itemObj.GetComponent<AutoScrollViewTableElement>();
-		if(itemObjInHere!=null)
+		AutoScrollViewTableElement itemElement = itemObj.GetComponent<AutoScrollViewTableElement>();
+		if(itemElement!=null)
 		{
-			itemObjInHere.RowIndex = rowIndex;
-			itemObjInHere.ColumnIndex = columnIndex;
+			itemElement.RowIndex = rowIndex;
+			itemElement.ColumnIndex = columnIndex;
 			// Lets the element write changed data back into tableData. Indices outside the table
 			// are ignored.
-			itemObjInHere.updateDataDelegate = UpdateData;
-			itemObjInHere.updateData(data);
+			itemElement.updateDataDelegate = UpdateData;
+			itemElement.updateData(data);
 		}
 		
 		return itemObj;
