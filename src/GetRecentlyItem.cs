@@ -105,13 +105,13 @@ public class GetRecentlyItem : AutoScrollViewTable.AutoScrollViewTableElement
                 // record, account info, then a panel.
                 if (_cardInfo.isTurnOver)
                 {
-                    ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+                    Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                             new ReqGetPrizeListData(_cardInfo.prizeID, getPrizeInfoByIdCallback)
                                                             , "Request_getPrizeList");
                 }
                 else
                 {
-                    ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+                    Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                             new ReqDoOpenCardByIdData(_cardInfo.cardID, GameConfig.AppID, MainSceneDataManager.instance.selectPrizeTag, doOpenCardByIdCallback)
                                                             , "Request_doOpenCardById");
                 }
@@ -121,21 +121,21 @@ public class GetRecentlyItem : AutoScrollViewTable.AutoScrollViewTableElement
 
     private void getPrizeInfoByIdCallback(object obj = null)
     {
-        ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+        Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                 new ReqGetPrizeFragmentCountByCondtionData(GameConfig.AppID, _cardInfo.prizeID, getPrizeFragmentCountByCondtionCallback)
                                                 , "Request_getPrizeFragmentCountByCondtion");
     }
 
     private void getPrizeFragmentCountByCondtionCallback(object obj = null)
     {
-       ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+       Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                             new ReqDoEcRecordData(_cardInfo.prizeID, GameConfig.AppID, getEcRecordCallback)
                                                             , "Request_getExchangeRecord");
     }
 
     private void getEcRecordCallback(object obj = null)
     {
-        ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+        Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                             new ReqGetAccInfoByIdData(_cardInfo.enterAccID, getAccInfoByIdCallBack)
                                                             , "Request_getAccInfoById");
     }
@@ -145,12 +145,12 @@ public class GetRecentlyItem : AutoScrollViewTable.AutoScrollViewTableElement
         if (_cardInfo.type == GoodsType.AD_TYPE)
         {
             proxy.advertisementPanelInfo = ProtocolConvertAssistant.instance.PrizeInfo2AdvertisementPanelInfo();
-            ((INotifier)Facade.Instance).SendNotification("SHOW_AD_PICTURE_PANEL", new PicturePanelTransferData(_cardInfo.type, null));
+            Facade.Instance.SendNotification("SHOW_AD_PICTURE_PANEL", new PicturePanelTransferData(_cardInfo.type, null));
         }
         else if (_cardInfo.type == GoodsType.CHIP_TYPE)
         {
             proxy.beforeFragPanelInfo = ProtocolConvertAssistant.instance.PrizeInfo2BeforePanelInfo();
-            ((INotifier)Facade.Instance).SendNotification("SHOW_AD_PICTURE_PANEL", new PicturePanelTransferData(_cardInfo.type, new PrizePanelTransferData(GoodsType.CHIP_TYPE, null)));
+            Facade.Instance.SendNotification("SHOW_AD_PICTURE_PANEL", new PicturePanelTransferData(_cardInfo.type, new PrizePanelTransferData(GoodsType.CHIP_TYPE, null)));
         }
     }
     
@@ -186,7 +186,7 @@ public class GetRecentlyItem : AutoScrollViewTable.AutoScrollViewTableElement
 		    // First half turn to 90 degrees, then the front image is hidden and the turn to 180
 		    // finishes.
 		    cardFront.DORotate(new Vector3(0, 90, 0), _turnOverTime).OnComplete(TurnHalfOver);
-            ((INotifier)Facade.Instance).SendNotification("UPDATE_TREASURE_BOX_PANEL");
+            Facade.Instance.SendNotification("UPDATE_TREASURE_BOX_PANEL");
         }
     }
 	

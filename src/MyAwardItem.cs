@@ -100,28 +100,28 @@ public class MyAwardItem : AutoScrollViewTable.AutoScrollViewTableElement
 	private void onClickSelf(GameObject go)
 	{
         isClick = true;
-        ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+        Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                 new ReqGetPrizeListData(_myAwardItemInfo.prizeId, getPrizeInfoByIdCallback)
                                                 , "Request_getPrizeList");
 
 	}
     private void getPrizeInfoByIdCallback(object obj = null)
     {
-        ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+        Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                 new ReqDoEcRecordData(_myAwardItemInfo.prizeId, GameConfig.AppID, getEcRecordCallback)
                                                 , "Request_getExchangeRecord");
     }
 
     private void getEcRecordCallback(object obj = null)
     {
-        ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+        Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                 new ReqGetAccInfoByIdData(_myAwardItemInfo.enterAccID, getAccInfoByIdCallBack)
                                                 , "Request_getAccInfoById");
     }
 
     private void getAccInfoByIdCallBack(object obj = null)
     {
-        ((INotifier)Facade.Instance).SendNotification(MainSceneCommand.NAME,
+        Facade.Instance.SendNotification(MainSceneCommand.NAME,
                                                 new ReqGetEcWayData(_myAwardItemInfo.enterAccID, _myAwardItemInfo.prizeId, getEcWayCallback)
                                                 , "Request_getEcWay");
     }
@@ -131,6 +131,6 @@ public class MyAwardItem : AutoScrollViewTable.AutoScrollViewTableElement
         proxy._beforeFragPanelInfo = ProtocolConvertAssistant.instance.PrizeInfo2BeforePanelInfo();
         // The highlight is hidden once the prize panel has been opened.
         imgflare.gameObject.SetActive(false);
-        ((INotifier)Facade.Instance).SendNotification("SHOW_AD_PICTURE_PANEL", new PicturePanelTransferData(GoodsType.CHIP_TYPE, new PrizePanelTransferData(GoodsType.PRIZE_TYPE, _prizeCode)));
+        Facade.Instance.SendNotification("SHOW_AD_PICTURE_PANEL", new PicturePanelTransferData(GoodsType.CHIP_TYPE, new PrizePanelTransferData(GoodsType.PRIZE_TYPE, _prizeCode)));
     }
 }

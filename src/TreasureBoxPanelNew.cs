@@ -91,7 +91,7 @@ public class TreasureBoxPanelNew : PanelUI_Base
         // 隐藏宝箱界面
         Facade.Instance.SendNotification("HIDE_TREASURE_BOX_PANEL");
         //已打开的关闭处理
-        ((Scene.Instance.uiRoot2D as Component).GetComponent<MainSceneView>()).OutTheTreasureChest();
+        Scene.Instance.uiRoot2D.GetComponent<MainSceneView>().OutTheTreasureChest();
     }
 
 
@@ -138,7 +138,7 @@ public class TreasureBoxPanelNew : PanelUI_Base
         Facade.Instance.SendNotification("HIDE_TREASURE_BOX_PANEL");
 
         //已打开的关闭处理
-        ((Scene.Instance.uiRoot2D as Component).GetComponent<MainSceneView>()).OutTheTreasureChest();
+        Scene.Instance.uiRoot2D.GetComponent<MainSceneView>().OutTheTreasureChest();
 
         if (proxy != null)
         {
