@@ -269,7 +269,7 @@ public class TreasureBoxPanelNew : PanelUI_Base
                 i++;
                 continue;
             }
-            if (cardData.type != 1)
+            if (cardData.type != GoodsType.CHIP_TYPE)
             {
                 MainSceneDataManager.instance.recentyOpenCards.Remove(cardData);
                 continue;
