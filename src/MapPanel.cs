@@ -126,7 +126,7 @@ public class MapPanel : PanelUI_Base
         if (mask != null)
         {
             mask.gameObject.SetActive(true);
-            label.color = new Color(255f / 255, 255 / 255f, 255 / 255f);
+            label.color = Color.white;
 
             if ((target.name != null) && (target.name.Length > 0))
             {
