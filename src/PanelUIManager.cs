@@ -303,18 +303,18 @@ public class PanelUIManager
     /// <returns></returns>
     public bool ExsistAnySystemToQuitPanel()
     {
-        bool b = false;
+        bool exists = false;
         List<GameObject> list_panelInstace = new List<GameObject>(dic_activityPanelUI.Values);
 
         for (int i = 0; i < list_panelInstace.Count; i++)
         {
             if (list_panelInstace[i] != null && list_panelInstace[i].GetComponent<PanelUI_Base>().isSystemQuit == true)
             {
-                b = true;
+                exists = true;
             }
         }
 
-        return b;
+        return exists;
     }
     #endregion
 
