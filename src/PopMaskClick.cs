@@ -44,10 +44,10 @@ public class PopMaskClick : MonoBehaviour
 	void OnTouchMask (params object[] args)
 	{
 		if (args != null) {
-			TouchedObject o = args [0] as TouchedObject;
+			TouchedObject touched = args [0] as TouchedObject;
 			// Other UI touches are ignored; only a hit on the mask object itself fires the
 			// callback.
-			if(o.touchTarget == maskObj){//当点击了遮罩
+			if(touched.touchTarget == maskObj){//当点击了遮罩
 				if(call_back_onMaskClicked != null){
 					call_back_onMaskClicked();
 				}
