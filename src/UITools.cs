@@ -90,12 +90,12 @@ public static class UITools
         // Stacks items downward: each one sits below the last by that item's widget height plus
         // offset. Every item needs a UIWidget, or the loop throws.
         int height = 0;
-        Vector3 location = Vector3.zero; Vector3 refval = Vector3.zero;
+        Vector3 location = Vector3.zero; Vector3 nextLocation = Vector3.zero;
         foreach (GameObject go in goList)
         {
             UIWidget widget = go.GetComponent<UIWidget>();
-            go.transform.localPosition = refval;
-            refval = go.transform.localPosition - (offset + new Vector3(0, widget.height, 0));
+            go.transform.localPosition = nextLocation;
+            nextLocation = go.transform.localPosition - (offset + new Vector3(0, widget.height, 0));
             height += widget.height;
         }
     }
