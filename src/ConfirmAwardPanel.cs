@@ -70,10 +70,10 @@ public class ConfirmAwardPanel : PanelUI_Base {
             {
                 // Any other code shows the server message, and closing the tip goes back to the
                 // award panel.
-                GameObject panelORG = PanelUIManager.instance.ShowUIPanel(ResConfig.GUI_TipsPanel);
-                if (panelORG != null)
+                GameObject panelObj = PanelUIManager.instance.ShowUIPanel(ResConfig.GUI_TipsPanel);
+                if (panelObj != null)
                 {
-                    TipsPanel panel = panelORG.GetComponent<TipsPanel>();
+                    TipsPanel panel = panelObj.GetComponent<TipsPanel>();
                     if (panel != null)
                     {
                         panel.str_tipInfo = json.msg;
