@@ -11,7 +11,7 @@ public class AdPictureShowPanel : PanelUI_Base {
     const string AdSpriteTag = "ad_tag";
     const string PrizeSpriteTag = "prize_tag";
 
-    const string AdToast = "谢谢参与";
+    const string AdDescription = "谢谢参与";
 
     public MainSceneProxy proxy {
 		get { return PureMVC.Patterns.Facade.Instance.RetrieveProxy (MainSceneProxy.NAME) as MainSceneProxy; }
@@ -117,7 +117,7 @@ public class AdPictureShowPanel : PanelUI_Base {
             typeTag.spriteName = AdSpriteTag;
         }
         if (descriptionInfo != null) {
-            descriptionInfo.text = AdToast;
+            descriptionInfo.text = AdDescription;
         }
     }
 
