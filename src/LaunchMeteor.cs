@@ -72,10 +72,9 @@ public class LaunchMeteor : Recycler
 
     bool hasExploded = false;
     /// <summary>
-    /// Despite the name, this is set once the slow meteor first enters the viewport, so its
-    /// announcement runs only once.
+    /// Set once the slow meteor first enters the viewport, so its announcement runs only once.
     /// </summary>
-    bool everInvisible;
+    bool everVisible;
 
     MainSceneView scri_MainSceneView;
     bool inUnvalidRect = false;
@@ -146,7 +145,7 @@ public class LaunchMeteor : Recycler
     /// </summary>
     void Init()
     {
-        hasExploded = false; everInvisible = false; _touchCount = 0;
+        hasExploded = false; everVisible = false; _touchCount = 0;
         startMoveFlag = true;
         SetSpeedRateRandValue(MainSceneDataManager.instance.meteorSpeedRate);
         scri_MainSceneView = Scene.Instance.uiRoot2D.GetComponent<MainSceneView>();
@@ -253,9 +252,9 @@ public class LaunchMeteor : Recycler
         Vector3 viewPos = Camera.main.WorldToViewportPoint(transform.position);
         if (meteorStyle == MeteorStyle.slow)
         {
-            if (viewPos.x >= 0 && viewPos.x <= 1 && viewPos.y >= 0 && viewPos.y <= 1 && !everInvisible)
+            if (viewPos.x >= 0 && viewPos.x <= 1 && viewPos.y >= 0 && viewPos.y <= 1 && !everVisible)
             {
-                everInvisible = true;
+                everVisible = true;
                 scri_MainSceneView.SlowMeteorComing();
                 GeneratorMeteorManager.Instance.StopGenerateMeteor();
                 // A slow meteor clears the screen of every other type and pauses spawning, so it
