@@ -93,7 +93,7 @@ public class LaunchMeteor : Recycler
     Quaternion _MeteorChangeAngleDirection;
 
     /// <summary>
-    /// Not read in the code shown here.
+    /// Not read anywhere.
     /// </summary>
     float _speedScale = 0.125f;
     /// <summary>
