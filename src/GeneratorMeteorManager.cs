@@ -388,10 +388,9 @@ public class GeneratorMeteorManager
     }
 
     /// <summary>
-    /// Despite its name, exceptType is the style searched for. It returns true at the first tracked
-    /// star with that style.
+    /// Returns true at the first tracked star with the specified style.
     /// </summary>
-    public bool ExsistAnySpecifiedType(MeteorStyle exceptType)
+    public bool ExsistAnySpecifiedType(MeteorStyle specifiedType)
     {
         bool res = false;
         
@@ -401,7 +400,7 @@ public class GeneratorMeteorManager
             {
                 for (int i = 0; i < list_meteor.Count; i++)
                 {
-                    if (list_meteor[i] != null && list_meteor[i].GetComponent<LaunchMeteor>().meteorStyle == exceptType)
+                    if (list_meteor[i] != null && list_meteor[i].GetComponent<LaunchMeteor>().meteorStyle == specifiedType)
                     {
                         res = true;
                         break;
