@@ -63,8 +63,8 @@ public class EffectManager
                 GameObject.Destroy(_item.insObject);
             }
 
-            bool bol = list_effect.Remove(_item);
-            if (bol)
+            bool removed = list_effect.Remove(_item);
+            if (removed)
             {
                 i--;
             }

@@ -347,8 +347,8 @@ public class GeneratorMeteorManager
                 {
                     GameObject target = list_meteor[i];
                     Pool.instance.Recycle(target);
-                    bool _r = list_meteor.Remove(target);
-                    if (_r)
+                    bool removed = list_meteor.Remove(target);
+                    if (removed)
                     {
                         i--;
                     }
