@@ -30,8 +30,7 @@ public class EffectManager
     public string GeneratorInsName(string curNameKey)
     {
         // The suffix counts every name given, so a name is not given again after a removal.
-        string _newInsName = curNameKey + "_" + insNameCount++;
-        return _newInsName;
+        return curNameKey + "_" + insNameCount++;
     }
 
     public string GenerateIns<T>(T arg) where T : class
