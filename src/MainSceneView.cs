@@ -127,7 +127,7 @@ public class MainSceneView : MonoBehaviour
     {
         // Pending total is the server count plus cards that landed but are not yet posted; the box
         // flares and animates only while it is above zero and no tutorial runs.
-        int cnt = proxy.totalAwardItemNum + (int)proxy.gainedCardAmount;
+        int cnt = proxy.totalAwardItemNum + proxy.gainedCardAmount;
         if (cnt > 0 && !GeneratorMeteorManager.Instance.willTutorial)
         {
             if (btn_awardBox.GetComponent<Animator>().enabled == false)
@@ -211,17 +211,17 @@ public class MainSceneView : MonoBehaviour
     /// </summary>
     void PostGainedCardsAmount()
     {
-        Facade.Instance.SendNotification(MainSceneCommand.NAME, new ReqGetRecentCardMaxCountData(GameConfig.AppID, (int)proxy.gainedCardAmount, getRecentCardsByNumCallback), "Request_getCustCardsByNum");
+        Facade.Instance.SendNotification(MainSceneCommand.NAME, new ReqGetRecentCardMaxCountData(GameConfig.AppID, proxy.gainedCardAmount, getRecentCardsByNumCallback), "Request_getCustCardsByNum");
     }
 
     void getRecentCardsByNumCallback(object obj = null)
     {
         // Order matters: both totals read gainedCardAmount before it is set to 0; 3 gained with 2
         // pending gives a total of 5.
-        proxy.recentyObtainItemNum += (int)proxy.gainedCardAmount;
-        proxy.totalAwardItemNum += (int)proxy.gainedCardAmount;
+        proxy.recentyObtainItemNum += proxy.gainedCardAmount;
+        proxy.totalAwardItemNum += proxy.gainedCardAmount;
         proxy.gainedCardAmount = 0;
-        PlayerPrefs.SetInt("pf_gainedCardAmount", (int)proxy.gainedCardAmount);
+        PlayerPrefs.SetInt("pf_gainedCardAmount", proxy.gainedCardAmount);
         GetOpenedCards();
     }
 
@@ -524,7 +524,7 @@ public class CardDynManager
             // Each landed card is saved at once, so a quit before posting keeps it for the next
             // Start.
             proxy.gainedCardAmount++;
-            PlayerPrefs.SetInt("pf_gainedCardAmount", (int)proxy.gainedCardAmount);
+            PlayerPrefs.SetInt("pf_gainedCardAmount", proxy.gainedCardAmount);
             if (list_card.Count == 0)
             {
                 cardNumDataProcessEnded = true;

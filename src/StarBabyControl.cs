@@ -207,7 +207,7 @@ public class StarBabyControl : MonoBehaviour {
             gObj_usr_guide.GetComponent<TipBoard_sure>().str_tipInfo = "自动摘星结束，获得流星卡片:" + fetchedStarsNum.ToString();
             // Closing the result tip starts the next idle countdown.
             gObj_usr_guide.GetComponent<TipBoard_sure>().Action_OnClick_btn_sure = ReadyToEnteredAutoFetch;
-            proxy.gainedCardAmount += (int)fetchedStarsNum;
+            proxy.gainedCardAmount += fetchedStarsNum;
             // Cards the helper already made are taken off the elapsed-time count before saving.
             proxy.gainedCardAmount -= createdCardNum;
             PlayerPrefs.SetInt("pf_gainedCardAmount", proxy.gainedCardAmount);//这是真正的 设置未查看的卡片信息
