@@ -705,7 +705,7 @@ public class PlanetControl : MonoBehaviour
         // Spawned 500 units ahead along the camera's view and moved back 0.8 units per frame, so
         // it reaches the camera's plane near frame 625, inside its 635-frame life.
         PlanetPosition = PlanetRotation * PlanetPosition;
-        GameObject newGameObject = (GameObject)GameObject.Instantiate(go[PlanetItem], PlanetPosition, PlanetRotation);
+        GameObject newGameObject = GameObject.Instantiate(go[PlanetItem], PlanetPosition, PlanetRotation);
         newGameObject.transform.parent = parentGameObject.transform;
 
 
