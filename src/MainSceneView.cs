@@ -32,7 +32,7 @@ public class MainSceneView : MonoBehaviour
     public bool isInUIShow = false;
     bool isStartWaitAndBigStartCoroutine = false;
     float StartBigStarCoroutineTime = 300f;
-    bool isFlag = true;
+    bool isBigStarOn = true;
     /// <summary>
     /// Looked up on every access, so it returns null until MainSceneProxy is registered with the
     /// facade.
@@ -333,15 +333,15 @@ public class MainSceneView : MonoBehaviour
     }
 
     /// <summary>
-    /// Fires a big star every WaitTime seconds while running; isFlag pauses the firing but keeps
-    /// the loop alive, so panels can pause and resume it.
+    /// Fires a big star every WaitTime seconds while running; clearing isBigStarOn pauses the firing
+    /// but keeps the loop alive, so panels can pause and resume it.
     /// </summary>
     IEnumerator WaitAndBigStar(float WaitTime)
     {
         while (isStartWaitAndBigStartCoroutine)
         {
             yield return new WaitForSeconds(WaitTime);
-            if (isFlag)
+            if (isBigStarOn)
             {
                 GeneratorMeteorManager.Instance.GenerateLeanMeteorBigStar();
             }
@@ -349,14 +349,14 @@ public class MainSceneView : MonoBehaviour
     }
 
     /// <summary>
-    /// The running flag makes a repeat call start no second loop; it only sets isFlag again.
+    /// The running flag makes a repeat call start no second loop; it only sets isBigStarOn again.
     /// </summary>
     public void StartWaitAndBigStar()
     {
         // A new IEnumerator instance never matches the running one, so this stops nothing; the
         // flag check below is what prevents duplicates.
         StopCoroutine(WaitAndBigStar(StartBigStarCoroutineTime));
-        isFlag = true;
+        isBigStarOn = true;
         if (!isStartWaitAndBigStartCoroutine)
         {
             isStartWaitAndBigStartCoroutine = true;
@@ -366,7 +366,7 @@ public class MainSceneView : MonoBehaviour
 
     public void StopWaitAndBigStar()
     {
-        isFlag = false;
+        isBigStarOn = false;
     }
 
     /// <summary>
