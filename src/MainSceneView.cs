@@ -307,18 +307,18 @@ public class MainSceneView : MonoBehaviour
         if (null != args)
         {
             MainSceneDataManager.instance.clickScreenTimes++;
-            int lv = (int)args[0];
+            int lightYear = (int)args[0];
             if (meteorTailTip == null)
             {
                 meteorTailTip = Pool.Get(ResConfig.NormalFab_Label_missInfo, panel_UI);
-                meteorTailTip.GetComponent<MeteorTailTip_ins>().lightYear = lv;
+                meteorTailTip.GetComponent<MeteorTailTip_ins>().lightYear = lightYear;
             }
             else
             {
                 if (meteorTailTip.activeSelf == false)
                 {
                     meteorTailTip = Pool.Get(ResConfig.NormalFab_Label_missInfo, panel_UI);
-                    meteorTailTip.GetComponent<MeteorTailTip_ins>().lightYear = lv;
+                    meteorTailTip.GetComponent<MeteorTailTip_ins>().lightYear = lightYear;
                 }
             }
             if (meteorSlowComingTip != null && meteorSlowComingTip.activeSelf == true)
