@@ -453,10 +453,10 @@ public class CardDynManager
             // holds at 90.
             if (amount % 2 != 0)
             {
-                int subCount_2 = (i / 2) + (i % 2);
-                if (subCount_2 <= cardMaxBySide)
+                int step = (i / 2) + (i % 2);
+                if (step <= cardMaxBySide)
                 {
-                    finalAngle = subCount_2 * singleCardDistance;
+                    finalAngle = step * singleCardDistance;
                 }
                 else
                 {
@@ -465,10 +465,10 @@ public class CardDynManager
             }
             else
             {
-                int subCount_2 = i / 2;
-                if (subCount_2 <= cardMaxBySide)
+                int step = i / 2;
+                if (step <= cardMaxBySide)
                 {
-                    finalAngle = subCount_2 * -singleCardDistance;
+                    finalAngle = step * -singleCardDistance;
                 }
                 else
                 {
