@@ -754,9 +754,7 @@ public class PlanetControl : MonoBehaviour
                 newOriginaLife[i]--;
                 if (newOriginaLife[i] <= 0)
                 {
-                    GameObject tempGO = planets[i];
-                    Destroy(tempGO);
-                    tempGO = null;
+                    Destroy(planets[i]);
                     planets.RemoveAt(i);
                     if(null!=newOriginaLife)
                     newOriginaLife.RemoveAt(i);
