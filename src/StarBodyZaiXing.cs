@@ -96,27 +96,27 @@ public class StarBodyZaiXing : MonoBehaviour {
    public IEnumerator MoveToAnRandomPosition()
     {
         yield return new WaitForSeconds(1f);
-        Vector3 shake = Vector3.zero;
+        Vector3 targetPos = Vector3.zero;
         // Range with ints leaves out the top, so the result is 1 to 7; 4 to 7 leave the helper
         // where it is.
         int posIndex = UnityEngine.Random.Range(1, 8);
         switch (posIndex)
         {
             case 1:
-                shake = scri_StarBabyControl.starBabyPos1.transform.position;
+                targetPos = scri_StarBabyControl.starBabyPos1.transform.position;
                 break;
             case 2:
-                shake = scri_StarBabyControl.starBabyPos2.transform.position;
+                targetPos = scri_StarBabyControl.starBabyPos2.transform.position;
                 break;
             case 3:
-                shake = scri_StarBabyControl.starBabyPos3.transform.position;
+                targetPos = scri_StarBabyControl.starBabyPos3.transform.position;
                 break;
         }
         if (posIndex < 4 && posIndex > 0)
         {
             this.transform.DOKill();
-            this.transform.DOMove(shake, 2f);
-            this.transform.DOLookAt(shake, 1.0f);
+            this.transform.DOMove(targetPos, 2f);
+            this.transform.DOLookAt(targetPos, 1.0f);
         }
     }
 }
