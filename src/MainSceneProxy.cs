@@ -170,9 +170,9 @@ public class MainSceneProxy : Proxy
         GetHasOpenedCards_ins.NetRequest_doRequest(data);
     }
 
-    internal void Request_doDeviceId(string _str)
+    internal void Request_doDeviceId(string deviceNo)
     {
-        ReqGetDeviceIdData data = new ReqGetDeviceIdData(_str, GameConfig.connectWay, GameConfig.osType, GameConfig.version, null);
+        ReqGetDeviceIdData data = new ReqGetDeviceIdData(deviceNo, GameConfig.connectWay, GameConfig.osType, GameConfig.version, null);
         GetDeviceId_ins.NetRequest_doRequest(data);
     }
 
