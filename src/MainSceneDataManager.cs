@@ -227,10 +227,10 @@ public class MainSceneDataManager
             return false;
         }
         // Removes only the first card with this id. Returns false if there is none.
-        CardData _code = recentyOpenCards.Find(data => data.id == id);
-        if (_code != null)
+        CardData card = recentyOpenCards.Find(data => data.id == id);
+        if (card != null)
         {
-            return recentyOpenCards.Remove(_code);
+            return recentyOpenCards.Remove(card);
         }
         return false;
     }
