@@ -119,7 +119,7 @@ public class MainSceneDataManager
         string _url;
         if (GameConfig.netType == GameConfig.NetType.TEST_NET)
         {
-            _url = @"http://" + GameConfig.IP + ":" + 8080;
+            _url = @"http://" + GameConfig.IP + ":" + GameConfig.PORT;
         }
         else if (GameConfig.netType == GameConfig.NetType.TEST_SAFE_NET)
         {
