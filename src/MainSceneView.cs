@@ -32,7 +32,7 @@ public class MainSceneView : MonoBehaviour
     public bool isInUIShow = false;
     bool isStartWaitAndBigStartCoroutine = false;
     float StartBigStarCoroutineTime = 300f;
-    bool isFlag = true;
+    bool isBigStarOn = true;
     /// <summary>
     /// Looked up on every access, so it returns null until MainSceneProxy is registered with the
     /// facade.
@@ -127,7 +127,7 @@ public class MainSceneView : MonoBehaviour
     {
         // Pending total is the server count plus cards that landed but are not yet posted; the box
         // flares and animates only while it is above zero and no tutorial runs.
-        int cnt = proxy.totalAwardItemNum + (int)proxy.gainedCardAmount;
+        int cnt = proxy.totalAwardItemNum + proxy.gainedCardAmount;
         if (cnt > 0 && !GeneratorMeteorManager.Instance.willTutorial)
         {
             if (btn_awardBox.GetComponent<Animator>().enabled == false)
@@ -211,17 +211,17 @@ public class MainSceneView : MonoBehaviour
     /// </summary>
     void PostGainedCardsAmount()
     {
-        Facade.Instance.SendNotification(MainSceneCommand.NAME, new ReqGetRecentCardMaxCountData(GameConfig.AppID, (int)proxy.gainedCardAmount, getRecentCardsByNumCallback), "Request_getCustCardsByNum");
+        Facade.Instance.SendNotification(MainSceneCommand.NAME, new ReqGetRecentCardMaxCountData(GameConfig.AppID, proxy.gainedCardAmount, getRecentCardsByNumCallback), "Request_getCustCardsByNum");
     }
 
     void getRecentCardsByNumCallback(object obj = null)
     {
         // Order matters: both totals read gainedCardAmount before it is set to 0; 3 gained with 2
         // pending gives a total of 5.
-        proxy.recentyObtainItemNum += (int)proxy.gainedCardAmount;
-        proxy.totalAwardItemNum += (int)proxy.gainedCardAmount;
+        proxy.recentyObtainItemNum += proxy.gainedCardAmount;
+        proxy.totalAwardItemNum += proxy.gainedCardAmount;
         proxy.gainedCardAmount = 0;
-        PlayerPrefs.SetInt("pf_gainedCardAmount", (int)proxy.gainedCardAmount);
+        PlayerPrefs.SetInt("pf_gainedCardAmount", proxy.gainedCardAmount);
         GetOpenedCards();
     }
 
@@ -307,18 +307,18 @@ public class MainSceneView : MonoBehaviour
         if (null != args)
         {
             MainSceneDataManager.instance.clickScreenTimes++;
-            int lv = (int)args[0];
+            int lightYear = (int)args[0];
             if (meteorTailTip == null)
             {
                 meteorTailTip = Pool.Get(ResConfig.NormalFab_Label_missInfo, panel_UI);
-                meteorTailTip.GetComponent<MeteorTailTip_ins>().lightYear = lv;
+                meteorTailTip.GetComponent<MeteorTailTip_ins>().lightYear = lightYear;
             }
             else
             {
                 if (meteorTailTip.activeSelf == false)
                 {
                     meteorTailTip = Pool.Get(ResConfig.NormalFab_Label_missInfo, panel_UI);
-                    meteorTailTip.GetComponent<MeteorTailTip_ins>().lightYear = lv;
+                    meteorTailTip.GetComponent<MeteorTailTip_ins>().lightYear = lightYear;
                 }
             }
             if (meteorSlowComingTip != null && meteorSlowComingTip.activeSelf == true)
@@ -333,15 +333,15 @@ public class MainSceneView : MonoBehaviour
     }
 
     /// <summary>
-    /// Fires a big star every WaitTime seconds while running; isFlag pauses the firing but keeps
-    /// the loop alive, so panels can pause and resume it.
+    /// Fires a big star every WaitTime seconds while running; clearing isBigStarOn pauses the firing
+    /// but keeps the loop alive, so panels can pause and resume it.
     /// </summary>
     IEnumerator WaitAndBigStar(float WaitTime)
     {
         while (isStartWaitAndBigStartCoroutine)
         {
             yield return new WaitForSeconds(WaitTime);
-            if (isFlag)
+            if (isBigStarOn)
             {
                 GeneratorMeteorManager.Instance.GenerateLeanMeteorBigStar();
             }
@@ -349,14 +349,14 @@ public class MainSceneView : MonoBehaviour
     }
 
     /// <summary>
-    /// The running flag makes a repeat call start no second loop; it only sets isFlag again.
+    /// The running flag makes a repeat call start no second loop; it only sets isBigStarOn again.
     /// </summary>
     public void StartWaitAndBigStar()
     {
         // A new IEnumerator instance never matches the running one, so this stops nothing; the
         // flag check below is what prevents duplicates.
         StopCoroutine(WaitAndBigStar(StartBigStarCoroutineTime));
-        isFlag = true;
+        isBigStarOn = true;
         if (!isStartWaitAndBigStartCoroutine)
         {
             isStartWaitAndBigStartCoroutine = true;
@@ -366,7 +366,7 @@ public class MainSceneView : MonoBehaviour
 
     public void StopWaitAndBigStar()
     {
-        isFlag = false;
+        isBigStarOn = false;
     }
 
     /// <summary>
@@ -453,10 +453,10 @@ public class CardDynManager
             // holds at 90.
             if (amount % 2 != 0)
             {
-                int subCount_2 = (i / 2) + (i % 2);
-                if (subCount_2 <= cardMaxBySide)
+                int step = (i / 2) + (i % 2);
+                if (step <= cardMaxBySide)
                 {
-                    finalAngle = subCount_2 * singleCardDistance;
+                    finalAngle = step * singleCardDistance;
                 }
                 else
                 {
@@ -465,10 +465,10 @@ public class CardDynManager
             }
             else
             {
-                int subCount_2 = i / 2;
-                if (subCount_2 <= cardMaxBySide)
+                int step = i / 2;
+                if (step <= cardMaxBySide)
                 {
-                    finalAngle = subCount_2 * -singleCardDistance;
+                    finalAngle = step * -singleCardDistance;
                 }
                 else
                 {
@@ -524,7 +524,7 @@ public class CardDynManager
             // Each landed card is saved at once, so a quit before posting keeps it for the next
             // Start.
             proxy.gainedCardAmount++;
-            PlayerPrefs.SetInt("pf_gainedCardAmount", (int)proxy.gainedCardAmount);
+            PlayerPrefs.SetInt("pf_gainedCardAmount", proxy.gainedCardAmount);
             if (list_card.Count == 0)
             {
                 cardNumDataProcessEnded = true;
@@ -705,7 +705,7 @@ public class PlanetControl : MonoBehaviour
         // Spawned 500 units ahead along the camera's view and moved back 0.8 units per frame, so
         // it reaches the camera's plane near frame 625, inside its 635-frame life.
         PlanetPosition = PlanetRotation * PlanetPosition;
-        GameObject newGameObject = (GameObject)GameObject.Instantiate(go[PlanetItem], PlanetPosition, PlanetRotation);
+        GameObject newGameObject = GameObject.Instantiate(go[PlanetItem], PlanetPosition, PlanetRotation);
         newGameObject.transform.parent = parentGameObject.transform;
 
 
@@ -754,9 +754,7 @@ public class PlanetControl : MonoBehaviour
                 newOriginaLife[i]--;
                 if (newOriginaLife[i] <= 0)
                 {
-                    GameObject tempGO = planets[i];
-                    Destroy(tempGO);
-                    tempGO = null;
+                    Destroy(planets[i]);
                     planets.RemoveAt(i);
                     if(null!=newOriginaLife)
                     newOriginaLife.RemoveAt(i);
