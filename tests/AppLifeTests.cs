@@ -1,4 +1,4 @@
-// The app's life (issue 9): Engine's back key and quit dialog, background and foreground with the logout and
+// The app's life: Engine's back key and quit dialog, background and foreground with the logout and
 // login records, quitting, the update prompt from getDeviceId, and the heartbeat watchdog.
 using System.IO;
 using System.Linq;

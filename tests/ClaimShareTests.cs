@@ -1,4 +1,4 @@
-// Issue 8: claiming a prize (GetAwardPanel -> ConfirmAwardPanel -> SuccessPanel) and sharing it (SharePanel over the
+// Claiming a prize (GetAwardPanel -> ConfirmAwardPanel -> SuccessPanel) and sharing it (SharePanel over the
 // ShareSDK stand-in -> doSharePrizeInfo), played from an opened prize card as a player reaches it.
 using System.Linq;
 using System.Text.RegularExpressions;

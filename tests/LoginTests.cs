@@ -1,4 +1,4 @@
-// The socket side (issue 10): LoginView -> LoginCommand -> LoginProxy -> SocketManager, the hello through
+// The socket side: LoginView -> LoginCommand -> LoginProxy -> SocketManager, the hello through
 // CommandTimeover, the heartbeat that AccountLoginDataManager counts for Engine's watchdog, the 9998 push, and
 // Engine's crash and reconnect flow against a server that goes away and comes back.
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 6, the main scene and the meteor game: each job played through the start program with the stand-in server,
+// The main scene and the meteor game: each job played through the start program with the stand-in server,
 // as a player would; the game's own TouchWatcher, LaunchMeteor, GeneratorMeteorManager, StarBabyControl and
 // MainSceneView decide what a tap does.
 using System.Collections.Generic;

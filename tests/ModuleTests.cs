@@ -1,4 +1,4 @@
-// Issue 11: the dungeon and wakan modules started as the first module, with their tables, their socket commands
+// The dungeon and wakan modules started as the first module, with their tables, their socket commands
 // and the stand-in server's dungeon and wakan state (each link starts from the same state).
 using System;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 7: the treasure box (cards, prizes and their panels), played through the start program against the stand-in server.
+// The treasure box (cards, prizes and their panels), played through the start program against the stand-in server.
 // Caught cards are seeded the way the game reads them at start (PlayerPrefs pf_gainedCardAmount). A card is clicked again
 // only in a restarted player: the game throttles card clicks to one a real second (GlobalUtil.isNormalClick). `NAME#2` is the
 // player's way to the second of several objects so named (the second card of the grid).
